@@ -1,0 +1,107 @@
+using UnityEngine;
+using System.Collections;
+using System.Collections.Generic ;
+
+public class P5UI_DeskTab : MonoBehaviour {
+	public GameObject m_RightButton ;
+	public GameObject m_LeftButton ;
+	public GameObject m_ApplyButton ;
+	public UIScrollView m_ScrollView ;
+	public UICenterOnChild m_ScrollCenter ;
+	public DeskItem[] m_ItemList ;
+
+	public int m_NowSelectIndex ;
+	public int m_NowCenterIndex ;
+	
+	bool inited = false;
+
+	void Init() {
+		inited = true;
+		m_ScrollCenter.onCenter = OnItemCenter ;
+		UIEventListener.Get( m_LeftButton ).onClick = OnLeftArrowClick ;
+		UIEventListener.Get( m_RightButton ).onClick = OnRightArrowClick ;
+		UIEventListener.Get( m_ApplyButton ).onClick = OnApplyClick ;
+	}
+	
+	/// <summary>
+	/// Rebuilds the carousel on every enable. It holds the default wallpaper plus each owned one,
+	/// reusing existing items and cloning the first when more are needed. Items sit 270 units
+	/// apart.
+	/// </summary>
+	void OnEnable(){
+		if( !inited ) Init();
+		DeskItem firstItem = m_ItemList[0] ;
+		List<string> i_Keys = new List<string>(){ "PICITD01" } ;
+        for (int i = 0; i < P5UI_210_Mall.wallpaper.Count; i++)
+        {
+            if (ZallaDexLogin.GameServer.ItemList[P5UI_210_Mall.wallpaper[i]] != null &&
+                ZallaDexLogin.GameServer.ItemList[P5UI_210_Mall.wallpaper[i]].AsInt > 0 )
+                i_Keys.Add(P5UI_210_Mall.wallpaper[i]);
+        }
+		int i_Number = i_Keys.Count ;
+		DeskItem[] i_ItemList = new DeskItem[ i_Number ] ;
+		// Item 0 is always the default, so the array is never empty.
+		i_ItemList[0] = firstItem ;
+		i_ItemList[0].Setup( "PICITD01" , false ) ;
+		
+		for( int i = 1 ; i < i_Number ; i++ ){
+			GameObject i_TheGo = (m_ItemList.Length > i)? m_ItemList[i].gameObject : Instantiate( firstItem.gameObject ) as GameObject;
+			i_TheGo.transform.parent = m_ScrollView.transform ;
+			i_TheGo.transform.localScale = Vector3.one ;
+			i_TheGo.transform.localPosition = new Vector3( 270 * i , 0 , 0 ) + m_ItemList[0].transform.localPosition ;
+			i_ItemList[i] = i_TheGo.GetComponent<DeskItem>() ;
+			i_ItemList[i].Setup( i_Keys[i] , false ) ;
+		}
+		m_ItemList = i_ItemList ;
+		
+		for( int i = 0 ; i < m_ItemList.Length ; i++ ){
+			m_ItemList[i].Init() ;
+			UIEventListener.Get( m_ItemList[i].gameObject ).onClick = OnItemClick ;
+		}
+		
+		// m_NowSelectIndex carries over from the last visit and is not clamped to the rebuilt
+		// list. The delay lets the layout settle before centering.
+		StartCoroutine( SetItemCetner(0.3f , m_ItemList[m_NowSelectIndex].transform ) ) ;
+	}
+	
+	void OnItemCenter( GameObject i_Go ){
+		m_NowCenterIndex = System.Array.IndexOf( m_ItemList , i_Go.GetComponent<DeskItem>() ) ;
+		m_ItemList[m_NowSelectIndex].SetSelect( false ) ;
+		m_NowSelectIndex = m_NowCenterIndex ;
+		m_ItemList[m_NowSelectIndex].SetSelect( true ) ;
+		return ;
+	}
+	
+	/// <summary>
+	/// Note that the left arrow moves to the next index and the right arrow to the previous one.
+	/// </summary>
+	void OnLeftArrowClick( GameObject i_Go ){
+		if( m_NowCenterIndex < m_ItemList.Length - 1 ){
+			m_ScrollCenter.CenterOn( m_ItemList[ m_NowCenterIndex + 1 ].transform ) ;
+		}
+	}
+	
+	void OnRightArrowClick( GameObject i_Go ){
+		if( m_NowCenterIndex > 0 ){
+			m_ScrollCenter.CenterOn( m_ItemList[ m_NowCenterIndex - 1 ].transform ) ;
+		}
+	}
+	
+	void OnItemClick( GameObject i_Go ){
+		m_ScrollCenter.CenterOn( i_Go.transform ) ;
+	}
+	
+	/// <summary>
+	/// Applies the centred item and saves at once.
+	/// </summary>
+	void OnApplyClick( GameObject i_Go ){
+		MjTextureController.instance.SetWallpaper( m_ItemList[m_NowSelectIndex].GetKeyText() ) ;
+        MjSave.save();
+		return ;
+	}
+	
+	IEnumerator SetItemCetner( float i_Time , Transform i_Tran ){
+		yield return new WaitForSeconds( i_Time ) ;
+		m_ScrollCenter.CenterOn( i_Tran ) ;
+	}
+}

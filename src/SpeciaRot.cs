@@ -1,0 +1,34 @@
+using UnityEngine;
+
+public class SpeciaRot : MonoBehaviour 
+{
+	float m_scale;
+	bool m_tr = true;
+	// Use this for initialization
+	void Start () 	{		
+	}
+	
+	// Update is called once per frame
+	void Update () 
+	{
+		// Pulses between scale 1 and about 1.15 in steps of 0.005 per frame, roughly 30 frames
+		// each way.
+		gameObject.transform.localScale = new Vector3(1+m_scale,1+m_scale,1);
+		
+		if(m_tr == true)
+		{
+			if(m_scale < 0.15f)
+				m_scale += 0.005f;
+			else if(m_scale >= 0.15f)
+				m_tr = false;
+		}
+		
+		if(m_tr == false)
+		{
+			if(m_scale > 0f)
+				m_scale -= 0.005f;
+			else if(m_scale <= 0f)
+				m_tr = true;
+		}
+	}
+}
