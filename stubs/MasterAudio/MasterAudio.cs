@@ -1,0 +1,24 @@
+// Stand-in for DarkTonic's Master Audio plug-in: it records and logs the sound or playlist asked
+// for.
+using UnityEngine;
+
+namespace DarkTonic.MasterAudio
+{
+	public static class MasterAudio
+	{
+		public static string lastSound;
+		public static string playlist;
+
+		public static void PlaySoundAndForget(string soundGroupName)
+		{
+			lastSound = soundGroupName;
+			Debug.Log("[MasterAudio] sound " + soundGroupName);
+		}
+
+		public static void ChangePlaylistByName(string playlistName, bool playFirstClip)
+		{
+			playlist = playlistName;
+			Debug.Log("[MasterAudio] playlist " + playlistName);
+		}
+	}
+}
