@@ -12,7 +12,7 @@ public class AudioContorl : MonoBehaviour
     {
         instance = this;
 		StatusAllMusic(SystemSettings.SettingData.instance.musicVolume);
-		StatusAllSound(SystemSettings.SettingData.instance.musicVolume);
+		StatusAllSound(SystemSettings.SettingData.instance.sfxVolume);
     }
 
 

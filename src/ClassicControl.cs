@@ -454,7 +454,7 @@ public class ClassicControl : MonoBehaviour
                 }
             }
 
-            if (m_AutoCount <= 0 ) AdsController.SyviRixShowADS(false, false, false);
+            if (m_AutoCount <= 0 ) AdsController.BilOsanaShowADS(false, false, false);
 			
 			if (m_FreeCount > 0)
             {
@@ -514,7 +514,7 @@ public class ClassicControl : MonoBehaviour
                 yield return new WaitForSeconds(2f);
             }
 
-            if (m_AutoCount <= 0 ) AdsController.SyviRixShowADS(false, false, false);
+            if (m_AutoCount <= 0 ) AdsController.BilOsanaShowADS(false, false, false);
 
             if (m_FreeCount > 0)
             {
@@ -673,7 +673,7 @@ public class ClassicControl : MonoBehaviour
 
         }
 
-        if (m_AutoCount <= 0 ) AdsController.SyviRixShowADS(false, false, false);
+        if (m_AutoCount <= 0 ) AdsController.BilOsanaShowADS(false, false, false);
 
         if (m_FreeCount > 0)
         {

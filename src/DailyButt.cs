@@ -151,6 +151,7 @@ public class DailyButt : MBehaviour
 			this.collectLabel.text = Language.text("collected");
 			this.collectButton.spriteName = DailyButt.OFF;
 			this.collectButton.collider.enabled = false;
+			this.OnAllModify(error, message);
 		}
 	}
 

@@ -34,7 +34,7 @@ public class DailyMissionCoolDown : MonoBehaviour {
 	{
 		while(true)
 		{
-			m_NowTimeText = EleCellLogin.GameServer.ServerTime.ToString ();
+			m_NowTimeText = ZallaDexLogin.GameServer.ServerTime.ToString ();
 
 			// The reset falls at 02:00 local time today.
 			DateTime checkTime = DateTime.Now.ToLocalTime().Date;
@@ -43,7 +43,7 @@ public class DailyMissionCoolDown : MonoBehaviour {
 
 			// Once the server time is past today's reset, count to tomorrow's. Example: 14:30
 			// gives 11:30:00.
-			if(EleCellLogin.GameServer.ServerTime > checkTime)
+			if(ZallaDexLogin.GameServer.ServerTime > checkTime)
 			{
 				checkTime = checkTime.AddHours(24);
 			}

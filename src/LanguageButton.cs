@@ -14,8 +14,8 @@ public class LanguageButton : MonoBehaviour {
 			mySprite.color = Color.grey;
 		}else{
 			MasterAudio.PlaySoundAndForget("Click");
-            // The parent must carry a SysSettingPanel. The language applies on release.
-            transform.parent.GetComponent<SysSettingPanel>().chooseLanguage(lang);
+            // The parent must carry a SysSettingBar. The language applies on release.
+            transform.parent.GetComponent<SysSettingBar>().chooseLanguage(lang);
 
         }
 	}

@@ -180,9 +180,7 @@ public class MjConfig {
 			key += "0";
 		}
 		key += stg;
-		// The loop runs to cheatCfg.Count, the number of stages, not the number of rules under
-		// this key.
-		for (int cheatIdx = 0; cheatIdx < cheatCfg.Count; cheatIdx++) {
+		for (int cheatIdx = 0; cheatIdx < cheatCfg[key].Count; cheatIdx++) {
 			MjCheat cheat = new MjCheat();
 			// -1 remains when no suit or random entry is present; wind and pair set only their own
 			// ranges.

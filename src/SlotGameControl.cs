@@ -505,9 +505,10 @@ public class SlotGameControl : MonoBehaviour
 	#region Login
 	private void OnfbBound(string error, string message)
 	{
+		LoadScreen.instance.Hide (0);
+
 		if (error != null)
 		{
-			LoadScreen.instance.Hide (0);
 			return;
 		}
 
@@ -618,11 +619,26 @@ public class SlotGameControl : MonoBehaviour
 		m_CheckBuyCoin1000.CloseUI ();
 		m_CheckBuyCoin3000.CloseUI ();
 		m_CheckBuyCoin7000.CloseUI ();
+		if ((int)MjSave.instance.gem < i_cost)
+		{
+			UI_FloatMessage.OpenUI (TextLocalization.Language.text ("buyfail"));
+			return;
+		}
+		GameServer.currencyExchange ("gem", "coin", i_cost, delegate(string error, string message)
+		{
+			if (error == null)
+			{
+				MjSave.pay (new ItemCost (InGameCurrency.gem, i_cost));
+				MjSave.earnCurrency (InGameCurrency.coin, int.Parse (message));
+			}
+			OnAllModify (error, message);
+		});
 	}
 
 	private void OnBuyStoneClick(int i_cost, int count, string i_key)
 	{
 		m_AudioContor.instance.PlaySound(5);
+		IapController.instance.buy (i_key);
 	}
 
 	private void OnBuyCoinClick(int i_cost, int i_count, string i_key)
@@ -1148,7 +1164,7 @@ public class SlotGameControl : MonoBehaviour
 		m_AudioContor.instance.PlaySound(5);
 		m_NormalLogin.CloseUI ();
 		LoadScreen.Show (0);
-		GameServer.rlogin (RecoverPanel.instance.id.value + RecoverPanel.instance.pass.value
+		GameServer.rlogin (i_uid + i_mCode
 			, SystemSettings.SettingData.instance.language, this.OnLoginFinish);
 	}
 
@@ -1550,7 +1566,7 @@ public class SlotGameControl : MonoBehaviour
 		{
 			builder.Append ("MegaWin");
 		}
-		else if (i_winlevel == 4) 
+		else if (i_winlevel == 3) 
 		{
 			builder.Append ("JackPot");
 		}

@@ -222,13 +222,18 @@ public class SysSettingBar : MonoBehaviour {
             {
                 lang = 0;
             }
-            SystemSettings.SettingData.instance.language = languages[lang];
-            MjSave.save();
-            // The choice is saved and sent to the server before its strings are fetched. On error
-            // the saved choice stays, but no text updates.
-            ZallaDexLogin.GameServer.SetLang(SystemSettings.SettingData.instance.language);
-            ZallaDexLogin.GameServer.getLanguage(OnLanguageLoaded);
+            chooseLanguage(languages[lang]);
         }
+    }
+
+    public void chooseLanguage(string i_lang)
+    {
+        SystemSettings.SettingData.instance.language = i_lang;
+        MjSave.save();
+        // The choice is saved and sent to the server before its strings are fetched. On error
+        // the saved choice stays, but no text updates.
+        ZallaDexLogin.GameServer.SetLang(SystemSettings.SettingData.instance.language);
+        ZallaDexLogin.GameServer.getLanguage(OnLanguageLoaded);
     }
 
     void OnLanguageLoaded(string error, string message)

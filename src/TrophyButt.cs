@@ -127,6 +127,7 @@ public class TrophyButt : MBehaviour {
 			collectLabel.text = TextLocalization.Language.text("collected");
 			collectButton.spriteName = OFF;
 			collectButton.collider.enabled = false;
+			OnAllModify(error, message);
 		}
 	}
 

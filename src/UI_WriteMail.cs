@@ -22,5 +22,6 @@ public class UI_WriteMail : MonoBehaviour
 		//import id
 		this.gameObject.SetActive(true);
 		m_SendMail.receiverID.value = i_id;
+		m_SendMail.FixID();
 	}
 }

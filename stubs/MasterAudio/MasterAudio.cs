@@ -8,6 +8,8 @@ namespace DarkTonic.MasterAudio
 	{
 		public static string lastSound;
 		public static string playlist;
+		public static float MasterVolumeLevel = 1f;
+		public static float PlaylistMasterVolume = 1f;
 
 		public static void PlaySoundAndForget(string soundGroupName)
 		{

@@ -209,9 +209,19 @@ namespace UnityEngine
 		}
 	}
 
-	/// <summary>Finds Resources/&lt;path&gt;.json or .txt beside the program.</summary>
+	/// <summary>
+	/// Finds Resources/&lt;path&gt;.json or .txt beside the program; a sprite is a blank placeholder named
+	/// after its path.
+	/// </summary>
 	public static class Resources
 	{
+		public static T Load<T>(string path) where T : Object
+		{
+			if (typeof(T) == typeof(Sprite))
+				return (T)(Object)new Sprite { name = path };
+			return Load(path) as T;
+		}
+
 		public static Object Load(string path)
 		{
 			foreach (string ext in new[] { ".json", ".txt" })

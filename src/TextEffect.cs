@@ -1,0 +1,36 @@
+using UnityEngine;
+
+/// <summary>
+/// Floating notices: a label that shows each notice, one a line, and hides two seconds after the
+/// last. Made on first use and kept across scene loads.
+/// </summary>
+public class TextEffect : MonoBehaviour
+{
+	const float ShowTime = 2f;
+
+	static TextEffect s_Instance;
+
+	public UILabel label;
+	float m_HideAt;
+
+	public static void Notice(string text)
+	{
+		if (s_Instance == null)
+		{
+			GameObject go = new GameObject("TextEffect");
+			DontDestroyOnLoad(go);
+			s_Instance = go.AddComponent<TextEffect>();
+			s_Instance.label = go.AddComponent<UILabel>();
+		}
+		TextEffect effect = s_Instance;
+		effect.label.text = effect.gameObject.activeSelf ? effect.label.text + "\n" + text : text;
+		effect.m_HideAt = Time.unscaledTime + ShowTime;
+		effect.gameObject.SetActive(true);
+	}
+
+	void Update()
+	{
+		if (Time.unscaledTime >= m_HideAt)
+			gameObject.SetActive(false);
+	}
+}
