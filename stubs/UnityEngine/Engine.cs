@@ -110,11 +110,17 @@ namespace UnityEngine
 						DestroyTree(go);
 				}
 			}
+			Build(s_Scenes[name]);
+		}
+
+		/// <summary>Runs a builder as a scene load does: its objects wake only once all are made.</summary>
+		public static void Build(Action build)
+		{
 			var before = new HashSet<GameObject>(s_Roots);
 			s_Loading++;
 			try
 			{
-				s_Scenes[name]();
+				build();
 			}
 			finally
 			{
