@@ -68,6 +68,7 @@ public class Player
 			foreach (string type in open)
 				b.Root(FindType(type));
 		});
+		Engine.Flush();
 	}
 
 	static Type FindType(string name)
@@ -103,7 +104,9 @@ public class Player
 				Tap(Find(words[1]), true);
 				break;
 			case "type":
-				Find(words[1]).GetComponent<UIInput>().value = Rest(line, 2);
+				UIInput input = Find(words[1]).GetComponent<UIInput>();
+				input.value = Rest(line, 2);
+				EventDelegate.Execute(input.onChange);
 				break;
 			case "call":
 				Call(Find(words[1]), words[2], words.Skip(3).ToArray());
@@ -230,37 +233,54 @@ public class Player
 		Console.WriteLine("Error: no method " + method + " on " + go.name);
 	}
 
-	/// <summary>Sets a serialized field as the inspector does: "Component.field" or a path such as "a.b[0].c".</summary>
+	/// <summary>
+	/// Sets a serialized field as the inspector does: "Component.field" or a path such as
+	/// "a.b[0].c"; a Transform's position, rotation and scale too.
+	/// </summary>
 	static void Set(GameObject go, string fieldPath, string value)
 	{
 		string[] parts = fieldPath.Split('.');
 		Component[] components = go.GetComponents<Component>();
-		object target = components.FirstOrDefault(c => c.GetType().Name == parts[0]);
-		int start = target == null ? 0 : 1;
-		if (target == null)
-			target = components.First(c => c.GetType().GetField(Name(parts[0])) != null);
-		for (int i = start; i < parts.Length; i++)
+		Component target = components.FirstOrDefault(c => c.GetType().Name == parts[0]);
+		if (target != null)
+			parts = parts.Skip(1).ToArray();
+		else
+			target = components.First(c => Member(c.GetType(), Name(parts[0])) != null);
+		SetPath(target, parts, 0, value);
+	}
+
+	/// <summary>Sets the rest of the path in the object and gives the object back, so structs are written back.</summary>
+	static object SetPath(object target, string[] parts, int i, string value)
+	{
+		MemberInfo m = Member(target.GetType(), Name(parts[i]));
+		var f = m as FieldInfo;
+		var p = m as PropertyInfo;
+		Type type = f != null ? f.FieldType : p.PropertyType;
+		object current = f != null ? f.GetValue(target) : p.GetValue(target);
+		int index = Index(parts[i]);
+		bool last = i == parts.Length - 1;
+		object next;
+		if (index >= 0)
 		{
-			FieldInfo f = target.GetType().GetField(Name(parts[i]), BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
-			int index = Index(parts[i]);
-			bool last = i == parts.Length - 1;
-			if (index < 0 && last)
-			{
-				f.SetValue(target, Convert(value, f.FieldType));
-			}
-			else if (index < 0)
-			{
-				target = f.GetValue(target);
-			}
-			else
-			{
-				var array = (Array)f.GetValue(target);
-				if (last)
-					array.SetValue(Convert(value, f.FieldType.GetElementType()), index);
-				else
-					target = array.GetValue(index);
-			}
+			var array = (Array)current;
+			array.SetValue(last ? Convert(value, type.GetElementType()) : SetPath(array.GetValue(index), parts, i + 1, value), index);
+			next = array;
 		}
+		else
+		{
+			next = last ? Convert(value, type) : SetPath(current, parts, i + 1, value);
+		}
+		if (f != null)
+			f.SetValue(target, next);
+		else
+			p.SetValue(target, next);
+		return target;
+	}
+
+	static MemberInfo Member(Type type, string name)
+	{
+		const BindingFlags flags = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
+		return (MemberInfo)type.GetField(name, flags) ?? type.GetProperty(name, flags);
 	}
 
 	static string Name(string part)
@@ -299,6 +319,9 @@ public class Player
 			return Find(text);
 		if (typeof(Component).IsAssignableFrom(type))
 			return Find(text).GetComponent(type);
+		MethodInfo fromInt = type.GetMethods(BindingFlags.Public | BindingFlags.Static).FirstOrDefault(m => m.Name == "op_Explicit" && m.GetParameters()[0].ParameterType == typeof(int));
+		if (fromInt != null)
+			return fromInt.Invoke(null, new object[] { int.Parse(text) });
 		return System.Convert.ChangeType(text, type, CultureInfo.InvariantCulture);
 	}
 
@@ -310,7 +333,8 @@ public class Player
 		if (path != null)
 		{
 			GameObject go = Find(path);
-			Console.WriteLine(path + " at " + go.transform.position + " facing " + go.transform.forward);
+			if (go.transform.position != Vector3.zero || go.transform.forward != Vector3.forward || go.transform.localScale != Vector3.one)
+				Console.WriteLine(path + " at " + go.transform.position + " facing " + go.transform.forward + " scale " + go.transform.localScale);
 			Tree(go, path);
 		}
 		else
@@ -346,6 +370,16 @@ public class Player
 		UISprite sprite = go.GetComponent<UISprite>();
 		if (sprite != null && sprite.spriteName.Length > 0)
 			sb.Append(" sprite=").Append(sprite.spriteName);
+		if (sprite != null && sprite.atlas != null)
+			sb.Append(" atlas=").Append(sprite.atlas.name);
+		SpriteRenderer renderer = go.GetComponent<SpriteRenderer>();
+		if (renderer != null && renderer.sprite != null)
+			sb.Append(" sprite=").Append(renderer.sprite.name);
+		if (renderer != null && renderer.color != Color.white)
+			sb.Append(" color=").Append(renderer.color);
+		Camera camera = go.GetComponent<Camera>();
+		if (camera != null)
+			sb.Append(" rect=(").Append(string.Join(", ", new[] { camera.rect.x, camera.rect.y, camera.rect.width, camera.rect.height }.Select(v => v.ToString("0.###", CultureInfo.InvariantCulture)))).Append(") size=").Append(camera.orthographicSize.ToString("0.###", CultureInfo.InvariantCulture)).Append(camera.enabled ? string.Empty : " [off]");
 		UIInput input = go.GetComponent<UIInput>();
 		if (input != null)
 			sb.Append(" input=\"").Append(input.value).Append('"');
@@ -361,6 +395,11 @@ public class Player
 		AudioSource audio = go.GetComponent<AudioSource>();
 		if (audio != null && audio.isPlaying)
 			sb.Append(" playing");
+		UIWidget widget = go.GetComponent<UIWidget>();
+		if (widget != null && widget.color != Color.white)
+			sb.Append(widget.color == Color.grey ? " grey" : " color=" + widget.color);
+		if (widget != null && !widget.enabled)
+			sb.Append(" [hidden]");
 		Collider collider = go.GetComponent<Collider>();
 		if (collider != null && !collider.enabled)
 			sb.Append(" [no tap]");

@@ -7,7 +7,8 @@ using Object = UnityEngine.Object;
 /// <summary>
 /// Builds objects as a Unity scene holds them: every serialized field of a component is filled with
 /// a child object named after the field (array elements "field[i]"), breadth first, with the sizes,
-/// inspector values and shared references a scene gives. Art (textures, sprites) is blank.
+/// inspector values and shared references a scene gives; fields hidden from the inspector stay
+/// empty. Art (textures, sprites) is blank.
 /// </summary>
 public class SceneBuilder
 {
@@ -94,7 +95,7 @@ public class SceneBuilder
 		Type type = c.GetType();
 		foreach (FieldInfo f in Object.SerializedFields(type))
 		{
-			if (Has(Skip, type, f))
+			if (Has(Skip, type, f) || f.IsDefined(typeof(HideInInspector), false))
 				continue;
 			object value;
 			if (Find(Values, type, f, out value))

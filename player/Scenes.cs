@@ -49,6 +49,15 @@ public static class Scenes
 			((UI_ClassicMain)c).m_AutoButton.AddComponent<UISprite>();
 			((UI_ClassicMain)c).m_SpinButton.AddComponent<UISprite>();
 		};
+		b.Skip.UnionWith(new[] { "TrophyPanel.panelTrans", "DailyPanel.panelTrans" });
+		b.Tweaks[typeof(TrophyPanel)] = c => ((TrophyPanel)c).panelTrans = ((TrophyPanel)c).myPanel.transform;
+		b.Tweaks[typeof(DailyPanel)] = c => ((DailyPanel)c).panelTrans = ((DailyPanel)c).myPanel.transform;
+		b.Tweaks[typeof(CheckinButt)] = c => ((CheckinButt)c).tick.enabled = false;
+		b.Tweaks[typeof(SendMail)] = c =>
+		{
+			((SendMail)c).receiverID.onChange.Add(new EventDelegate((SendMail)c, "FixID"));
+			((SendMail)c).coin.onChange.Add(new EventDelegate((SendMail)c, "FixCoin"));
+		};
 		b.Tweaks[typeof(P5UI_220_Rank)] = c => b.Add(((P5UI_220_Rank)c).m_CompareTitle.gameObject, typeof(TextLocalization.LocalizedLabel));
 		return b;
 	}
@@ -164,8 +173,39 @@ public static class Scenes
 		Rows(sgc.m_FriendMenu.m_RequireLoopScroll, sgc.m_FriendMenu.m_RequireItem);
 		Rows(sgc.m_FriendMenu.m_ResponseLoopScroll, sgc.m_FriendMenu.m_ResponseItem);
 		Rows(sgc.m_LadderMenu.m_LoopScroll, sgc.m_LadderMenu.m_Item);
+		FriendPages(sgc.m_FriendMenu);
 		Tabs(sgc.m_FriendMenu);
 		Tabs(sgc.m_LadderMenu);
+	}
+
+	/// <summary>Each friend tab shows its page: friends, search, sent requests, own profile.</summary>
+	static void FriendPages(UI_FriendMenu menu)
+	{
+		var pages = new Transform[menu.m_TabButton.Length];
+		for (int i = 0; i < pages.Length; i++)
+		{
+			pages[i] = menu.m_TabButton[i].m_Active[0].transform;
+			pages[i].name = "Tab" + i + "Page";
+			pages[i].SetParent(menu.transform, false);
+		}
+		Move(pages[0], menu.m_ExistFriendPage, menu.m_NoFriendPage, menu.m_JumpToSeachButton, menu.m_ResponseFriendPage, menu.m_NoResponsePage);
+		Move(menu.m_ExistFriendPage.transform, menu.m_ExistLoopScroll.gameObject);
+		Move(menu.m_ExistFriendPage.transform, Array.ConvertAll(menu.m_ExistItem, item => item.gameObject));
+		Move(menu.m_ResponseFriendPage.transform, menu.m_ResponseLoopScroll.gameObject);
+		Move(menu.m_ResponseFriendPage.transform, Array.ConvertAll(menu.m_ResponseItem, item => item.gameObject));
+		menu.m_ResponseFriendPage.SetActive(false);
+		Move(pages[1], menu.m_SeachInput.gameObject, menu.m_NormalSeachButton, menu.m_ExSeachButton, menu.m_SearchLoopScroll.gameObject);
+		Move(pages[1], Array.ConvertAll(menu.m_SearchItem, item => item.gameObject));
+		Move(pages[2], menu.m_RequireFriendPage, menu.m_NoRequirePage);
+		Move(menu.m_RequireFriendPage.transform, menu.m_RequireLoopScroll.gameObject);
+		Move(menu.m_RequireFriendPage.transform, Array.ConvertAll(menu.m_RequireItem, item => item.gameObject));
+		Move(pages[3], menu.m_PlayerName.gameObject, menu.m_PlayerLevel.gameObject, menu.m_Playerhead.gameObject, menu.m_TotalEarn.gameObject, menu.m_MaxEarn.gameObject);
+	}
+
+	static void Move(Transform parent, params GameObject[] objects)
+	{
+		foreach (GameObject go in objects)
+			go.transform.SetParent(parent, false);
 	}
 
 	/// <summary>The shop's coin items give what the server's exchange gives for their gems.</summary>
@@ -208,12 +248,13 @@ public static class Scenes
 		b.Sizes["ButtonRadioSwitchPanel.pages"] = 2;
 		b.Sizes["LocalizedSpriteRender.sprites"] = 2;
 		b.Sizes["P5UI_DeskTab.m_ItemList"] = b.Sizes["P5UI_FlowerTab.m_ItemList"] = 1;
+		b.Sizes["AsyncSceneLoader.scenes"] = 1;
 		b.Values["RepeatSpriteBoundary.x"] = 1;
 		b.Values["RepeatSpriteBoundary.y"] = 1;
 		b.Values["ButtonRadioSwitchPanel.page"] = 1;
 		b.Values["AltalixDrawLine.m_Speed"] = 2000f;
-		b.Skip.UnionWith(new[] { "SubPanelButton.control", "ExistFriendPanel.panelTrans", "SearchFriendPanel.panelTrans", "InviteFriendPanel.panelTrans", "TrophyPanel.panelTrans", "DailyPanel.panelTrans", "WaypointAgent.currentWaypoint", "WaypointAgent.destinationWaypoint", "LeaderBoardBoardButton.neigbor", "LeaderBoardBoardButton.boardController" });
-		b.InactiveFields.UnionWith(new[] { "MjRoomList.showPlayer", "MjHUD.checkinPanel", "MjHUD.mailPanel", "ExistFriendPanel.sendMail" });
+		b.Skip.UnionWith(new[] { "SubPanelButton.control", "ExistFriendPanel.panelTrans", "SearchFriendPanel.panelTrans", "InviteFriendPanel.panelTrans", "WaypointAgent.currentWaypoint", "WaypointAgent.destinationWaypoint", "LeaderBoardBoardButton.neigbor", "LeaderBoardBoardButton.boardController", "DiceRoll.body" });
+		b.InactiveFields.UnionWith(new[] { "MjRoomList.showPlayer", "MjRoomList.template", "MjHUD.checkinPanel", "MjHUD.mailPanel", "ExistFriendPanel.sendMail" });
 		b.Tweaks[typeof(CheatControl)] = c =>
 		{
 			var cheat = (CheatControl)c;
@@ -223,9 +264,13 @@ public static class Scenes
 				cheat.switches[i].idx = i;
 			}
 		};
-		b.Tweaks[typeof(ExistFriendPanel)] = c => FriendRows(b, c, ((ExistFriendPanel)c).buttons, ((ExistFriendPanel)c).myPanel, t => ((ExistFriendPanel)c).panelTrans = t);
-		b.Tweaks[typeof(SearchFriendPanel)] = c => FriendRows(b, c, ((SearchFriendPanel)c).buttons, ((SearchFriendPanel)c).myPanel, t => ((SearchFriendPanel)c).panelTrans = t);
-		b.Tweaks[typeof(InviteFriendPanel)] = c => FriendRows(b, c, ((InviteFriendPanel)c).buttons, ((InviteFriendPanel)c).myPanel, t => ((InviteFriendPanel)c).panelTrans = t);
+		b.Tweaks[typeof(ExistFriendPanel)] = c =>
+		{
+			FriendRows(b, c, ((ExistFriendPanel)c).buttons, ((ExistFriendPanel)c).myPanel, ((ExistFriendPanel)c).m_DataScrollView, t => ((ExistFriendPanel)c).panelTrans = t);
+			b.Add(((ExistFriendPanel)c).sendMail, typeof(SendMail));
+		};
+		b.Tweaks[typeof(SearchFriendPanel)] = c => FriendRows(b, c, ((SearchFriendPanel)c).buttons, ((SearchFriendPanel)c).myPanel, ((SearchFriendPanel)c).m_DataScrollView, t => ((SearchFriendPanel)c).panelTrans = t);
+		b.Tweaks[typeof(InviteFriendPanel)] = c => FriendRows(b, c, ((InviteFriendPanel)c).buttons, ((InviteFriendPanel)c).myPanel, ((InviteFriendPanel)c).m_DataScrollView, t => ((InviteFriendPanel)c).panelTrans = t);
 		b.Tweaks[typeof(FriendButt)] = c =>
 		{
 			var row = (FriendButt)c;
@@ -235,8 +280,6 @@ public static class Scenes
 			Button(row.m_refuseButton, row, "OnRefuseButtonClick");
 			Button(row.m_cancelButton, row, "OnCancelButtonClick");
 		};
-		b.Tweaks[typeof(TrophyPanel)] = c => ((TrophyPanel)c).panelTrans = ((TrophyPanel)c).myPanel.transform;
-		b.Tweaks[typeof(DailyPanel)] = c => ((DailyPanel)c).panelTrans = ((DailyPanel)c).myPanel.transform;
 		b.Tweaks[typeof(MjHUD)] = c => b.Add(((MjHUD)c).checkinPanel, typeof(CheckinTab));
 		b.Tweaks[typeof(SysSettingBar)] = c =>
 		{
@@ -263,6 +306,7 @@ public static class Scenes
 			button.neigbor[0].neigbor = new[] { button, button.neigbor[1] };
 			button.neigbor[1].neigbor = new[] { button, button.neigbor[0] };
 		};
+		b.Tweaks[typeof(DiceRoll)] = c => ((DiceRoll)c).body = c.gameObject.AddComponent<Rigidbody>();
 		b.Tweaks[typeof(WaypointAgent)] = c =>
 		{
 			// A small graph A - B - C - D, with a branch B - E, placed as the scene holds it.
@@ -283,12 +327,22 @@ public static class Scenes
 		return b;
 	}
 
-	static void FriendRows(SceneBuilder b, Component panel, FriendButt[] rows, UIPanel scroll, Action<Transform> setPanelTrans)
+	/// <summary>
+	/// A friend panel's rows scroll in its data view; the panel sits in the friend tab, which gives
+	/// the rows their default portrait.
+	/// </summary>
+	static void FriendRows(SceneBuilder b, Component panel, FriendButt[] rows, UIPanel scroll, GameObject dataView, Action<Transform> setPanelTrans)
 	{
 		setPanelTrans(scroll.transform);
+		scroll.transform.SetParent(dataView.transform, false);
 		foreach (FriendButt row in rows)
+		{
 			row.m_ManagerPanel = panel.gameObject;
-		b.Add(panel.gameObject, typeof(MjFriend));
+			row.transform.SetParent(scroll.transform, false);
+		}
+		var tab = new GameObject("MjFriend");
+		b.Add(tab, typeof(MjFriend));
+		panel.transform.SetParent(tab.transform, false);
 	}
 
 	static void Button(GameObject go, MonoBehaviour target, string method)

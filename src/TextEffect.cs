@@ -23,7 +23,8 @@ public class TextEffect : MonoBehaviour
 			s_Instance.label = go.AddComponent<UILabel>();
 		}
 		TextEffect effect = s_Instance;
-		effect.label.text = effect.gameObject.activeSelf ? effect.label.text + "\n" + text : text;
+		string shown = effect.gameObject.activeSelf ? effect.label.text : string.Empty;
+		effect.label.text = shown.Length > 0 ? shown + "\n" + text : text;
 		effect.m_HideAt = Time.unscaledTime + ShowTime;
 		effect.gameObject.SetActive(true);
 	}

@@ -49,7 +49,8 @@ public class UICenterOnChild : MonoBehaviour
 	public delegate void OnCenterCallback(GameObject centeredObject);
 
 	public OnCenterCallback onCenter;
-	public GameObject centeredObject;
+
+	public GameObject centeredObject { get; private set; }
 
 	public void CenterOn(Transform target)
 	{

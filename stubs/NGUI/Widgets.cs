@@ -58,9 +58,11 @@ public class UILabel : UIWidget
 	public string text = string.Empty;
 }
 
+/// <summary>What the player types; onChange runs after each change (see the player's type command).</summary>
 public class UIInput : MonoBehaviour
 {
 	public string value = string.Empty;
+	public System.Collections.Generic.List<EventDelegate> onChange = new System.Collections.Generic.List<EventDelegate>();
 }
 
 public class UIProgressBar : MonoBehaviour

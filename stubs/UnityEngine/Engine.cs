@@ -85,7 +85,7 @@ namespace UnityEngine
 
 		internal static bool HasScene(string name)
 		{
-			return s_Scenes.ContainsKey(name);
+			return name != null && s_Scenes.ContainsKey(name);
 		}
 
 		/// <summary>Loads a scene at once: the old scene's objects go unless kept, then the new one is built and woken.</summary>

@@ -404,7 +404,7 @@ namespace ZallaDexLogin
 			Trophy = Enumerable.Range(0, s_Data["trophies"].Count).Select(i => MakeTrophy<Trophy>(s_Data["trophies"][i])).ToArray();
 			Daily = Enumerable.Range(0, s_Data["daily"].Count).Select(i => MakeTrophy<DailyMission>(s_Data["daily"][i])).ToArray();
 			s_Mission = 0;
-			LastMission = new Mission();
+			missionQuery(0, EmptyCallback);
 			JSONNode bank = s_Data["bank"];
 			BuildList = new Building[]
 			{
@@ -917,7 +917,7 @@ namespace ZalladexConnection
 
 		public void ListRoom(Action<JSONClass> cb)
 		{
-			cb((JSONClass)JSONNode.Parse("{\"rooms\":" + ZallaDexLogin.GameServer.Data("rooms") + "}"));
+			cb((JSONClass)JSONNode.Parse("{\"rooms\":" + ZallaDexLogin.GameServer.Data("rooms").ToString() + "}"));
 		}
 
 		public void CheckForUnfinishedRoom(Action<JSONClass> cb)
