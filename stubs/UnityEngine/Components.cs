@@ -1,6 +1,7 @@
 // Stand-in for the Unity engine's built-in components and assets: they hold their values and do
 // simple math. Textures and sprites are blank placeholders.
 using System;
+using System.Collections.Generic;
 
 namespace UnityEngine
 {
@@ -200,24 +201,32 @@ namespace UnityEngine
 	/// </summary>
 	public class Rigidbody : Component
 	{
-		bool m_Rolling;
+		static readonly List<Rigidbody> s_Rolling = new List<Rigidbody>();
 		float m_SettleAt;
 
 		public void AddTorque(Vector3 torque, ForceMode mode)
 		{
-			m_Rolling = true;
 			m_SettleAt = Time.time + 1f;
 			transform.rotation = Quaternion.AngleAxis(torque.magnitude * 7f, torque);
+			if (!s_Rolling.Contains(this))
+				s_Rolling.Add(this);
 		}
 
 		public bool IsSleeping()
 		{
-			if (m_Rolling && Time.time >= m_SettleAt)
+			return !s_Rolling.Contains(this);
+		}
+
+		/// <summary>A physics step: bodies whose time is up come to rest.</summary>
+		internal static void Simulate()
+		{
+			foreach (Rigidbody body in s_Rolling.ToArray())
 			{
-				m_Rolling = false;
-				transform.rotation = Quaternion.Euler(90 * Random.Range(0, 4), 90 * Random.Range(0, 4), 90 * Random.Range(0, 4));
+				if (!body.m_Destroyed && Time.time < body.m_SettleAt)
+					continue;
+				s_Rolling.Remove(body);
+				body.transform.rotation = Quaternion.Euler(90 * Random.Range(0, 4), 90 * Random.Range(0, 4), 90 * Random.Range(0, 4));
 			}
-			return !m_Rolling;
 		}
 	}
 

@@ -384,6 +384,7 @@ namespace UnityEngine
 			RunStarts();
 			while (Time.NextFixedStep())
 			{
+				Rigidbody.Simulate();
 				foreach (MonoBehaviour mb in ActiveBehaviours(true))
 				{
 					if (mb.m_Started && mb.isActiveAndEnabled)
