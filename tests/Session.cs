@@ -39,7 +39,8 @@ public sealed class Session
 
 	public string Output { get; private set; }
 
-	string Capture(Action action)
+	/// <summary>Runs the action and gives what it printed.</summary>
+	public string Capture(Action action)
 	{
 		TextWriter console = Console.Out;
 		var writer = new StringWriter();
