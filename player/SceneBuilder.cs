@@ -7,8 +7,9 @@ using Object = UnityEngine.Object;
 /// <summary>
 /// Builds objects as a Unity scene holds them: every serialized field of a component is filled with
 /// a child object named after the field (array elements "field[i]"), breadth first, with the sizes,
-/// inspector values and shared references a scene gives; fields hidden from the inspector stay
-/// empty. Art (textures, sprites) is blank.
+/// inspector values and shared references a scene gives; a field of the component's own type
+/// points at the component, and fields hidden from the inspector stay empty. Art (textures,
+/// sprites) is blank.
 /// </summary>
 public class SceneBuilder
 {
@@ -108,7 +109,7 @@ public class SceneBuilder
 			if (typeof(Object).IsAssignableFrom(ft))
 			{
 				if ((Object)current == null)
-					f.SetValue(c, Make(ft, f.Name, c.transform, Has(InactiveFields, type, f)));
+					f.SetValue(c, ft.IsInstanceOfType(c) ? c : Make(ft, f.Name, c.transform, Has(InactiveFields, type, f)));
 			}
 			else if (ft.IsArray)
 			{

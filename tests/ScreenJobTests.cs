@@ -80,6 +80,7 @@ public class ScreenJobTests
 		Assert.Equal("5", Label("P5UI_220_Rank/m_RankValue"));
 		Assert.Equal("50,000", Label("P5UI_220_Rank/m_CompareValue"));
 		Assert.Equal("990K", Label("P5UI_220_Rank/m_ItemList[0]/m_CompareValue"));
+		Assert.Equal(new[] { "TLE00000", "TLE00012" }, new[] { 0, 1 }.Select(i => Get<UISprite>("P5UI_220_Rank/m_ItemList[" + i + "]/m_Title").spriteName));
 		s.Run("call P5UI_220_Rank SetPanel 1");
 		Assert.Equal(new[] { "Cindy", "Amber", "Guest" }, Enumerable.Range(0, 3).Select(i => Label("P5UI_220_Rank/m_ItemList[" + i + "]/m_PlayerName")));
 		Assert.False(Shown("P5UI_220_Rank/m_ItemList[3]"));

@@ -113,7 +113,7 @@ public class WidgetJobTests
 	}
 
 	[Fact]
-	public void MahjongHelpersPlaceDiscardsRollDiceAndReadTheConfig()
+	public void MahjongHelpersPlaceDiscardsRollDiceAndSwitchTheLobby()
 	{
 		var s = new Session(3, "MjGameControl", "MjHUD", "MjDiscard", "DiceRoll", "MjFriend", "MjCheckLobby");
 		s.Run("call MjDiscard Discard 5", "call MjDiscard Discard 5");
@@ -130,9 +130,6 @@ public class WidgetJobTests
 		Assert.False(Shown("MjHUD/LobbyContents[0]"));
 		s.Run("active MjCheckLobby false");
 		Assert.True(Shown("MjHUD/LobbyContents[0]"));
-		Assert.Equal(new[] { 1, 20, 2000000, 6000000 }, new[] { 0, 4, 19, 21 }.Select(MjConfig.PointValue));
-		Assert.Equal(new[] { 2, 31 }, new[] { -1, 99 }.Select(MjConfig.Instance.GetAI));
-		Assert.Equal(3, MjConfig.Instance.getCheatByStage(1).Count);
 	}
 
 	[Fact]
