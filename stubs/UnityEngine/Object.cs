@@ -125,7 +125,7 @@ namespace UnityEngine
 			{
 				foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
 				{
-					if (f.IsInitOnly || (f.Attributes & FieldAttributes.NotSerialized) != 0 || !(f.IsPublic || f.IsDefined(typeof(SerializeField), true)))
+					if (f.IsInitOnly || f.IsDefined(typeof(NonSerializedAttribute), false) || !(f.IsPublic || f.IsDefined(typeof(SerializeField), true)))
 						continue;
 					if (f.IsDefined(typeof(System.Runtime.CompilerServices.CompilerGeneratedAttribute), false))
 						continue;
@@ -147,7 +147,7 @@ namespace UnityEngine
 				return true;
 			if (typeof(Delegate).IsAssignableFrom(t) || t.IsInterface || t.IsAbstract)
 				return false;
-			return (t.Attributes & TypeAttributes.Serializable) != 0 && t.Namespace != "System" && !(t.Namespace ?? string.Empty).StartsWith("System.");
+			return t.IsDefined(typeof(SerializableAttribute), false) && t.Namespace != "System" && !(t.Namespace ?? string.Empty).StartsWith("System.");
 		}
 
 		static object CopyValue(object value, Dictionary<Object, Object> map)
@@ -180,7 +180,7 @@ namespace UnityEngine
 				object dst = Activator.CreateInstance(t, true);
 				foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
 				{
-					if ((f.Attributes & FieldAttributes.NotSerialized) == 0 && !typeof(Delegate).IsAssignableFrom(f.FieldType))
+					if (!f.IsDefined(typeof(NonSerializedAttribute), false) && !typeof(Delegate).IsAssignableFrom(f.FieldType))
 						f.SetValue(dst, CopyValue(f.GetValue(value), map));
 				}
 				return dst;
