@@ -1,36 +1,13 @@
 using UnityEngine;
 
-/// <summary>One tile back in the tile-back carousel: the tile's base with the back's pattern on it.</summary>
-public class FlowerItem : MonoBehaviour
+/// <summary>One tile back in the tile-back carousel: the back's pattern on the tile's base.</summary>
+public class FlowerItem : DeskItem
 {
 	public UISprite m_Base;
-	public UISprite m_Icon;
-	public UILabel m_Name;
-	public GameObject m_Select;
-
-	string m_Key;
 
 	public void Setup(string i_base, string i_key, bool i_select)
 	{
-		m_Key = i_key;
 		m_Base.spriteName = i_base;
-		m_Icon.spriteName = i_key;
-		SetSelect(i_select);
-	}
-
-	/// <summary>Shows the item's name in the current language.</summary>
-	public void Init()
-	{
-		m_Name.text = TextLocalization.Language.text(m_Key);
-	}
-
-	public void SetSelect(bool i_select)
-	{
-		m_Select.SetActive(i_select);
-	}
-
-	public string GetKeyText()
-	{
-		return m_Key;
+		Setup(i_key, i_select);
 	}
 }
