@@ -217,11 +217,6 @@ namespace SimpleJSON
 			m_List.Add(item);
 		}
 
-		public void Remove(JSONNode item)
-		{
-			m_List.Remove(item);
-		}
-
 		internal override void Write(StringBuilder sb)
 		{
 			sb.Append('[');
@@ -268,12 +263,6 @@ namespace SimpleJSON
 		public override IEnumerable<string> Keys
 		{
 			get { return m_Keys.ToArray(); }
-		}
-
-		public void Remove(string key)
-		{
-			m_Keys.Remove(key);
-			m_Dict.Remove(key);
 		}
 
 		internal override void Write(StringBuilder sb)

@@ -95,11 +95,6 @@ namespace UnityEngine
 			Console.WriteLine(message);
 		}
 
-		public static void LogWarning(object message)
-		{
-			Console.WriteLine("Warning: " + message);
-		}
-
 		public static void LogError(object message)
 		{
 			Console.WriteLine("Error: " + message);
@@ -188,10 +183,6 @@ namespace UnityEngine
 			return Values.TryGetValue(key, out v) ? Convert.ToString(v, CultureInfo.InvariantCulture) : defaultValue;
 		}
 
-		public static void Save()
-		{
-			Write();
-		}
 	}
 
 	public class TextAsset : Object

@@ -41,11 +41,6 @@ namespace UnityEngine
 		{
 			get { return m_GameObject.GetComponent<Collider>() ?? m_GameObject.AddComponent<Collider>(); }
 		}
-
-		public void SendMessage(string methodName)
-		{
-			m_GameObject.SendMessage(methodName);
-		}
 	}
 
 	public class Behaviour : Component
@@ -95,11 +90,6 @@ namespace UnityEngine
 		public void StopCoroutine(IEnumerator routine)
 		{
 			Engine.StopCoroutine(this, routine);
-		}
-
-		public void StopAllCoroutines()
-		{
-			Engine.StopCoroutines(this);
 		}
 
 		public void Invoke(string methodName, float time)

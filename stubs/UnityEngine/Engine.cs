@@ -609,7 +609,6 @@ namespace UnityEngine
 
 		public static float time { get; private set; }
 		public static float unscaledTime { get; private set; }
-		public static float realtimeSinceStartup { get { return unscaledTime; } }
 		public static float fixedDeltaTime { get { return 0.02f; } }
 		public static int frameCount { get; private set; }
 		public static float timeScale { get; set; } = 1f;

@@ -16,11 +16,7 @@ namespace UnityEngine
 		{
 		}
 
-		public GameObject(string name) : this(name, true)
-		{
-		}
-
-		internal GameObject(string name, bool live)
+		public GameObject(string name)
 		{
 			this.name = name;
 			m_Transform = new Transform();

@@ -65,6 +65,8 @@ namespace UnityEngine
 			{
 				if (pair.Key is Component && !(pair.Key is Transform))
 					CopyFields((Component)pair.Key, (Component)pair.Value, map);
+				if (pair.Key is Behaviour)
+					((Behaviour)pair.Value).enabled = ((Behaviour)pair.Key).enabled;
 			}
 			clone.name = source.name + "(Clone)";
 			clone.transform.position = source.transform.position;
@@ -81,7 +83,7 @@ namespace UnityEngine
 
 		static GameObject CloneTree(GameObject source, Dictionary<Object, Object> map)
 		{
-			var clone = new GameObject(source.name, false);
+			var clone = new GameObject(source.name);
 			clone.m_ActiveSelf = source.activeSelf;
 			map[source] = clone;
 			map[source.transform] = clone.transform;

@@ -9,9 +9,9 @@ namespace UnityEngine
 		internal readonly List<Transform> m_Children = new List<Transform>();
 		Transform m_Parent;
 
-		[SerializeField] Vector3 m_LocalPosition;
-		[SerializeField] Quaternion m_LocalRotation = Quaternion.identity;
-		[SerializeField] Vector3 m_LocalScale = Vector3.one;
+		Vector3 m_LocalPosition;
+		Quaternion m_LocalRotation = Quaternion.identity;
+		Vector3 m_LocalScale = Vector3.one;
 
 		public Vector3 localPosition
 		{
