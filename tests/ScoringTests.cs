@@ -90,6 +90,21 @@ public class ScoringTests
 	}
 
 	[Fact]
+	public void FreeSpinsHoldWildReelsAndStickyWilds()
+	{
+		WinningResult result = Score(Board(), 1, 1);
+		result.PlaySlot(20, 1, 0, true, 4, null);
+		Assert.All(new[] { 1, 3 }, reel => Assert.All(new[] { 0, 1, 2 }, row => Assert.Equal(Wild, result.GetStopFruit()[reel, row])));
+		result.PlaySlot(20, 1, 0, true, 9, null);
+		Assert.All(new[] { 0, 2, 4 }, reel => Assert.Equal(Wild, result.GetStopFruit()[reel, 1]));
+		result.m_SpFruitResul = new int[5, 3];
+		result.m_SpFruitResul[2, 1] = Wild;
+		result.PlaySlot(20, 1, 0, true, 0, null);
+		Assert.Equal(Wild, result.GetStopFruit()[2, 1]);
+		Assert.Equal(Wild, result.m_SpFruitResul[2, 1]);
+	}
+
+	[Fact]
 	public void ANewBestWinIsSetOnTheServer()
 	{
 		Score(Middle(0, 0, 0), 1, 2);

@@ -107,9 +107,9 @@ public class ScreenJobTests
 	}
 
 	[Fact]
-	public void FriendRowsAcceptDeleteAndOpenTheMailForm()
+	public void FriendPanelsAcceptDeleteSearchAddCancelAndOpenTheMailForm()
 	{
-		var s = new Session("ExistFriendPanel");
+		var s = new Session("ExistFriendPanel", "SearchFriendPanel", "InviteFriendPanel");
 		const string rows = "MjFriend/ExistFriendPanel/m_DataScrollView/myPanel";
 		Assert.Equal(new[] { "Amber", "12", "lastLogin30minutesAgo" }, new[] { "m_nickName", "m_level", "m_cooldown" }.Select(l => Label(rows + "/buttons[0]/" + l)));
 		Assert.True(Shown(rows + "/buttons[2]/m_acceptButton"));
@@ -119,6 +119,14 @@ public class ScreenJobTests
 		Assert.Equal("Cindy", Label(rows + "/buttons[0]/m_nickName"));
 		s.Run("call " + rows + "/buttons[0] OnMailButtonClick");
 		Assert.Equal("200.000.003", Get<UIInput>("MjFriend/ExistFriendPanel/sendMail/receiverID").value);
+		const string search = "MjFriend@1/SearchFriendPanel";
+		s.Run("type " + search + "/m_SearchInput hu", "call " + search + " OnSearchButtonClick");
+		Assert.Equal("Hugo", Label(search + "/m_DataScrollView/myPanel/buttons[0]/m_nickName"));
+		s.Run("click " + search + "/m_DataScrollView/myPanel/buttons[0]/m_inviteButton");
+		const string invites = "MjFriend@2/InviteFriendPanel";
+		s.Run("click " + invites + "/m_DataScrollView/myPanel/buttons[0]/m_cancelButton");
+		Assert.Equal(new[] { "Hugo|TLE00009" }, GameServer.InviteList.Select(f => f.nick));
+		Assert.Equal("Hugo", Label(invites + "/m_DataScrollView/myPanel/buttons[0]/m_nickName"));
 	}
 
 	[Fact]
