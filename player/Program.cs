@@ -217,8 +217,15 @@ public class Player
 				if (m.Name != method || ps.Length != args.Length)
 					continue;
 				object[] values = new object[ps.Length];
-				for (int i = 0; i < ps.Length; i++)
-					values[i] = Convert(args[i], ps[i].ParameterType);
+				try
+				{
+					for (int i = 0; i < ps.Length; i++)
+						values[i] = Convert(args[i], ps[i].ParameterType);
+				}
+				catch (FormatException)
+				{
+					continue;
+				}
 				try
 				{
 					m.Invoke(c, values);
