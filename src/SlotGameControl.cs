@@ -586,6 +586,7 @@ public class SlotGameControl : MonoBehaviour
 			m_AudioContor.instance.PlaySound(5);
 			m_MachineUnlock.CloseUI();
 			MjSave.pay(new ItemCost(InGameCurrency.gem, i_Stone));
+			GameServer.statsQuery (new StatsQuery (StatsAction.spend, "gem", i_Stone), OnGemModify);
 			MjSave.instance.UnlockMachine(i_Machine);
 			CheckMachineState();
 			UI_FloatMessage.OpenUI(TextLocalization.Language.text("unlockok"));
@@ -604,6 +605,7 @@ public class SlotGameControl : MonoBehaviour
 			m_AudioContor.instance.PlaySound(5);
 			m_RoomUnlock.CloseUI();
 			MjSave.pay(new ItemCost(InGameCurrency.gem, i_Stone));
+			GameServer.statsQuery (new StatsQuery (StatsAction.spend, "gem", i_Stone), OnGemModify);
 			MjSave.instance.UnlockRoom(i_machine, i_room);
 			m_GameRoom.m_Item [i_room].SetLockState (false);
 			UI_FloatMessage.OpenUI(TextLocalization.Language.text("unlockok"));

@@ -173,7 +173,7 @@ public class MenuJobTests
 		Assert.True(Shown(menu + "/m_MusicBan"));
 		Assert.Equal(0f, Get<AudioSource>(SGC + "/m_AudioContor/m_Music[0]").volume);
 		s.Run("click " + menu + "/m_LangButton");
-		Assert.Equal("zh-tw", SystemSettings.SettingData.instance.language);
+		Assert.Equal(("zh-tw", "已解鎖！"), (SystemSettings.SettingData.instance.language, TextLocalization.Language.text("unlockok")));
 		s.Run("click " + menu + "/m_LangButton");
 		Assert.Equal("en", SystemSettings.SettingData.instance.language);
 		Assert.Equal("Unlocked!", TextLocalization.Language.text("unlockok"));

@@ -162,24 +162,6 @@ public class RuleTests
 		Assert.Equal(new[] { "0:00:59", "1:02:05", "6:00:00" }, new[] { 59, 3725, 21600 }.Select(TextLocalization.Language.timer));
 	}
 
-	[Fact]
-	public void TheSettingsBarCyclesSpeedAndLanguage()
-	{
-		var s = new Session("SysSettingBar");
-		s.Run("wait 0.1");
-		var speeds = new List<string>();
-		var languages = new List<string>();
-		for (int i = 0; i < 3; i++)
-		{
-			s.Run("click SysSettingBar/m_SpeedButton", "click SysSettingBar/m_LanguageButton");
-			speeds.Add(Label("SysSettingBar/m_speedValue"));
-			languages.Add(SystemSettings.SettingData.instance.language);
-		}
-		Assert.Equal(new[] { "2", "3", "1" }, speeds);
-		Assert.Equal(new[] { "jp", "zh-tw", "en" }, languages);
-		Assert.Equal(1f, Time.timeScale);
-	}
-
 	// ---- the shared mahjong screens ----
 
 	[Fact]

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -17,15 +18,15 @@ public class ScreenJobTests
 	{
 		var s = new Session("MainHall", "MjHUD", "MjGameControl");
 		s.Run("wait 0.1");
-		Assert.Equal(new[] { "1", "3" }, new[] { Label("MainHall/m_ItemList[0]/m_TaiValue"), Label("MainHall/m_ItemList[0]/m_DeValue") });
-		Assert.Equal("0/2", Label("MainHall/m_ItemList[2]/m_Condition"));
-		Assert.Equal("250", Label("MainHall/m_ItemList[2]/m_needCoin"));
-		s.Run("click MainHall/m_ItemList[2]");
+		Assert.Equal(new[] { "2", "6" }, new[] { Label("MainHall/m_ItemList[0]/m_TaiValue"), Label("MainHall/m_ItemList[0]/m_DeValue") });
+		Assert.Equal("1/2", Label("MainHall/m_ItemList[1]/m_Condition"));
+		Assert.Equal("250", Label("MainHall/m_ItemList[1]/m_needCoin"));
+		s.Run("click MainHall/m_ItemList[1]");
 		Assert.Empty(Game.log);
 		s.Run("click MainHall/m_ItemList[0]");
-		Assert.Equal("start SinglePlayer stage 0 extra -1 god mode 0", Game.log.Single());
-		Assert.Equal(50000 - 3, MjSave.instance.coin);
-		Assert.Equal(50000 - 3, GameServer.playerStats["coin"].AsInt);
+		Assert.Equal("start SinglePlayer stage 1 extra -1 god mode 0 ai 2 3 deal-odds rules", Game.log.Single());
+		Assert.Equal(50000 - 6, MjSave.instance.coin);
+		Assert.Equal(50000 - 6, GameServer.playerStats["coin"].AsInt);
 		Assert.Equal(1600, GameServer.playerStats["xp"].AsInt);
 		Assert.False(Shown("MjHUD"));
 	}
@@ -35,13 +36,13 @@ public class ScreenJobTests
 	{
 		var s = new Session("P5UI_301_InTime", "MjHUD", "MjGameControl");
 		s.Run("wait 0.1");
-		Assert.Equal("250coin", Label("P5UI_301_InTime/m_ItemList[0]/m_NeedCoin"));
+		Assert.Equal("500coin", Label("P5UI_301_InTime/m_ItemList[0]/m_NeedCoin"));
 		Assert.Equal("1,000", Label("P5UI_301_InTime/m_ItemList[2]/m_TaiValue"));
 		s.Run("click P5UI_301_InTime/m_ItemList[2]");
-		Assert.Equal("start SingleMatch stage 0 extra 9 god mode 0", Game.log.Last());
+		Assert.Equal("start SingleMatch stage 0 extra 9 god mode 0 ai 2 2 deal-odds rules", Game.log.Last());
 		Assert.Equal(50000 - 3000, MjSave.instance.coin);
 		s.Run("click P5UI_301_InTime/m_ItemList[1]");
-		Assert.Equal("start SinglePlayer stage 0 extra 9 god mode 1", Game.log.Last());
+		Assert.Equal("start SinglePlayer stage 0 extra 9 god mode 1 ai 2 2 deal-odds rules", Game.log.Last());
 		s.Run("call P5UI_301_InTime StartGodMode2");
 		Assert.Equal("cannotAffordCredit", Label("TextEffect"));
 		Assert.Equal(2, Game.log.Count);
@@ -156,7 +157,7 @@ public class ScreenJobTests
 	public void TheProfileShowsTheStatsAndBindingPaysForFacebook()
 	{
 		var s = new Session("MjProfile");
-		Assert.Equal("playerName\n   Guest\nplayerLvl\n   5\nxp\n   1,200/1,500\ntopCoin\n   60,000\ntopPoint\n   8,000\nwinCount\n   0", Label("MjProfile/playerStats"));
+		Assert.Equal("playerName\n   Guest\nplayerLvl\n   5\nxp\n   1,200/1,500\ntopCoin\n   60,000\ntopPoint\n   8,000\nwinCount\n   1", Label("MjProfile/playerStats"));
 		s.Run("call MjProfile bindFB");
 		Assert.False(Shown("MjProfile/fbBindButton"));
 		Assert.Equal(50100, MjSave.instance.coin);
@@ -225,12 +226,20 @@ public class ScreenJobTests
 		var s = new Session("SysSettingBar");
 		s.Run("wait 0.1", "click SysSettingBar/m_SettingButton", "wait 1");
 		Assert.Equal(SysSettingBar.MoveState.OpenStop, Get<SysSettingBar>("SysSettingBar").m_State);
-		s.Run("click SysSettingBar/m_MusicButton", "click SysSettingBar/m_SpeedButton", "click SysSettingBar/LanguageButton_zh-tw");
-		Assert.Equal(new[] { "OFF", "2" }, new[] { Label("SysSettingBar/m_musicSwitch"), Label("SysSettingBar/m_speedValue") });
-		Assert.Equal(2f, Time.timeScale);
-		s.Run("click SysSettingBar/m_LanguageButton");
-		Assert.Equal("en", SystemSettings.SettingData.instance.language);
-		Assert.Contains("\"musicVolume\":0,\"sfxVolume\":1,\"sensitivity\":2", PlayerPrefs.GetString("MjSave.settings"));
+		s.Run("click SysSettingBar/m_MusicButton");
+		var steps = new List<string>();
+		for (int i = 0; i < 3; i++)
+		{
+			s.Run("click SysSettingBar/m_SpeedButton", "click SysSettingBar/m_LanguageButton");
+			steps.Add(Label("SysSettingBar/m_speedValue") + " " + SystemSettings.SettingData.instance.language + " " + TextLocalization.Language.text("unlockok"));
+			if (i == 0)
+				Assert.Equal(2f, Time.timeScale);
+		}
+		Assert.Equal(new[] { "2 jp 解除しました！", "3 zh-tw 已解鎖！", "1 en Unlocked!" }, steps);
+		Assert.Equal(1f, Time.timeScale);
+		s.Run("click SysSettingBar/LanguageButton_zh-tw");
+		Assert.Equal(("OFF", "zh-tw"), (Label("SysSettingBar/m_musicSwitch"), SystemSettings.SettingData.instance.language));
+		Assert.Contains("\"musicVolume\":0,\"sfxVolume\":1,\"sensitivity\":1", PlayerPrefs.GetString("MjSave.settings"));
 		s.Run("click SysSettingBar/m_BackWallButton", "wait 1");
 		Assert.False(Shown("SysSettingBar/m_fuctionGroup"));
 	}

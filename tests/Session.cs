@@ -31,6 +31,7 @@ public sealed class Session
 		Environment.SetEnvironmentVariable("UNITY_PLAYERPREFS", m_Prefs);
 		MjSave.instance = new MjSave();
 		SystemSettings.SettingData.instance = new SystemSettings.SettingData();
+		MainHall.activeStage = 0;
 		var texts = (Dictionary<string, string>)typeof(TextLocalization.Language).GetField("s_Texts", BindingFlags.Static | BindingFlags.NonPublic).GetValue(null);
 		texts.Clear();
 		UITooltip.Hide();

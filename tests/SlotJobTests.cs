@@ -106,7 +106,8 @@ public class SlotJobTests
 		s.Run("click " + SGC + "/m_MachineUnlock/m_CheckButton");
 		Assert.Equal("unlockok", Message);
 		Assert.False(Shown(SGC + "/m_MachineMenu/m_Item[3]/m_LockRoot"));
-		s.Run("click " + SGC + "/m_MachineMenu/m_Item[4]", "click " + SGC + "/m_MachineUnlock/m_CheckButton", "call " + SGC + "/SlotHUD updateHUD");
+		Assert.Equal("50", s.Number(SGC + "/m_LobbyPlayer/m_Stone"));
+		s.Run("click " + SGC + "/m_LobbyPlayer/m_ShopButton", "click " + SGC + "/m_MachineMenu/m_Item[4]", "click " + SGC + "/m_MachineUnlock/m_CheckButton");
 		Assert.Equal("unlockfail", Message);
 		Assert.True(Shown(SGC + "/m_MachineMenu/m_Item[4]/m_LockRoot"));
 		Assert.Equal("50", s.Number(SGC + "/m_LobbyPlayer/m_Stone"));
@@ -117,16 +118,16 @@ public class SlotJobTests
 	{
 		var s = new Session();
 		s.Login();
+		s.Run("click " + SGC + "/m_LobbyPlayer/m_ShopButton", "click " + SGC + "/m_ShopMenu/m_BuyCoinItem[1]", "click " + SGC + "/m_CheckBuyCoin100/m_CheckButton");
 		s.Run("click " + SGC + "/m_MachineMenu/m_Item[0]", "click " + SGC + "/m_GameRoom/m_Item[2]/m_RoomButton");
 		Assert.Equal("15", Label(SGC + "/m_RoomUnlock/m_Cost"));
-		MjSave.instance.gem = 14;
-		s.Run("click " + SGC + "/m_RoomUnlock/m_CheckButton");
-		Assert.Equal("unlockfail", Message);
-		MjSave.instance.gem = 15;
-		s.Run("click " + SGC + "/m_GameRoom/m_Item[2]/m_RoomButton", "click " + SGC + "/m_RoomUnlock/m_CheckButton");
+		foreach (int room in new[] { 1, 2, 3 })
+			s.Run("click " + SGC + "/m_GameRoom/m_Item[" + room + "]/m_RoomButton", "click " + SGC + "/m_RoomUnlock/m_CheckButton");
 		Assert.Equal("unlockok", Message);
-		Assert.True(Shown(SGC + "/m_GameRoom/m_Item[2]/m_UnlockRoot"));
-		Assert.Equal(0, MjSave.instance.gem);
+		Assert.True(Shown(SGC + "/m_GameRoom/m_Item[3]/m_UnlockRoot"));
+		s.Run("click " + SGC + "/m_LobbyPlayer/m_ShopButton");
+		Assert.Equal("5", s.Number(SGC + "/m_LobbyPlayer/m_Stone"));
+		Assert.Equal(5, MjSave.instance.gem);
 	}
 
 	[Fact]

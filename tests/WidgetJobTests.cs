@@ -46,6 +46,8 @@ public class WidgetJobTests
 		Assert.Equal("Name", Label("LocalizedLabel"));
 		Assert.Equal("MJAtlases[1]", Get<UISprite>("LocalizedSprite").atlas.name);
 		Assert.Equal("sprites[1]", Get<SpriteRenderer>("LocalizedSpriteRender").sprite.name);
+		s.Run("click SysSettingBar/LanguageButton_zh-tw");
+		Assert.Equal("名字", Label("LocalizedLabel"));
 	}
 
 	[Fact]

@@ -74,7 +74,9 @@ public class MjGameControl : MonoBehaviour
 
 	public void StartGame()
 	{
-		Record("start " + GameMode + " stage " + MainHall.activeStage + " extra " + MainHall.extraStage + " god mode " + MainHall.godMode + (startCheat != null ? " hand " + startCheat : ""));
+		int ai = MjConfig.Instance.GetAI(MainHall.activeStage);
+		int rules = MjConfig.Instance.getCheatByStage(MainHall.activeStage).Count;
+		Record("start " + GameMode + " stage " + MainHall.activeStage + " extra " + MainHall.extraStage + " god mode " + MainHall.godMode + " ai " + ai + " " + rules + " deal-odds rules" + (startCheat != null ? " hand " + startCheat : ""));
 	}
 
 	public void CreateGame(int type, int numGame, int timeLimit)
