@@ -69,6 +69,7 @@ public class Player
 				b.Root(FindType(type));
 		});
 		Engine.Flush();
+		Engine.Step();
 	}
 
 	static Type FindType(string name)

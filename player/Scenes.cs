@@ -43,7 +43,11 @@ public static class Scenes
 		Needs(b, typeof(RepeatSpriteBoundary), typeof(MjTextureController));
 		Needs(b, typeof(UIPanel), typeof(UIScrollView));
 		b.Tweaks[typeof(SpinFruit)] = c => Each(((SpinFruit)c).m_FruitItem, t => t.gameObject.AddComponent<UISprite>());
-		b.Tweaks[typeof(SpecialMode)] = c => Each(((SpecialMode)c).m_Result, go => go.AddComponent<UISprite>());
+		b.Tweaks[typeof(SpecialMode)] = c =>
+		{
+			Each(((SpecialMode)c).m_Result, go => go.AddComponent<UISprite>().gameObject.SetActive(false));
+			Each(((SpecialMode)c).m_Reef, go => go.SetActive(false));
+		};
 		b.Tweaks[typeof(UI_ClassicMain)] = c =>
 		{
 			((UI_ClassicMain)c).m_AutoButton.AddComponent<UISprite>();
@@ -53,6 +57,12 @@ public static class Scenes
 		b.Tweaks[typeof(TrophyPanel)] = c => ((TrophyPanel)c).panelTrans = ((TrophyPanel)c).myPanel.transform;
 		b.Tweaks[typeof(DailyPanel)] = c => ((DailyPanel)c).panelTrans = ((DailyPanel)c).myPanel.transform;
 		b.Tweaks[typeof(CheckinButt)] = c => ((CheckinButt)c).tick.enabled = false;
+		b.Tweaks[typeof(TrophyButt)] = c => Button(((TrophyButt)c).collectButton.gameObject, (TrophyButt)c, "Collect");
+		b.Tweaks[typeof(DailyButt)] = c => Button(((DailyButt)c).collectButton.gameObject, (DailyButt)c, "Collect");
+		b.Skip.Add("UI_WriteMail.m_SendMail");
+		b.Tweaks[typeof(UI_WriteMail)] = c => ((UI_WriteMail)c).m_SendMail = (SendMail)b.Add(c.gameObject, typeof(SendMail));
+		b.Tweaks[typeof(UI_LobbyPlayer)] = c => ((UI_LobbyPlayer)c).m_jackpot.transform.SetParent(((UI_LobbyPlayer)c).m_TitleJackPot.transform, false);
+		b.Values["UI_FloatMessage.m_MaxTime"] = 2f;
 		b.Tweaks[typeof(SendMail)] = c =>
 		{
 			((SendMail)c).receiverID.onChange.Add(new EventDelegate((SendMail)c, "FixID"));
@@ -127,7 +137,6 @@ public static class Scenes
 		b.Sizes["UI_LadderMenu.m_TabButton"] = 2;
 		b.Sizes["UI_LadderMenu.m_Item"] = 8;
 		b.Sizes["UI_DailyMenu.m_Item"] = 7;
-		b.Values["UI_FloatMessage.m_MaxTime"] = 2f;
 		b.Values["LoopScroll.m_itemSize"] = 60f;
 
 		var sgc = b.Root<SlotGameControl>();
@@ -194,6 +203,7 @@ public static class Scenes
 		Move(menu.m_ResponseFriendPage.transform, menu.m_ResponseLoopScroll.gameObject);
 		Move(menu.m_ResponseFriendPage.transform, Array.ConvertAll(menu.m_ResponseItem, item => item.gameObject));
 		menu.m_ResponseFriendPage.SetActive(false);
+		menu.m_NoResponsePage.SetActive(false);
 		Move(pages[1], menu.m_SeachInput.gameObject, menu.m_NormalSeachButton, menu.m_ExSeachButton, menu.m_SearchLoopScroll.gameObject);
 		Move(pages[1], Array.ConvertAll(menu.m_SearchItem, item => item.gameObject));
 		Move(pages[2], menu.m_RequireFriendPage, menu.m_NoRequirePage);
@@ -248,11 +258,16 @@ public static class Scenes
 		b.Sizes["ButtonRadioSwitchPanel.pages"] = 2;
 		b.Sizes["LocalizedSpriteRender.sprites"] = 2;
 		b.Sizes["P5UI_DeskTab.m_ItemList"] = b.Sizes["P5UI_FlowerTab.m_ItemList"] = 1;
-		b.Sizes["AsyncSceneLoader.scenes"] = 1;
+		b.Values["AsyncSceneLoader.scenes"] = new[] { new AsyncSceneLoader.SceneData { name = "Slot", additive = true } };
+		b.Values["BuyCoinBut.gemCost"] = 100;
+		b.Values["BuyGemBut.sku"] = "p5cfslot.gem.60";
+		b.Tweaks[typeof(CamAspectRatioAdjust)] = c => c.transform.localPosition = new Vector3(10, 0, 0);
 		b.Values["RepeatSpriteBoundary.x"] = 1;
 		b.Values["RepeatSpriteBoundary.y"] = 1;
 		b.Values["ButtonRadioSwitchPanel.page"] = 1;
 		b.Values["AltalixDrawLine.m_Speed"] = 2000f;
+		b.Values["SysSettingBar.m_MaxTime"] = 0.3f;
+		b.Values["SysSettingBar.m_OpenPos"] = new Vector3(-300, 0, 0);
 		b.Skip.UnionWith(new[] { "SubPanelButton.control", "ExistFriendPanel.panelTrans", "SearchFriendPanel.panelTrans", "InviteFriendPanel.panelTrans", "WaypointAgent.currentWaypoint", "WaypointAgent.destinationWaypoint", "LeaderBoardBoardButton.neigbor", "LeaderBoardBoardButton.boardController", "DiceRoll.body" });
 		b.InactiveFields.UnionWith(new[] { "MjRoomList.showPlayer", "MjRoomList.template", "MjHUD.checkinPanel", "MjHUD.mailPanel", "ExistFriendPanel.sendMail" });
 		b.Tweaks[typeof(CheatControl)] = c =>
@@ -263,6 +278,14 @@ public static class Scenes
 				cheat.switches[i].control = cheat;
 				cheat.switches[i].idx = i;
 			}
+			Button(cheat.useButton.gameObject, cheat, "Use");
+		};
+		b.Tweaks[typeof(P5UI_310_Mission)] = c => Button(((P5UI_310_Mission)c).m_ReceiveButton, (P5UI_310_Mission)c, "Collect");
+		b.Tweaks[typeof(MjBank)] = c => Button(((MjBank)c).upgradeButton, (MjBank)c, "Upgrade");
+		b.Tweaks[typeof(MjProfile)] = c =>
+		{
+			Button(((MjProfile)c).fbBindButton, (MjProfile)c, "bindFB");
+			Button(((MjProfile)c).gBindButton, (MjProfile)c, "bindG");
 		};
 		b.Tweaks[typeof(ExistFriendPanel)] = c =>
 		{
@@ -290,6 +313,7 @@ public static class Scenes
 		{
 			foreach (string skill in new[] { "SH001", "SH002" })
 				b.Add(Child(c, skill), typeof(UISprite));
+			Button(((StartHandControl)c).useButton.gameObject, (StartHandControl)c, "Use");
 		};
 		b.Tweaks[typeof(LeaderBoardBoardButton)] = c =>
 		{

@@ -116,10 +116,10 @@ public class MenuJobTests
 		const string row = SGC + "/m_MissionMenu/m_Trophy/button";
 		Assert.Equal("M01A", Label(row + "/desLabel"));
 		Assert.Equal("(2/20)", Label(SGC + "/m_MissionMenu/m_Trophy/button(Clone)/collectLabel"));
-		s.Run("call " + row + " Collect");
+		s.Run("click " + row + "/collectButton");
 		Assert.Equal("earn 3,000 coin", Message);
 		Assert.Equal("collected", Label(row + "/collectLabel"));
-		Assert.False(Get<Collider>(row + "/collectButton").enabled);
+		Assert.Contains("collectButton does not take taps", s.Run("click " + row + "/collectButton"));
 		Assert.Equal("55000", s.Number(SGC + "/m_LobbyPlayer/m_Coin"));
 	}
 
@@ -149,7 +149,7 @@ public class MenuJobTests
 	public void WritingMailChecksTheFormAndChargesTheGiftWithItsFee()
 	{
 		Session s = LoggedIn();
-		const string form = SGC + "/m_MailMenu/m_WriteMail/m_SendMail";
+		const string form = SGC + "/m_MailMenu/m_WriteMail";
 		s.Run("click " + SGC + "/m_LobbyPlayer/m_MailButton", "click " + SGC + "/m_MailMenu/m_WriteButton", "type " + form + "/receiverID 20000000", "call " + form + " Send");
 		Assert.Equal("receiverID", Message);
 		s.Run("type " + form + "/receiverID 200000001", "call " + form + " Send");
@@ -162,6 +162,9 @@ public class MenuJobTests
 		s.Run("type " + form + "/coin 1000", "call " + form + " Send");
 		Assert.Equal("mailSent1050", Message);
 		Assert.Equal("50950", s.Number(SGC + "/m_LobbyPlayer/m_Coin"));
+		Assert.False(Shown(form));
+		s.Run("click " + SGC + "/m_MailMenu/m_WriteButton");
+		Assert.True(Shown(form));
 	}
 
 	[Fact]
@@ -212,6 +215,7 @@ public class MenuJobTests
 		s.Run("click " + SGC + "/m_LobbyPlayer/m_FriendButton");
 		Assert.Equal("4", Label(Friends + "/m_FriendCount"));
 		Assert.Equal("Amber|TLE00006", Label(Friends + "/Tab0Page/m_ExistFriendPage/m_ExistItem[0]/m_FriendName"));
+		Assert.False(Shown(Friends + "/Tab0Page/m_NoResponsePage"));
 		s.Run("click " + Friends + "/m_TabButton[1]", "click " + Friends + "/Tab1Page/m_NormalSeachButton");
 		Assert.Equal("noSearchData", Message);
 		s.Run("type " + Friends + "/Tab1Page/m_SeachInput in", "click " + Friends + "/Tab1Page/m_NormalSeachButton");

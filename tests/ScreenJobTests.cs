@@ -64,11 +64,11 @@ public class ScreenJobTests
 		var s = new Session("P5UI_310_Mission");
 		Assert.Equal("winGame\n(3/3)", Label("P5UI_310_Mission/m_MissionInfo"));
 		Assert.Equal(new[] { "2,000", "150" }, new[] { Label("P5UI_310_Mission/CoinValue"), Label("P5UI_310_Mission/ExpValue") });
-		s.Run("call P5UI_310_Mission Collect");
+		s.Run("click P5UI_310_Mission/m_ReceiveButton");
 		Assert.Equal(52000, MjSave.instance.coin);
 		Assert.Equal("earn[0000D4]150 [FF0000]XP\nearn[0000D4]2,000[-] coin", Label("TextEffect"));
 		Assert.Equal("playGame\n(4/10)", Label("P5UI_310_Mission/m_MissionInfo"));
-		Assert.False(Shown("P5UI_310_Mission/m_ReceiveButton"));
+		Assert.Contains("m_ReceiveButton is not shown", s.Run("click P5UI_310_Mission/m_ReceiveButton"));
 		s.Run("call P5UI_310_Mission Collect");
 		Assert.Equal(52000, MjSave.instance.coin);
 	}
@@ -140,10 +140,10 @@ public class ScreenJobTests
 		Assert.Equal("prodRate\n50\nprodRateNext\n200", Label("MjBank/des"));
 		Assert.StartsWith("3:59:", Label("MjBank/timerLabel"));
 		MjSave.instance.coin = 1999;
-		s.Run("call MjBank Upgrade", "click ConfirmationWindow/YesButton");
+		s.Run("click MjBank/upgradeButton", "click ConfirmationWindow/YesButton");
 		Assert.Equal("cannotAfford", Label("TextEffect"));
 		MjSave.instance.coin = 2000;
-		s.Run("call MjBank Upgrade");
+		s.Run("click MjBank/upgradeButton");
 		Assert.Equal("2,000 coin", Label("ConfirmationWindow/Cost"));
 		s.Run("click ConfirmationWindow/YesButton");
 		Assert.Equal("Lv3", Label("MjBank/lvLabel"));
@@ -158,10 +158,10 @@ public class ScreenJobTests
 	{
 		var s = new Session("MjProfile");
 		Assert.Equal("playerName\n   Guest\nplayerLvl\n   5\nxp\n   1,200/1,500\ntopCoin\n   60,000\ntopPoint\n   8,000\nwinCount\n   1", Label("MjProfile/playerStats"));
-		s.Run("call MjProfile bindFB");
+		s.Run("click MjProfile/fbBindButton");
 		Assert.False(Shown("MjProfile/fbBindButton"));
 		Assert.Equal(50100, MjSave.instance.coin);
-		s.Run("call MjProfile bindG");
+		s.Run("click MjProfile/gBindButton");
 		Assert.False(Shown("MjProfile/gBindButton"));
 		Assert.Equal(50100, MjSave.instance.coin);
 	}
@@ -197,13 +197,13 @@ public class ScreenJobTests
 	public void APowerUpIsUsableOnlyWithStockAndIsSpentOnTheGame()
 	{
 		var s = new Session("CheatControl", "MjGameControl");
-		s.Run("wait 0.1", "click CheatControl/SPY002");
+		s.Run("click CheatControl/SPY002");
 		Assert.Equal("qty0", Label("CheatControl/qty"));
-		Assert.False(Get<Collider>("CheatControl/useButton").enabled);
+		Assert.Contains("useButton does not take taps", s.Run("click CheatControl/useButton"));
 		s.Run("click CheatControl/SPY001");
 		Assert.Equal("SPY001\nSPY001Des", Label("CheatControl/descrption"));
 		Assert.True(Get<Collider>("CheatControl/useButton").enabled);
-		s.Run("call CheatControl Use");
+		s.Run("click CheatControl/useButton");
 		Assert.Equal(1, GameServer.ItemList["SPY001"].AsInt);
 		Assert.Equal("player 1 spied: 8 tiles shown", Game.log[0]);
 		Assert.False(Shown("CheatControl"));
@@ -215,7 +215,7 @@ public class ScreenJobTests
 		var s = new Session("StartHandControl", "MjGameControl");
 		s.Run("call StartHandControl SelectSkill StartHandControl/SH001");
 		Assert.Equal("qty2", Label("StartHandControl/qty"));
-		s.Run("call StartHandControl Use");
+		s.Run("click StartHandControl/useButton");
 		Assert.Equal("SH001", MjGameControl.startCheat);
 		Assert.Equal(1, GameServer.ItemList["SH001"].AsInt);
 	}
@@ -224,7 +224,9 @@ public class ScreenJobTests
 	public void TheSettingsBarSlidesAndItsSettingsCycleAndAreSaved()
 	{
 		var s = new Session("SysSettingBar");
-		s.Run("wait 0.1", "click SysSettingBar/m_SettingButton", "wait 1");
+		s.Run("click SysSettingBar/m_SettingButton", "wait 0.1");
+		Assert.InRange(Find("SysSettingBar/m_MovePanel").transform.localPosition.x, -299f, -1f);
+		s.Run("wait 1");
 		Assert.Equal(SysSettingBar.MoveState.OpenStop, Get<SysSettingBar>("SysSettingBar").m_State);
 		s.Run("click SysSettingBar/m_MusicButton");
 		var steps = new List<string>();

@@ -43,6 +43,7 @@ public class SlotJobTests
 		Assert.True(Shown(SGC + "/m_DailyMenu/m_Item[3]/m_Check"));
 		Assert.False(Shown(SGC + "/m_DailyMenu/m_Item[4]/m_Check"));
 		Assert.Equal("earn2,000coin", Message);
+		Assert.False(Shown(SGC + "/m_LobbyPlayer/m_TitleJackPot/m_jackpot"));
 	}
 
 	[Fact]
@@ -145,6 +146,7 @@ public class SlotJobTests
 		}
 		Assert.Equal(36, result.GetEarnMoney());
 		Assert.Equal("36", s.Number(Machine + "/m_Main/m_EarnMoney"));
+		Assert.False(Shown(Machine + "/m_SpecialModeAnimation/m_Reef[0]"));
 		// The bet, the win, and the Chartboost reward of the ad after the spin.
 		Assert.Equal(52000 - 20 + 36 + 10, GameServer.playerStats["coin"].AsLong);
 		Assert.Equal(1201, GameServer.playerStats["xp"].AsInt);

@@ -12,7 +12,7 @@ public class WidgetJobTests
 	public void ShopButtonsExchangeGemsAndSendPurchasesToBilling()
 	{
 		var s = new Session("BuyCoinBut", "BuyGemBut");
-		s.Run("set BuyCoinBut BuyCoinBut.gemCost 100", "set BuyGemBut BuyGemBut.sku p5cfslot.gem.60", "wait 0.1", "click BuyCoinBut");
+		s.Run("click BuyCoinBut");
 		Assert.Equal("100", Label("BuyCoinBut/gemCosttext"));
 		Assert.Equal(new long[] { 50, 150000 }, new[] { MjSave.instance.gem, MjSave.instance.coin });
 		Assert.Equal("earn100000coin", Label("UI_FloatMessage/m_Message"));
@@ -79,7 +79,6 @@ public class WidgetJobTests
 	public void SceneToolsLoadScenesAndFollowTheScreen()
 	{
 		var s = new Session("AsyncSceneLoader", "AutoLoadScene", "CamAspectRatioAdjust", "UIViewport", "RepeatSpriteBoundary");
-		s.Run("set AsyncSceneLoader scenes[0].name Slot", "set AsyncSceneLoader scenes[0].additive true", "set CamAspectRatioAdjust Transform.localPosition 10,0,0");
 		s.Run("set UIViewport/topLeft Transform.position -0.5,0.5,0", "set UIViewport/bottomRight Transform.position 0.5,-0.5,0", "wait 0.2");
 		Assert.True(Shown(SGC));
 		Assert.True(MjInit.audioLoaded);
