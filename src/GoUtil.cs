@@ -40,19 +40,19 @@ public static class GoUtil
 	/// <summary>Runs Delay's coroutines for code that has no behaviour of its own.</summary>
 	class Runner : MonoBehaviour
 	{
-		static Runner s_Instance;
+		static Runner _instance;
 
 		public static Runner instance
 		{
 			get
 			{
-				if (s_Instance == null)
+				if (_instance == null)
 				{
 					GameObject go = new GameObject("GoUtil");
 					DontDestroyOnLoad(go);
-					s_Instance = go.AddComponent<Runner>();
+					_instance = go.AddComponent<Runner>();
 				}
-				return s_Instance;
+				return _instance;
 			}
 		}
 	}

@@ -12,7 +12,7 @@ public static class LoadScreenType
 /// </summary>
 public class LoadScreen : MonoBehaviour
 {
-	static LoadScreen s_Instance;
+	static LoadScreen _instance;
 
 	public GameObject[] screens;
 
@@ -20,22 +20,22 @@ public class LoadScreen : MonoBehaviour
 	{
 		get
 		{
-			if (s_Instance == null)
+			if (_instance == null)
 			{
 				GameObject go = new GameObject("LoadScreen");
 				DontDestroyOnLoad(go);
-				s_Instance = go.AddComponent<LoadScreen>();
+				_instance = go.AddComponent<LoadScreen>();
 				string[] names = { "Overlay", "Transition", "TextOnly" };
-				s_Instance.screens = new GameObject[names.Length];
+				_instance.screens = new GameObject[names.Length];
 				for (int i = 0; i < names.Length; i++)
 				{
-					s_Instance.screens[i] = new GameObject(names[i]);
-					s_Instance.screens[i].transform.parent = go.transform;
-					s_Instance.screens[i].AddComponent<UILabel>().text = "Loading...";
-					s_Instance.screens[i].SetActive(false);
+					_instance.screens[i] = new GameObject(names[i]);
+					_instance.screens[i].transform.parent = go.transform;
+					_instance.screens[i].AddComponent<UILabel>().text = "Loading...";
+					_instance.screens[i].SetActive(false);
 				}
 			}
-			return s_Instance;
+			return _instance;
 		}
 	}
 

@@ -3,20 +3,20 @@ using UnityEngine;
 /// <summary>The busy spinner shown around server calls; made on first use and kept across scene loads.</summary>
 public static class Loading
 {
-	static GameObject s_Spinner;
+	static GameObject spinner;
 
 	static GameObject Spinner
 	{
 		get
 		{
-			if (s_Spinner == null)
+			if (spinner == null)
 			{
-				s_Spinner = new GameObject("Loading");
-				Object.DontDestroyOnLoad(s_Spinner);
-				s_Spinner.AddComponent<UISprite>().spriteName = "Loading";
-				s_Spinner.SetActive(false);
+				spinner = new GameObject("Loading");
+				Object.DontDestroyOnLoad(spinner);
+				spinner.AddComponent<UISprite>().spriteName = "Loading";
+				spinner.SetActive(false);
 			}
-			return s_Spinner;
+			return spinner;
 		}
 	}
 

@@ -8,7 +8,7 @@ using System.Collections.Generic;
 /// </summary>
 public class ObjectPool : MonoBehaviour
 {
-	static ObjectPool s_Instance;
+	static ObjectPool _instance;
 
 	Dictionary<string, string> m_Prefabs = new Dictionary<string, string>();
 	Dictionary<string, Stack<MBehaviour>> m_Free = new Dictionary<string, Stack<MBehaviour>>();
@@ -18,13 +18,13 @@ public class ObjectPool : MonoBehaviour
 	{
 		get
 		{
-			if (s_Instance == null)
+			if (_instance == null)
 			{
 				GameObject go = new GameObject("ObjectPool");
 				DontDestroyOnLoad(go);
-				s_Instance = go.AddComponent<ObjectPool>();
+				_instance = go.AddComponent<ObjectPool>();
 			}
-			return s_Instance;
+			return _instance;
 		}
 	}
 

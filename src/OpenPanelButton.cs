@@ -6,15 +6,15 @@ using UnityEngine;
 /// </summary>
 public class OpenPanelButton : MonoBehaviour
 {
-	static GameObject s_Opened;
+	static GameObject opened;
 
 	public GameObject panel;
 
 	public static void Open(GameObject panel)
 	{
-		if (s_Opened != null && s_Opened != panel)
-			s_Opened.SetActive(false);
-		s_Opened = panel;
+		if (opened != null && opened != panel)
+			opened.SetActive(false);
+		opened = panel;
 		if (panel != null)
 			panel.SetActive(true);
 	}

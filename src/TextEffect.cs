@@ -8,21 +8,21 @@ public class TextEffect : MonoBehaviour
 {
 	const float ShowTime = 2f;
 
-	static TextEffect s_Instance;
+	static TextEffect _instance;
 
 	public UILabel label;
 	float m_HideAt;
 
 	public static void Notice(string text)
 	{
-		if (s_Instance == null)
+		if (_instance == null)
 		{
 			GameObject go = new GameObject("TextEffect");
 			DontDestroyOnLoad(go);
-			s_Instance = go.AddComponent<TextEffect>();
-			s_Instance.label = go.AddComponent<UILabel>();
+			_instance = go.AddComponent<TextEffect>();
+			_instance.label = go.AddComponent<UILabel>();
 		}
-		TextEffect effect = s_Instance;
+		TextEffect effect = _instance;
 		string shown = effect.gameObject.activeSelf ? effect.label.text : string.Empty;
 		effect.label.text = shown.Length > 0 ? shown + "\n" + text : text;
 		effect.m_HideAt = Time.unscaledTime + ShowTime;

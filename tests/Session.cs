@@ -32,7 +32,7 @@ public sealed class Session
 		MjSave.instance = new MjSave();
 		SystemSettings.SettingData.instance = new SystemSettings.SettingData();
 		MainHall.activeStage = 0;
-		var texts = (Dictionary<string, string>)typeof(TextLocalization.Language).GetField("s_Texts", BindingFlags.Static | BindingFlags.NonPublic).GetValue(null);
+		var texts = (Dictionary<string, string>)typeof(TextLocalization.Language).GetField("textTable", BindingFlags.Static | BindingFlags.NonPublic).GetValue(null);
 		texts.Clear();
 		UITooltip.Hide();
 		Capture(() => new Player().Start(seed, open.Length == 0 ? null : open));

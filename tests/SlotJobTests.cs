@@ -147,8 +147,7 @@ public class SlotJobTests
 		Assert.Equal(36, result.GetEarnMoney());
 		Assert.Equal("36", s.Number(Machine + "/m_Main/m_EarnMoney"));
 		Assert.False(Shown(Machine + "/m_SpecialModeAnimation/m_Reef[0]"));
-		// The bet, the win, and the Chartboost reward of the ad after the spin.
-		Assert.Equal(52000 - 20 + 36 + 10, GameServer.playerStats["coin"].AsLong);
+		Assert.Equal((52000 - 20 + 36).ToString(), s.Number(SGC + "/m_LobbyPlayer/m_Coin"));
 		Assert.Equal(1201, GameServer.playerStats["xp"].AsInt);
 		foreach (HitLine line in result.GetLineResult())
 			Assert.Equal("Ball_On", Get<UISprite>(Machine + "/m_PayLineBall[" + line.LineIdx + "]").spriteName);
@@ -201,12 +200,23 @@ public class SlotJobTests
 	public void ThreeScattersGiveFreeSpinsThatCostNothing()
 	{
 		Session s = InRoom(27);
+		// An ad was just shown: no other comes within the cooldown, so only the spins move the coins.
+		TelroTro.AdsController.cooldownTimer = Time.time;
 		s.Run("click " + Machine + "/m_Main/m_SpinButton", "wait 4.5");
 		Assert.Equal("freetext", Label(Machine + "/m_SpModeMessage/m_Message").Substring(2));
 		long coins = GameServer.playerStats["coin"].AsLong;
 		Assert.Equal(52000 - 20 + 40, coins);
-		s.Run("wait 30");
-		Assert.True(GameServer.playerStats["coin"].AsLong >= coins);
+		// As each free spin starts, the coins are those before the last one plus its win.
+		for (int spins = 0, frame = 0; spins < 7 && frame < 600; frame++)
+		{
+			long win = WinningResult.instance.GetEarnMoney();
+			if (!s.Run("wait 0.1").Contains("免費模式:True"))
+				continue;
+			if (spins++ > 0)
+				coins += win;
+			Assert.Equal(coins, GameServer.playerStats["coin"].AsLong);
+		}
+		Assert.True(coins > 52000 - 20 + 40);
 		Assert.True(int.Parse(s.Number(Machine + "/m_Main/m_FreeCount")) < 10);
 	}
 

@@ -10,14 +10,14 @@ namespace TextLocalization
 	/// </summary>
 	public static class Language
 	{
-		static Dictionary<string, string> s_Texts = new Dictionary<string, string>();
+		static Dictionary<string, string> textTable = new Dictionary<string, string>();
 
 		public static event Action OnLanguageUpdate;
 
 		public static string text(string key)
 		{
 			string value;
-			return key != null && s_Texts.TryGetValue(key, out value) ? value : key;
+			return key != null && textTable.TryGetValue(key, out value) ? value : key;
 		}
 
 		/// <summary>A countdown as h:mm:ss, e.g. 3725 gives 1:02:05.</summary>
@@ -31,7 +31,7 @@ namespace TextLocalization
 		{
 			JSONNode texts = JSONNode.Parse(message);
 			foreach (string key in texts.Keys)
-				s_Texts[key] = texts[key];
+				textTable[key] = texts[key];
 			if (OnLanguageUpdate != null)
 				OnLanguageUpdate();
 		}
