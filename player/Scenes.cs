@@ -23,6 +23,7 @@ public static class Scenes
 		b.Sizes["SpriteNumber.m_Number"] = 10;
 		b.Sizes["SpriteNumber.m_Dot"] = 3;
 		b.Values["SpriteNumber.m_HeadText"] = "Num_";
+		b.Values["UI_FloatMessage.m_MaxTime"] = 2f;
 		b.Sizes["TabSwitchButton.m_Active"] = 1;
 		b.Sizes["TabSwitchButton.m_Inactive"] = 1;
 		b.Skip.Add("UISprite.atlas");
@@ -62,7 +63,6 @@ public static class Scenes
 		b.Skip.Add("UI_WriteMail.m_SendMail");
 		b.Tweaks[typeof(UI_WriteMail)] = c => ((UI_WriteMail)c).m_SendMail = (SendMail)b.Add(c.gameObject, typeof(SendMail));
 		b.Tweaks[typeof(UI_LobbyPlayer)] = c => ((UI_LobbyPlayer)c).m_jackpot.transform.SetParent(((UI_LobbyPlayer)c).m_TitleJackPot.transform, false);
-		b.Values["UI_FloatMessage.m_MaxTime"] = 2f;
 		b.Tweaks[typeof(SendMail)] = c =>
 		{
 			((SendMail)c).receiverID.onChange.Add(new EventDelegate((SendMail)c, "FixID"));
