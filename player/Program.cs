@@ -59,6 +59,8 @@ public class Player
 		MjSave.instance.googleID = GameServer.playerInfo.googleID;
 		MjSave.UpdateStats(GameServer.playerStats);
 		MjSave.save();
+		GameServer.SetLang(SystemSettings.SettingData.instance.language);
+		GameServer.getLanguage(delegate (string error, string message) { if (error == null) TextLocalization.Language.appendLanguage(message); });
 		Engine.Build(delegate
 		{
 			SceneBuilder b = Scenes.OpenBuilder();

@@ -121,6 +121,8 @@ public class SlotGameControl : MonoBehaviour
 		MjSave.load();
 		/////ZallaDex/////
 		GameServer.setGame(g_GameID, g_Version);
+		GameServer.SetLang(SystemSettings.SettingData.instance.language);
+		GameServer.getLanguage(m_SystemMenu.OnLanguageLoaded);
 		string appKey = g_AndroidAppKey;
 
 		GameServer.updatePKey(this.OnUpdatePKeyFinish);

@@ -72,7 +72,7 @@ public class UI_SystemMenu : UI_FloatMenu
 	/// On error nothing is applied, so the text stays in the previous language while the setting
 	/// has already changed.
 	/// </summary>
-	private void OnLanguageLoaded(string error, string message)
+	public void OnLanguageLoaded(string error, string message)
 	{
 		if (error == null)
 		{

@@ -37,9 +37,9 @@ public class MenuJobTests
 	{
 		Session s = LoggedIn();
 		s.Run("click " + SGC + "/m_LobbyPlayer/m_AccInfoButton", "click " + Acc + "/m_RenameButton", "click " + SGC + "/m_ResetPlayerName/m_CheckButton");
-		Assert.Equal("renamefail", Message);
+		Assert.Equal("Name must not be empty", Message);
 		s.Run("click " + Acc + "/m_RenameButton", "type " + SGC + "/m_ResetPlayerName/m_Input Maxi", "click " + SGC + "/m_ResetPlayerName/m_CheckButton");
-		Assert.Equal("renameokMaxi", Message);
+		Assert.Equal("Your name is now Maxi", Message);
 		Assert.Equal("Maxi", GameServer.playerInfo.nick);
 		Assert.Equal("Maxi", Label(SGC + "/m_LobbyPlayer/m_PlayerName"));
 		Assert.Equal("Maxi", Label(Acc + "/m_PlayerName"));
@@ -53,7 +53,7 @@ public class MenuJobTests
 		Assert.Equal("123456789", Label(SGC + "/m_ShowMCode/m_uid"));
 		Assert.Equal("k7m2q9", Label(SGC + "/m_ShowMCode/m_mCode"));
 		s.Run("click " + SGC + "/m_ShowMCode/m_PrintButton");
-		Assert.Equal("passSaved", Message);
+		Assert.Equal("Account card saved to the gallery", Message);
 	}
 
 	[Fact]
@@ -62,7 +62,7 @@ public class MenuJobTests
 		Session s = LoggedIn();
 		s.Run("click " + SGC + "/m_LobbyPlayer/m_AccInfoButton", "click " + Acc + "/m_FbBindButton");
 		Assert.False(Shown(Acc + "/m_FbBindButton"));
-		Assert.Equal("fbbindok", Message);
+		Assert.Equal("Facebook linked", Message);
 		Assert.False(Shown("LoadScreen/Overlay"));
 		s.Run("click " + Acc + "/m_GpBindButton");
 		Assert.False(Shown(Acc + "/m_GpBindButton"));
@@ -85,13 +85,13 @@ public class MenuJobTests
 	{
 		Session s = LoggedIn();
 		s.Run("click " + SGC + "/m_LobbyPlayer/m_ShopButton", "click " + SGC + "/m_ShopMenu/m_BuyCoinItem[1]");
-		Assert.Equal("buycoinA100,00021004", Label(SGC + "/m_CheckBuyCoin100/m_message"));
+		Assert.Equal("Buy 100,000 coins?", Label(SGC + "/m_CheckBuyCoin100/m_message"));
 		s.Run("click " + SGC + "/m_CheckBuyCoin100/m_CheckButton");
 		Assert.Equal("152000", s.Number(SGC + "/m_LobbyPlayer/m_Coin"));
 		Assert.Equal("50", s.Number(SGC + "/m_LobbyPlayer/m_Stone"));
 		Assert.Equal(50, MjSave.instance.gem);
 		s.Run("click " + SGC + "/m_ShopMenu/m_BuyCoinItem[2]", "click " + SGC + "/m_CheckBuyCoin600/m_CheckButton");
-		Assert.Equal("buyfail", Message);
+		Assert.Equal("Not enough gems", Message);
 		Assert.Equal(50, GameServer.playerStats["gem"].AsInt);
 	}
 
@@ -114,11 +114,11 @@ public class MenuJobTests
 		string output = s.Run("click " + SGC + "/m_LobbyPlayer/m_MissionButton", "wait 0.1");
 		Assert.Contains("battle report", output);
 		const string row = SGC + "/m_MissionMenu/m_Trophy/button";
-		Assert.Equal("M01A", Label(row + "/desLabel"));
+		Assert.Equal("Spin 10 times", Label(row + "/desLabel"));
 		Assert.Equal("(2/20)", Label(SGC + "/m_MissionMenu/m_Trophy/button(Clone)/collectLabel"));
 		s.Run("click " + row + "/collectButton");
-		Assert.Equal("earn 3,000 coin", Message);
-		Assert.Equal("collected", Label(row + "/collectLabel"));
+		Assert.Equal("You earned  3,000 coins", Message);
+		Assert.Equal("Collected", Label(row + "/collectLabel"));
 		Assert.Contains("collectButton does not take taps", s.Run("click " + row + "/collectButton"));
 		Assert.Equal("55000", s.Number(SGC + "/m_LobbyPlayer/m_Coin"));
 	}
@@ -131,8 +131,8 @@ public class MenuJobTests
 		Assert.True(Shown(SGC + "/m_LobbyPlayer/m_MailNoReadMark"));
 		s.Run("click " + SGC + "/m_LobbyPlayer/m_MailButton", "click " + mail + "/m_MailItem[0]/m_ItemButton");
 		Assert.Equal("Welcome gift", Label(mail + "/m_MailItem[0]/m_Title"));
-		Assert.StartsWith("sender: GM\nsubject: Welcome gift\ndate: 2026-12-01\n", Label(mail + "/m_ContentText"));
-		Assert.EndsWith("attach:\ncoin 5,000", Label(mail + "/m_ContentText"));
+		Assert.StartsWith("From: GM\nSubject: Welcome gift\nDate: 2026-12-01\n", Label(mail + "/m_ContentText"));
+		Assert.EndsWith("Attachment:\ncoins 5,000", Label(mail + "/m_ContentText"));
 		Assert.True(GameServer.Mail[0].isRead);
 		s.Run("click " + mail + "/m_FunButton");
 		Assert.Equal("57000", s.Number(SGC + "/m_LobbyPlayer/m_Coin"));
@@ -151,16 +151,16 @@ public class MenuJobTests
 		Session s = LoggedIn();
 		const string form = SGC + "/m_MailMenu/m_WriteMail";
 		s.Run("click " + SGC + "/m_LobbyPlayer/m_MailButton", "click " + SGC + "/m_MailMenu/m_WriteButton", "type " + form + "/receiverID 20000000", "call " + form + " Send");
-		Assert.Equal("receiverID", Message);
+		Assert.Equal("The receiver ID has 9 digits", Message);
 		s.Run("type " + form + "/receiverID 200000001", "call " + form + " Send");
 		Assert.Equal("200.000.001", Get<UIInput>(form + "/receiverID").value);
-		Assert.Equal("titleerror", Message);
+		Assert.Equal("Write a subject", Message);
 		s.Run("type " + form + "/subject Hello", "call " + form + " Send");
-		Assert.Equal("messageerror", Message);
+		Assert.Equal("Write a message", Message);
 		s.Run("type " + form + "/message Good luck", "type " + form + "/coin 100000", "call " + form + " Send");
-		Assert.Equal("cannotAfford", Message);
+		Assert.Equal("Not enough coins", Message);
 		s.Run("type " + form + "/coin 1000", "call " + form + " Send");
-		Assert.Equal("mailSent1050", Message);
+		Assert.Equal("Mail sent, cost 1050", Message);
 		Assert.Equal("50950", s.Number(SGC + "/m_LobbyPlayer/m_Coin"));
 		Assert.False(Shown(form));
 		s.Run("click " + SGC + "/m_MailMenu/m_WriteButton");
@@ -180,7 +180,9 @@ public class MenuJobTests
 		s.Run("click " + menu + "/m_LangButton");
 		Assert.Equal("en", SystemSettings.SettingData.instance.language);
 		Assert.Equal("Unlocked!", TextLocalization.Language.text("unlockok"));
+		s.Run("click " + menu + "/m_LangButton");
 		s.Start();
+		Assert.Equal("已解鎖！", TextLocalization.Language.text("unlockok"));
 		s.Run("click " + SGC + "/m_StartMenu/m_StartButton", "wait 2", "click " + SGC + "/m_LobbyPlayer/m_SettingButton");
 		Assert.True(Shown(menu + "/m_MusicBan"));
 		Assert.True(Shown(menu + "/m_SoundBan"));
@@ -194,7 +196,7 @@ public class MenuJobTests
 		Assert.True(Get<AudioSource>(SGC + "/m_AudioContor/m_Sounds[6]").isPlaying);
 		s.Run("type " + SGC + "/m_InquaryMenu/m_Input The reels froze", "click " + SGC + "/m_InquaryMenu/m_SendButton");
 		string name = Label(SGC + "/m_LobbyPlayer/m_PlayerName");
-		Assert.Equal(new[] { name + ": The reels froze", "[FF0000]bugreportAutoReply[-]" }, Get<UITextList>(SGC + "/m_InquaryMenu/m_TextBoard").lines);
+		Assert.Equal(new[] { name + ": The reels froze", "[FF0000]Thanks, we will reply soon.[-]" }, Get<UITextList>(SGC + "/m_InquaryMenu/m_TextBoard").lines);
 	}
 
 	[Fact]
@@ -217,7 +219,7 @@ public class MenuJobTests
 		Assert.Equal("Amber|TLE00006", Label(Friends + "/Tab0Page/m_ExistFriendPage/m_ExistItem[0]/m_FriendName"));
 		Assert.False(Shown(Friends + "/Tab0Page/m_NoResponsePage"));
 		s.Run("click " + Friends + "/m_TabButton[1]", "click " + Friends + "/Tab1Page/m_NormalSeachButton");
-		Assert.Equal("noSearchData", Message);
+		Assert.Equal("Type a name to search", Message);
 		s.Run("type " + Friends + "/Tab1Page/m_SeachInput in", "click " + Friends + "/Tab1Page/m_NormalSeachButton");
 		Assert.Equal("Cindy|TLE00012", Label(Friends + "/Tab1Page/m_SearchItem[0]/m_FriendName"));
 		Assert.Equal("Gina", Label(Friends + "/Tab1Page/m_SearchItem[1]/m_FriendName"));
@@ -286,7 +288,7 @@ public class MenuJobTests
 		s.Run("call " + SGC + "/SlotHUD Init");
 		Assert.Equal("777", s.Number(SGC + "/m_LobbyPlayer/m_Coin"));
 		s.Run("call " + SGC + "/SlotHUD Logout");
-		Assert.Equal("confirmLogout2", Label("ConfirmationWindow/Message"));
+		Assert.Equal("Log out? Guest progress is kept on this device only.", Label("ConfirmationWindow/Message"));
 		s.Run("click ConfirmationWindow/NoButton");
 		Assert.True(Shown(SGC + "/m_MachineMenu"));
 		s.Run("call " + SGC + "/SlotHUD Logout", "click ConfirmationWindow/YesButton");

@@ -55,7 +55,7 @@ public class RuleTests
 		s.Run("wait 4");
 		GameServer.playerStats["coin"].AsInt = 10;
 		s.Run("click " + machine + "/m_Main/m_AutoButton", "click " + machine + "/m_AutoMenu/m_SetButton[0]");
-		Assert.Equal("cannotAfford", Message);
+		Assert.Equal("Not enough coins", Message);
 		Assert.Equal(10, GameServer.playerStats["coin"].AsInt);
 	}
 
@@ -72,7 +72,7 @@ public class RuleTests
 		s.Run("click " + mail + "/m_MailItem[3]/m_ItemButton");
 		Assert.False(Shown(mail + "/m_WebPageRoot") || Shown(mail + "/m_ReceiveRoot") || Shown(mail + "/m_HaveReceiveRoot"));
 		s.Run("click " + mail + "/m_MailItem[1]/m_ItemButton");
-		Assert.EndsWith("attach:\ngem 20", Label(mail + "/m_ContentText"));
+		Assert.EndsWith("Attachment:\ngems 20", Label(mail + "/m_ContentText"));
 		s.Run("click " + mail + "/m_FunButton", "click " + mail + "/m_MailItem[1]/m_ItemButton");
 		Assert.Equal(170, MjSave.instance.gem);
 		Assert.True(Shown(mail + "/m_HaveReceiveRoot"));
@@ -87,12 +87,12 @@ public class RuleTests
 		var s = new Session("SendMail");
 		s.Run("type SendMail/receiverID ２０００００００２", "type SendMail/subject Hi", "type SendMail/message Hello", "type SendMail/coin 50", "call SendMail Send");
 		Assert.Equal("200.000.002", Get<UIInput>("SendMail/receiverID").value);
-		Assert.Equal("mailSent2", Label("UI_FloatMessage/m_Message"));
+		Assert.Equal("Mail sent, cost 2", Label("UI_FloatMessage/m_Message"));
 		Assert.Equal(50000 - 2, MjSave.instance.coin);
 		s.Run("active SendMail true", "type SendMail/receiverID 200000002", "type SendMail/subject Hi", "type SendMail/message Hello", "call SendMail Send");
-		Assert.Equal("waitResend", Label("UI_FloatMessage/m_Message"));
+		Assert.Equal("Wait a minute before sending again", Label("UI_FloatMessage/m_Message"));
 		s.Run("wait 61", "call SendMail Send");
-		Assert.Equal("mailSent0", Label("UI_FloatMessage/m_Message"));
+		Assert.Equal("Mail sent, cost 0", Label("UI_FloatMessage/m_Message"));
 	}
 
 	[Fact]
@@ -101,18 +101,18 @@ public class RuleTests
 		new Session("FriendExistItem", "ExistFriendPanel");
 		var item = Get<FriendExistItem>("FriendExistItem");
 		DateTime serverClock = DateTime.Now.AddHours(-12);
-		Assert.Equal(new[] { "less2daysAgo", "less2hoursAgo", "less30minutesAgo" }, new[] { 3000, 90, 30 }.Select(minutes =>
+		Assert.Equal(new[] { "2 days ago", "2 hours ago", "30 minutes ago" }, new[] { 3000, 90, 30 }.Select(minutes =>
 		{
 			item.SetItem("", 1, "A", serverClock.AddMinutes(-minutes), "1", 2);
 			return Label("FriendExistItem/m_LastTime");
 		}));
 		FriendButt row = Get<FriendButt>("MjFriend/ExistFriendPanel/m_DataScrollView/myPanel/buttons[0]");
 		Friend friend = GameServer.FriendList[0];
-		Assert.Equal(new[] { "2daysAgo", "3hoursAgo", "5minutesAgo", "lessMinutes", "lessMinutes" }, new[] { 36 * 60, 180, 5, 1, -10 }.Select(minutes =>
+		Assert.Equal(new[] { "2 days ago", "3 hours ago", "5 minutes ago", "just now", "just now" }, new[] { 36 * 60, 180, 5, 1, -10 }.Select(minutes =>
 		{
 			friend.lastSeen = GameServer.ServerTime.AddMinutes(-minutes);
 			row.Setup(friend, FriendPanelType.Friend);
-			return Label("MjFriend/ExistFriendPanel/m_DataScrollView/myPanel/buttons[0]/m_cooldown").Substring("lastLogin".Length);
+			return Label("MjFriend/ExistFriendPanel/m_DataScrollView/myPanel/buttons[0]/m_cooldown").Substring("Last seen ".Length);
 		}));
 	}
 
@@ -149,16 +149,16 @@ public class RuleTests
 	}
 
 	[Fact]
-	public void TextsFallBackToTheirKeyUntilTheServersAreAppended()
+	public void TextsAreTheServersOrTheirKeyAndAppendedOnesReplaceThem()
 	{
 		new Session();
-		Assert.Equal("unlockok", TextLocalization.Language.text("unlockok"));
+		Assert.Equal(("Unlocked!", "noSuchKey"), (TextLocalization.Language.text("unlockok"), TextLocalization.Language.text("noSuchKey")));
 		int updates = 0;
 		Action counted = () => updates++;
 		TextLocalization.Language.OnLanguageUpdate += counted;
 		TextLocalization.Language.appendLanguage("{\"unlockok\":\"Open!\"}");
 		TextLocalization.Language.OnLanguageUpdate -= counted;
-		Assert.Equal(("Open!", "coin", 1), (TextLocalization.Language.text("unlockok"), TextLocalization.Language.text("coin"), updates));
+		Assert.Equal(("Open!", "coins", 1), (TextLocalization.Language.text("unlockok"), TextLocalization.Language.text("coin"), updates));
 		Assert.Equal(new[] { "0:00:59", "1:02:05", "6:00:00" }, new[] { 59, 3725, 21600 }.Select(TextLocalization.Language.timer));
 	}
 
@@ -198,7 +198,7 @@ public class RuleTests
 		GameServer.BuildList[0].rank = 1;
 		GameServer.BuildList[0].cooldown = GameServer.ServerTime.AddHours(-7);
 		s.Run("active MjBank false", "active MjBank true");
-		Assert.Equal("prodRate\n20\nprodRateNext\n50", Label("MjBank/des"));
+		Assert.Equal("Coins per hour\n20\nNext level\n50", Label("MjBank/des"));
 		Assert.Equal(string.Empty, Label("MjBank/timerLabel"));
 		Assert.True(Get<UISprite>("MjBank/coinSprites[9]").spriteName == "PIC21104");
 		s.Run("call MjBank Collect");

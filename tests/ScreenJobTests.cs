@@ -36,7 +36,7 @@ public class ScreenJobTests
 	{
 		var s = new Session("P5UI_301_InTime", "MjHUD", "MjGameControl");
 		s.Run("wait 0.1");
-		Assert.Equal("500coin", Label("P5UI_301_InTime/m_ItemList[0]/m_NeedCoin"));
+		Assert.Equal("500coins", Label("P5UI_301_InTime/m_ItemList[0]/m_NeedCoin"));
 		Assert.Equal("1,000", Label("P5UI_301_InTime/m_ItemList[2]/m_TaiValue"));
 		s.Run("click P5UI_301_InTime/m_ItemList[2]");
 		Assert.Equal("start SingleMatch stage 0 extra 9 god mode 0 ai 2 2 deal-odds rules", Game.log.Last());
@@ -44,7 +44,7 @@ public class ScreenJobTests
 		s.Run("click P5UI_301_InTime/m_ItemList[1]");
 		Assert.Equal("start SinglePlayer stage 0 extra 9 god mode 1 ai 2 2 deal-odds rules", Game.log.Last());
 		s.Run("call P5UI_301_InTime StartGodMode2");
-		Assert.Equal("cannotAffordCredit", Label("TextEffect"));
+		Assert.Equal("Not enough credits", Label("TextEffect"));
 		Assert.Equal(2, Game.log.Count);
 	}
 
@@ -62,12 +62,12 @@ public class ScreenJobTests
 	public void ACompleteMissionPaysAndTheNextIsLoaded()
 	{
 		var s = new Session("P5UI_310_Mission");
-		Assert.Equal("winGame\n(3/3)", Label("P5UI_310_Mission/m_MissionInfo"));
+		Assert.Equal("Win games\n(3/3)", Label("P5UI_310_Mission/m_MissionInfo"));
 		Assert.Equal(new[] { "2,000", "150" }, new[] { Label("P5UI_310_Mission/CoinValue"), Label("P5UI_310_Mission/ExpValue") });
 		s.Run("click P5UI_310_Mission/m_ReceiveButton");
 		Assert.Equal(52000, MjSave.instance.coin);
-		Assert.Equal("earn[0000D4]150 [FF0000]XP\nearn[0000D4]2,000[-] coin", Label("TextEffect"));
-		Assert.Equal("playGame\n(4/10)", Label("P5UI_310_Mission/m_MissionInfo"));
+		Assert.Equal("You earned [0000D4]150 [FF0000]XP\nYou earned [0000D4]2,000[-] coins", Label("TextEffect"));
+		Assert.Equal("Play games\n(4/10)", Label("P5UI_310_Mission/m_MissionInfo"));
 		Assert.Contains("m_ReceiveButton is not shown", s.Run("click P5UI_310_Mission/m_ReceiveButton"));
 		s.Run("call P5UI_310_Mission Collect");
 		Assert.Equal(52000, MjSave.instance.coin);
@@ -101,9 +101,9 @@ public class ScreenJobTests
 		Assert.True(Get<UISprite>("CheckinTab/buttons[3]/tick").enabled);
 		Assert.False(Get<UISprite>("CheckinTab/buttons[4]/tick").enabled);
 		Assert.Equal(52000, MjSave.instance.coin);
-		Assert.Equal("earn 2,000 coin", Label("TextEffect"));
+		Assert.Equal("You earned  2,000 coins", Label("TextEffect"));
 		s.Run("click CheckinTab/buttons[6]");
-		Assert.Equal("gem", UITooltip.shownText);
+		Assert.Equal("gems", UITooltip.shownText);
 		Assert.Equal(52000, MjSave.instance.coin);
 	}
 
@@ -112,7 +112,7 @@ public class ScreenJobTests
 	{
 		var s = new Session("ExistFriendPanel", "SearchFriendPanel", "InviteFriendPanel");
 		const string rows = "MjFriend/ExistFriendPanel/m_DataScrollView/myPanel";
-		Assert.Equal(new[] { "Amber", "12", "lastLogin30minutesAgo" }, new[] { "m_nickName", "m_level", "m_cooldown" }.Select(l => Label(rows + "/buttons[0]/" + l)));
+		Assert.Equal(new[] { "Amber", "12", "Last seen 30 minutes ago" }, new[] { "m_nickName", "m_level", "m_cooldown" }.Select(l => Label(rows + "/buttons[0]/" + l)));
 		Assert.True(Shown(rows + "/buttons[2]/m_acceptButton"));
 		s.Run("click " + rows + "/buttons[2]/m_acceptButton");
 		Assert.True(Shown(rows + "/buttons[2]/m_deleteButton"));
@@ -137,14 +137,14 @@ public class ScreenJobTests
 		Assert.Equal("Lv2", Label("MjBank/lvLabel"));
 		Assert.Equal("PIC21104", Get<UISprite>("MjBank/coinSprites[2]").spriteName);
 		Assert.Equal("PIC21103", Get<UISprite>("MjBank/coinSprites[3]").spriteName);
-		Assert.Equal("prodRate\n50\nprodRateNext\n200", Label("MjBank/des"));
+		Assert.Equal("Coins per hour\n50\nNext level\n200", Label("MjBank/des"));
 		Assert.StartsWith("3:59:", Label("MjBank/timerLabel"));
 		MjSave.instance.coin = 1999;
 		s.Run("click MjBank/upgradeButton", "click ConfirmationWindow/YesButton");
-		Assert.Equal("cannotAfford", Label("TextEffect"));
+		Assert.Equal("Not enough coins", Label("TextEffect"));
 		MjSave.instance.coin = 2000;
 		s.Run("click MjBank/upgradeButton");
-		Assert.Equal("2,000 coin", Label("ConfirmationWindow/Cost"));
+		Assert.Equal("2,000 coins", Label("ConfirmationWindow/Cost"));
 		s.Run("click ConfirmationWindow/YesButton");
 		Assert.Equal("Lv3", Label("MjBank/lvLabel"));
 		Assert.Equal(0, MjSave.instance.coin);
@@ -157,7 +157,7 @@ public class ScreenJobTests
 	public void TheProfileShowsTheStatsAndBindingPaysForFacebook()
 	{
 		var s = new Session("MjProfile");
-		Assert.Equal("playerName\n   Guest\nplayerLvl\n   5\nxp\n   1,200/1,500\ntopCoin\n   60,000\ntopPoint\n   8,000\nwinCount\n   1", Label("MjProfile/playerStats"));
+		Assert.Equal("Name\n   Guest\nLevel \n   5\nXP\n   1,200/1,500\nMost coins\n   60,000\nBiggest win\n   8,000\nWins\n   1", Label("MjProfile/playerStats"));
 		s.Run("click MjProfile/fbBindButton");
 		Assert.False(Shown("MjProfile/fbBindButton"));
 		Assert.Equal(50100, MjSave.instance.coin);
@@ -171,12 +171,12 @@ public class ScreenJobTests
 	{
 		var s = new Session("MjRoomList", "MjGameControl");
 		const string room = "MjRoomList/template(Clone)";
-		Assert.Equal(new[] { "public", "1game", "15sec", "need3" }, new[] { "availLable", "roundLabel", "timeLabel", "playerCountLabel" }.Select(l => Label(room + "/" + l)));
-		Assert.Equal("fullRoom", Label(room + "@3/playerCountLabel"));
+		Assert.Equal(new[] { "Public", "1 game", "15 s a turn", "3 more players" }, new[] { "availLable", "roundLabel", "timeLabel", "playerCountLabel" }.Select(l => Label(room + "/" + l)));
+		Assert.Equal("Full", Label(room + "@3/playerCountLabel"));
 		s.Run("click " + room, "click " + room + "@1", "click " + room + "@3");
 		Assert.Equal(2, Game.log.Count(l => l.StartsWith("join room")));
 		s.Run("click " + room + "@2");
-		Assert.Equal("addHost", Label("ConfirmationWindow/Message"));
+		Assert.Equal("Add the host as a friend first?", Label("ConfirmationWindow/Message"));
 		s.Run("click ConfirmationWindow/YesButton", "call " + room + "@2 ShowPlayers");
 		Assert.Contains(GameServer.InviteList, f => f.id == 200000007);
 		Assert.Equal(new[] { "Gina", "Hugo ; Ivy" }, new[] { Label("MjRoomList/showPlayer/host"), Label("MjRoomList/showPlayer/players") });
@@ -198,10 +198,10 @@ public class ScreenJobTests
 	{
 		var s = new Session("CheatControl", "MjGameControl");
 		s.Run("click CheatControl/SPY002");
-		Assert.Equal("qty0", Label("CheatControl/qty"));
+		Assert.Equal("Owned: 0", Label("CheatControl/qty"));
 		Assert.Contains("useButton does not take taps", s.Run("click CheatControl/useButton"));
 		s.Run("click CheatControl/SPY001");
-		Assert.Equal("SPY001\nSPY001Des", Label("CheatControl/descrption"));
+		Assert.Equal("Peek\nSee 8 tiles of every opponent", Label("CheatControl/descrption"));
 		Assert.True(Get<Collider>("CheatControl/useButton").enabled);
 		s.Run("click CheatControl/useButton");
 		Assert.Equal(1, GameServer.ItemList["SPY001"].AsInt);
@@ -214,7 +214,7 @@ public class ScreenJobTests
 	{
 		var s = new Session("StartHandControl", "MjGameControl");
 		s.Run("call StartHandControl SelectSkill StartHandControl/SH001");
-		Assert.Equal("qty2", Label("StartHandControl/qty"));
+		Assert.Equal("Owned: 2", Label("StartHandControl/qty"));
 		s.Run("click StartHandControl/useButton");
 		Assert.Equal("SH001", MjGameControl.startCheat);
 		Assert.Equal(1, GameServer.ItemList["SH001"].AsInt);
@@ -279,7 +279,7 @@ public class ScreenJobTests
 		s.Run("call MjHUD updateHUD");
 		Assert.Equal("52,000", Label("MjHUD/m_CoinValue"));
 		s.Run("call MjHUD Logout");
-		Assert.Equal("confirmLogout2", Label("ConfirmationWindow/Message"));
+		Assert.Equal("Log out? Guest progress is kept on this device only.", Label("ConfirmationWindow/Message"));
 	}
 
 	[Fact]

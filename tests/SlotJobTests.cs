@@ -42,7 +42,7 @@ public class SlotJobTests
 		Assert.True(Shown(SGC + "/m_MachineMenu/m_Item[3]/m_LockRoot"));
 		Assert.True(Shown(SGC + "/m_DailyMenu/m_Item[3]/m_Check"));
 		Assert.False(Shown(SGC + "/m_DailyMenu/m_Item[4]/m_Check"));
-		Assert.Equal("earn2,000coin", Message);
+		Assert.Equal("You earned 2,000coins", Message);
 		Assert.False(Shown(SGC + "/m_LobbyPlayer/m_TitleJackPot/m_jackpot"));
 	}
 
@@ -52,11 +52,11 @@ public class SlotJobTests
 		var s = new Session();
 		const string login = SGC + "/m_NormalLogin";
 		s.Run("click " + SGC + "/m_LoginMenu/m_NormalButton", "type " + login + "/m_UID 12345678", "click " + login + "/m_AccountButton");
-		Assert.Equal("loginID", Message);
+		Assert.Equal("Enter your 9-digit ID", Message);
 		s.Run("type " + login + "/m_UID 123456789", "click " + login + "/m_AccountButton");
-		Assert.Equal("loginpasswd", Message);
+		Assert.Equal("Enter your password", Message);
 		s.Run("type " + login + "/m_Mcode nope", "click " + login + "/m_AccountButton");
-		Assert.Equal("passErr", Message);
+		Assert.Equal("Wrong ID or password", Message);
 		s.Run("click " + SGC + "/m_LoginMenu/m_NormalButton", "type " + login + "/m_Mcode k7m2q9", "click " + login + "/m_AccountButton", "wait 2");
 		Assert.Equal("Lucky|TLE00001", Label(SGC + "/m_LobbyPlayer/m_PlayerName"));
 	}
@@ -105,11 +105,11 @@ public class SlotJobTests
 		s.Run("click " + SGC + "/m_MachineMenu/m_Item[3]");
 		Assert.Equal("100", Label(SGC + "/m_MachineUnlock/m_Cost"));
 		s.Run("click " + SGC + "/m_MachineUnlock/m_CheckButton");
-		Assert.Equal("unlockok", Message);
+		Assert.Equal("Unlocked!", Message);
 		Assert.False(Shown(SGC + "/m_MachineMenu/m_Item[3]/m_LockRoot"));
 		Assert.Equal("50", s.Number(SGC + "/m_LobbyPlayer/m_Stone"));
 		s.Run("click " + SGC + "/m_LobbyPlayer/m_ShopButton", "click " + SGC + "/m_MachineMenu/m_Item[4]", "click " + SGC + "/m_MachineUnlock/m_CheckButton");
-		Assert.Equal("unlockfail", Message);
+		Assert.Equal("Not enough gems to unlock", Message);
 		Assert.True(Shown(SGC + "/m_MachineMenu/m_Item[4]/m_LockRoot"));
 		Assert.Equal("50", s.Number(SGC + "/m_LobbyPlayer/m_Stone"));
 	}
@@ -124,7 +124,7 @@ public class SlotJobTests
 		Assert.Equal("15", Label(SGC + "/m_RoomUnlock/m_Cost"));
 		foreach (int room in new[] { 1, 2, 3 })
 			s.Run("click " + SGC + "/m_GameRoom/m_Item[" + room + "]/m_RoomButton", "click " + SGC + "/m_RoomUnlock/m_CheckButton");
-		Assert.Equal("unlockok", Message);
+		Assert.Equal("Unlocked!", Message);
 		Assert.True(Shown(SGC + "/m_GameRoom/m_Item[3]/m_UnlockRoot"));
 		s.Run("click " + SGC + "/m_LobbyPlayer/m_ShopButton");
 		Assert.Equal("5", s.Number(SGC + "/m_LobbyPlayer/m_Stone"));
@@ -164,7 +164,7 @@ public class SlotJobTests
 		s.Run("wait 4");
 		GameServer.playerStats["coin"].AsInt = 19;
 		s.Run("click " + Machine + "/m_Main/m_SpinButton");
-		Assert.Equal("cannotAfford", Message);
+		Assert.Equal("Not enough coins", Message);
 	}
 
 	[Fact]
@@ -192,7 +192,7 @@ public class SlotJobTests
 		Assert.InRange(left, 1, 8);
 		GameServer.playerStats["coin"].AsInt = 0;
 		s.Run("wait 12");
-		Assert.Equal("cannotAfford", Message);
+		Assert.Equal("Not enough coins", Message);
 		Assert.False(Shown(Machine + "/m_Main/m_AutoCount"));
 	}
 
@@ -203,7 +203,7 @@ public class SlotJobTests
 		// An ad was just shown: no other comes within the cooldown, so only the spins move the coins.
 		TelroTro.AdsController.cooldownTimer = Time.time;
 		s.Run("click " + Machine + "/m_Main/m_SpinButton", "wait 4.5");
-		Assert.Equal("freetext", Label(Machine + "/m_SpModeMessage/m_Message").Substring(2));
+		Assert.Equal(" free spins!", Label(Machine + "/m_SpModeMessage/m_Message").Substring(2));
 		long coins = GameServer.playerStats["coin"].AsLong;
 		Assert.Equal(52000 - 20 + 40, coins);
 		// As each free spin starts, the coins are those before the last one plus its win.

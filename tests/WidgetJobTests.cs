@@ -15,9 +15,9 @@ public class WidgetJobTests
 		s.Run("click BuyCoinBut");
 		Assert.Equal("100", Label("BuyCoinBut/gemCosttext"));
 		Assert.Equal(new long[] { 50, 150000 }, new[] { MjSave.instance.gem, MjSave.instance.coin });
-		Assert.Equal("earn100000coin", Label("UI_FloatMessage/m_Message"));
+		Assert.Equal("You earned 100000coins", Label("UI_FloatMessage/m_Message"));
 		s.Run("set BuyCoinBut BuyCoinBut.gemCost 1000", "click BuyCoinBut");
-		Assert.Equal("buyfail", Label("UI_FloatMessage/m_Message"));
+		Assert.Equal("Not enough gems", Label("UI_FloatMessage/m_Message"));
 		Assert.Equal("US$4.99", Label("BuyGemBut/_get_sku"));
 		Assert.Contains("p5cfslot.gem.60: payment not completed", s.Run("click BuyGemBut"));
 		Assert.Equal(50, MjSave.instance.gem);
@@ -62,7 +62,7 @@ public class WidgetJobTests
 		Assert.InRange(Get<SpriteRenderer>("SpriteGFX").color.a, 0.4f, 0.6f);
 		Assert.InRange(Find("SpriteGFX").transform.localScale.x, 0.4f, 0.6f);
 		s.Run("wait 0.6");
-		Assert.Matches("^questDailyCoolDown\\d\\d:\\d\\d:\\d\\d$", Label("DailyMissionCoolDown/m_TimeText"));
+		Assert.Matches("^New missions in \\d\\d:\\d\\d:\\d\\d$", Label("DailyMissionCoolDown/m_TimeText"));
 		s.Run("click CloudButton", "click LeaderBoardBoardButton/neigbor[1]");
 		Assert.Equal(Color.grey, Get<UISprite>("CloudButton").color);
 		Assert.Equal(Color.white, Get<UISprite>("LeaderBoardBoardButton/mySprite").color);
@@ -94,7 +94,7 @@ public class WidgetJobTests
 		Assert.True(Shown(SGC + "/m_LoginBG"));
 		s.Start(null, "AndroidQuitDialog");
 		s.Run("set AndroidQuitDialog AndroidQuitDialog.activated true", "wait 0.1", "key Escape");
-		Assert.Equal("quitMsg", Label("AndroidDialog/Message"));
+		Assert.Equal("Leave the game?", Label("AndroidDialog/Message"));
 		s.Run("click AndroidDialog/YesButton");
 		Assert.True(Engine.QuitRequested);
 	}
