@@ -159,6 +159,8 @@ public class CheckinTab : MonoBehaviour {
 			// Redraws ticks and labels from the current playerInfo.
 			OnEnable();
 		}
+		else
+			TextEffect.Notice(TextLocalization.Language.text(error));
 	}
 
 }

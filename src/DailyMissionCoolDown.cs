@@ -36,8 +36,8 @@ public class DailyMissionCoolDown : MonoBehaviour {
 		{
 			m_NowTimeText = ZallaDexLogin.GameServer.ServerTime.ToString ();
 
-			// The reset falls at 02:00 local time today.
-			DateTime checkTime = DateTime.Now.ToLocalTime().Date;
+			// The reset falls at 02:00 of the server's day.
+			DateTime checkTime = ZallaDexLogin.GameServer.ServerTime.Date;
 		
 			checkTime = checkTime.AddHours (2);
 

@@ -71,7 +71,7 @@ public class FriendButt : MonoBehaviour
 				int num2 = Convert.ToInt32(timeSpan.TotalHours);
 				this.m_cooldown.text = Language.text("lastLogin") + num2.ToString() + Language.text("hoursAgo");
 			}
-			else if (timeSpan.Minutes > 1)
+			else if (timeSpan.Minutes >= 1)
 			{
 				int num3 = Convert.ToInt32(timeSpan.Minutes);
 				this.m_cooldown.text = Language.text("lastLogin") + num3.ToString() + Language.text("minutesAgo");
@@ -86,11 +86,11 @@ public class FriendButt : MonoBehaviour
 			this.m_cooldown.text = Language.text("lastLogin") + Language.text("lessMinutes");
 		}
 		// Reset first, so a reused row without a picture never keeps the previous player's
-		// portrait.
+		// portrait; a picture that arrives after the row was reused for another player is dropped.
 		this.m_playerPic.mainTexture = MjFriend.DefaultPortrait;
 		if (!string.IsNullOrEmpty(iData.fbid))
 		{
-			GameServer.LoadFbProfilePic(iData.fbid, new ZallaDexLogin.ZallaDexPictureCallback(this.OnLoadFbPicture));
+			GameServer.LoadFbProfilePic(iData.fbid, (error, pic) => { if (this.m_FbID == iData.fbid) this.OnLoadFbPicture(error, pic); });
 		}
 		if (iType == FriendPanelType.Friend)
 		{

@@ -83,11 +83,11 @@ public class MainHall : MBehaviour
     }
 
 	/// <summary>
-	/// Player level and xp are reread from server stats only when the call reports an error.
+	/// Player level and xp are reread from server stats once the call succeeds.
 	/// </summary>
 	void OnXP(string error, string message)
 	{
-		if (error != null)
+		if (error == null)
 		{
 			MjSave.instance.level = GameServer.playerStats["playerLvl"].AsInt;
 			MjSave.instance.xp = GameServer.playerStats["xp"].AsInt;

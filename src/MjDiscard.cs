@@ -73,7 +73,7 @@ public class MjDiscard : MBehaviour
 			obj.transform.localScale = Vector3.one * 0.65f;
 			// Later rows sort above earlier ones, and the back sprite sits one order below the
 			// face.
-			obj.sprite[0].sortingOrder = (discardPile.Count + 1) / 15 + 3;
+			obj.sprite[0].sortingOrder = (discardPile.Count - 1) / 15 + 3;
 			obj.sprite[1].sortingOrder = obj.sprite[0].sortingOrder - 1;
 			return obj;
 		}

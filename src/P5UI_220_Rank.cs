@@ -10,6 +10,8 @@ public class P5UI_220_Rank : MonoBehaviour , IRadioSwitch {
 	public enum RankType2 {Gold , Level , Point , Weekly , LastWeek , WWin , WGame} ;
 	public RankType1 m_NowRankType1 ;
 	public RankType2 m_NowRankType2 ;
+	RankType1 m_LoadedRankType1 ;
+	RankType2 m_LoadedRankType2 ;
 	public RankItem[] m_ItemList ;
 	public UIPanel m_ScrollPanel ;
 	public int m_Start ;
@@ -196,8 +198,10 @@ public class P5UI_220_Rank : MonoBehaviour , IRadioSwitch {
         }
 		
 		// When the board changes, a new list type chosen in the same call is applied too, and both
-		// take effect once OnBoardLoaded runs.
+		// take effect once OnBoardLoaded runs; a failed fetch brings back the loaded ones.
 		if( tempType2 != m_NowRankType2 ){
+			m_LoadedRankType1 = m_NowRankType1 ;
+			m_LoadedRankType2 = m_NowRankType2 ;
 			m_NowRankType1 = tempType1 ;
 			m_NowRankType2 = tempType2 ;
 			
@@ -240,6 +244,8 @@ public class P5UI_220_Rank : MonoBehaviour , IRadioSwitch {
         Loading.Hide();
         if (error != null)
         {
+            m_NowRankType1 = m_LoadedRankType1 ;
+            m_NowRankType2 = m_LoadedRankType2 ;
             return;
         }
 		ResetDataList() ;

@@ -81,6 +81,7 @@ public class P5UI_310_Mission : MonoBehaviour {
     void OnMissionLoaded(string error, string message)
     {
         Loading.Hide();    
+        OnDisable() ;
         OnEnable() ;
     }
 }

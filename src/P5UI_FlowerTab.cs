@@ -49,8 +49,9 @@ public class P5UI_FlowerTab : MonoBehaviour {
 			UIEventListener.Get( m_ItemList[i].gameObject ).onClick = OnItemClick ;
 		}
 		
-		// m_NowSelectIndex is kept from the last visit and is not clamped to the new list length.
-		// The delay lets the layout settle before centering.
+		// m_NowSelectIndex is kept from the last visit, clamped to the new list length. The delay
+		// lets the layout settle before centering.
+		m_NowSelectIndex = Mathf.Min( m_NowSelectIndex , m_ItemList.Length - 1 ) ;
 		StartCoroutine( SetItemCetner(0.3f , m_ItemList[m_NowSelectIndex].transform ) ) ;
 	}
 

@@ -35,8 +35,8 @@ public class SharedWebView{
 		}
 
 		/// <summary>
-		/// The load screen stays up until the page sends "close" or the view is closed; on failure
-		/// nothing here hides it.
+		/// The load screen stays up until the page sends "close" or the view is closed; a failed load
+		/// hides it.
 		/// </summary>
 		public void Load( string url ){
 				LoadScreen.Show(0);
@@ -49,6 +49,10 @@ public class SharedWebView{
                 if (success)
                 {
                         webView.Show(false, UniWebViewTransitionEdge.None, 0.4f, null);
+                }
+                else
+                {
+                        LoadScreen.instance.Hide(0);
                 }
         }
 

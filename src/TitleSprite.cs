@@ -10,10 +10,13 @@ public class TitleSprite : MBehaviour {
 		trophy = _trophy;
 		sprite.spriteName = trophy;
 		back.spriteName = MjConfig.Instance.titleBack[trophy];
-		// Only greys out; a sprite is never reset to full colour here.
+		// Greys out a title not owned; an owned one, reused, gets its full colour back.
 		if (GameServer.ItemList[trophy] == null) {
 			sprite.color = Color.gray;
 			back.color = Color.gray;
+		} else {
+			sprite.color = Color.white;
+			back.color = Color.white;
 		}
 	}
 

@@ -108,7 +108,7 @@ public class RuleTests
 		}));
 		FriendButt row = Get<FriendButt>("MjFriend/ExistFriendPanel/m_DataScrollView/myPanel/buttons[0]");
 		Friend friend = GameServer.FriendList[0];
-		Assert.Equal(new[] { "2 days ago", "3 hours ago", "5 minutes ago", "just now", "just now" }, new[] { 36 * 60, 180, 5, 1, -10 }.Select(minutes =>
+		Assert.Equal(new[] { "2 days ago", "3 hours ago", "5 minutes ago", "1 minutes ago", "just now" }, new[] { 36 * 60, 180, 5, 1, -10 }.Select(minutes =>
 		{
 			friend.lastSeen = GameServer.ServerTime.AddMinutes(-minutes);
 			row.Setup(friend, FriendPanelType.Friend);
@@ -241,5 +241,8 @@ public class RuleTests
 		Assert.DoesNotContain("interstitial shown", s.Capture(AdsController.showInterstitial));
 		s.Run("wait 10.1");
 		Assert.Contains("interstitial shown", s.Capture(AdsController.showInterstitial));
+		// The one ad is used up: past the next cooldown the buyer sees none.
+		AdsController.cooldownTimer = Time.time - AdsController.TimeNext;
+		Assert.Contains("No Ad", s.Capture(() => AdsController.BilOsanaShowADS()));
 	}
 }

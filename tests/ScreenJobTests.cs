@@ -28,6 +28,7 @@ public class ScreenJobTests
 		Assert.Equal(50000 - 6, MjSave.instance.coin);
 		Assert.Equal(50000 - 6, GameServer.playerStats["coin"].AsInt);
 		Assert.Equal(1600, GameServer.playerStats["xp"].AsInt);
+		Assert.Equal((6, 1600), (MjSave.instance.level, MjSave.instance.xp));
 		Assert.False(Shown("MjHUD"));
 	}
 
@@ -255,6 +256,9 @@ public class ScreenJobTests
 		Assert.Equal(Color.grey, Get<UISprite>("TitlePanel/template(Clone)/sprite").color);
 		s.Run("click TitlePanel/template(Clone)");
 		Assert.Equal("TLE00002", UITooltip.shownText);
+		GameServer.ItemList["TLE00002"].AsInt = 1;
+		s.Run("active TitlePanel false", "active TitlePanel true");
+		Assert.Equal(Color.white, Get<UISprite>("TitlePanel/template(Clone)/sprite").color);
 	}
 
 	[Fact]
@@ -265,6 +269,11 @@ public class ScreenJobTests
 		Assert.Equal("PICITD02", MjSave.instance.wallpaper);
 		s.Run("click P5UI_FlowerTab/m_ScrollView/m_ItemList[0](Clone)", "click P5UI_FlowerTab/m_ApplyButton");
 		Assert.Contains("\"wallpaper\":\"PICITD02\",\"tile\":\"PICITP02\"", PlayerPrefs.GetString("MjSave.settings"));
+		// Another account owns none of them: the tabs open again on the default.
+		s.Run("active P5UI_DeskTab false", "active P5UI_FlowerTab false");
+		GameServer.ItemList = new SimpleJSON.JSONClass();
+		Assert.DoesNotContain("Exception", s.Run("active P5UI_DeskTab true", "active P5UI_FlowerTab true", "wait 0.5", "click P5UI_DeskTab/m_ApplyButton", "click P5UI_FlowerTab/m_ApplyButton"));
+		Assert.Equal(("PICITD01", "PICITP01"), (MjSave.instance.wallpaper, MjSave.instance.tile));
 	}
 
 	[Fact]

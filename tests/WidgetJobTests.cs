@@ -31,6 +31,9 @@ public class WidgetJobTests
 		Assert.DoesNotContain("[UniWebView] load", s.Run("drag WebviewButton"));
 		Assert.Contains("[UniWebView] load http://www.slotgame.example/news", s.Run("click WebviewButton"));
 		Assert.True(Shown("LoadScreen/Overlay"));
+		// A page that fails to load takes the load screen away.
+		s.Run("set WebviewButton WebviewButton.url news", "click WebviewButton");
+		Assert.False(Shown("LoadScreen/Overlay"));
 	}
 
 	[Fact]
@@ -106,7 +109,8 @@ public class WidgetJobTests
 		s.Run("wait 0.1", "call WaypointAgent SetPath WP_D", "wait 1");
 		Vector3 first = Find("WaypointAgent").transform.position;
 		Assert.True(first.x > 0 && first.z == 0);
-		s.Run("wait 10");
+		// A target with no waypoint leaves the walk as it was.
+		Assert.DoesNotContain("Exception", s.Run("call WaypointAgent SetPath WP_Z", "wait 10"));
 		Transform agent = Find("WaypointAgent").transform;
 		Assert.True((agent.position - new Vector3(8, 0, 4)).magnitude <= 0.2f);
 		Assert.True(Quaternion.Angle(agent.rotation, Find("WP_D").transform.rotation) <= 1);

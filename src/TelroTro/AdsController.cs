@@ -152,7 +152,7 @@ namespace TelroTro
 
 			// Level 20 is only returned for 12750 or more gems bought, so those players skip ads
 			// unless adButtonPlay is set.
-			if (gemBoughtLevel == gemBoughtLevelArray [6] && ! adButtonPlay) {
+			if (gemBoughtLevel == gemBoughtLevelArray [6]) {
 				if (gemBoughtRecord >= 12750 && !adButtonPlay) {
 					ZallaDexLogin.GameServer.DebugLog ("No Ad");
 					return;

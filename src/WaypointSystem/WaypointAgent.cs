@@ -73,14 +73,14 @@ namespace WaypointSystem{
 		}
 		
 		/// <summary>
-		/// An unreachable target leaves the current movement state untouched apart from the path
-		/// field.
+		/// An unreachable target leaves the current movement state untouched.
 		/// </summary>
 		public void SetPath( Waypoint target ){
-			path = GetPath( target ); 
-			if( path==null ) { 
+			Waypoint[] found = GetPath( target ); 
+			if( found==null ) { 
 				return; 
 			}
+			path = found;
 			pathIdx = 0; 
 			// When already moving and the new path's second node is the node being walked to, it
 			// skips back to the start node, avoiding a U-turn.
@@ -98,6 +98,9 @@ namespace WaypointSystem{
 		/// as soon as the target gets any cameFrom, so the route found need not be the shortest.
 		/// </summary>
 		Waypoint[] GetPath( Waypoint target ){ 
+			if(target == null) {
+				return null;
+			}
 			if(target == currentWaypoint) {	
 				Waypoint[] wp =  new Waypoint[1]{target};
 				return wp; 

@@ -1,5 +1,5 @@
-// Stand-in for the UniWebView plug-in: no browser here; Load logs the URL and reports success,
-// Show and Hide log.
+// Stand-in for the UniWebView plug-in: no browser here; Load logs the URL and reports success for
+// a well-formed absolute URL, failure for any other; Show and Hide log.
 using System;
 using UnityEngine;
 
@@ -24,7 +24,10 @@ public class UniWebView : MonoBehaviour
 	{
 		Debug.Log("[UniWebView] load " + url);
 		if (OnLoadComplete != null)
-			OnLoadComplete(this, true, null);
+		{
+			bool valid = Uri.IsWellFormedUriString(url, UriKind.Absolute);
+			OnLoadComplete(this, valid, valid ? null : "Invalid URL");
+		}
 	}
 
 	public void Show(bool fade, UniWebViewTransitionEdge edge, float duration, Action finishAction)
