@@ -498,7 +498,7 @@ public class ClassicControl : MonoBehaviour
 
             }
 
-            m_GameState = SlotGameState.ShowLine;
+            if (m_GameState != SlotGameState.Spin) m_GameState = SlotGameState.ShowLine;
 
         }
         else if (setEarnMoney <= 0 && tHitList.Count <= 0)
@@ -713,7 +713,7 @@ public class ClassicControl : MonoBehaviour
             }
         }
 
-        m_GameState = SlotGameState.ShowLine;
+        if (m_GameState != SlotGameState.Spin) m_GameState = SlotGameState.ShowLine;
 
     }
 

@@ -38,9 +38,8 @@ public class FriendExistItem : MonoBehaviour
     {
         this.gameObject.SetActive(true);
         this.m_fbid = i_fbid;
-        // The picture arrives asynchronously; a recycled row may receive the picture of an earlier
-        // friend if that request returns late.
-        GameServer.LoadFbProfilePic(i_fbid, this.OnLoadFbPicture);
+        // The picture arrives asynchronously; one for an earlier friend of a recycled row is dropped.
+        GameServer.LoadFbProfilePic(i_fbid, (error, pic) => { if (this.m_fbid == i_fbid) this.OnLoadFbPicture(error, pic); });
         this.m_Level.SetNumber(i_level.ToString());
         this.m_FriendName.text = i_name;
         this.OnTimeCalculation(i_time);

@@ -53,9 +53,9 @@ public class FriendRequireItem : MonoBehaviour
 		
 		m_fbid = i_fbid;
 		
-		// The picture arrives through a callback; a row reused before it returns can receive the
-		// previous friend's picture.
-		GameServer.LoadFbProfilePic(i_fbid, OnLoadFbPicture);
+		// The picture arrives through a callback; one for the previous friend of a reused row is
+		// dropped.
+		GameServer.LoadFbProfilePic(i_fbid, (error, pic) => { if (m_fbid == i_fbid) OnLoadFbPicture(error, pic); });
 		
 		m_Level.SetNumber(i_level.ToString());
 		

@@ -53,7 +53,7 @@ public class FriendResponseItem : MonoBehaviour
 		
 		m_fbid = i_fbid;
 		
-		GameServer.LoadFbProfilePic(i_fbid, OnLoadFbPicture);
+		GameServer.LoadFbProfilePic(i_fbid, (error, pic) => { if (m_fbid == i_fbid) OnLoadFbPicture(error, pic); });
 		
 		m_Level.SetNumber(i_level.ToString());
 		

@@ -51,8 +51,8 @@ public class FriendSearchItem : MonoBehaviour
 		
 		m_fbid = i_fbid;
 		
-		// The picture loads asynchronously and may land after the row was reused.
-		GameServer.LoadFbProfilePic(i_fbid, OnLoadFbPicture);
+		// The picture loads asynchronously; one that lands after the row was reused is dropped.
+		GameServer.LoadFbProfilePic(i_fbid, (error, pic) => { if (m_fbid == i_fbid) OnLoadFbPicture(error, pic); });
 		
 		m_Level.SetNumber(i_level.ToString());
 		

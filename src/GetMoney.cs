@@ -25,9 +25,8 @@ public class GetMoney : MonoBehaviour
 	void Update()
 	{
 		m_flottolong += Time.deltaTime * 10f;
-		// The step grows with elapsed time; with m_winPoint below 2 the integer half is 0 and the
-		// count never rises past zero.
-		m_count += (int)m_flottolong * (m_winPoint/2);
+		// The step grows with elapsed time; it is at least 1 a tick, so a win below 2 still ends.
+		m_count += (int)m_flottolong * Mathf.Max(1, m_winPoint/2);
 
 		if (m_count > m_winPoint)
 		{

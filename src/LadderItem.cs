@@ -37,7 +37,7 @@ public class LadderItem : MonoBehaviour
 		m_Rank.SetNumber((long)i_rank);
 		
 		m_fbid = i_fbid;
-		GameServer.LoadFbProfilePic(m_fbid, OnLoadFbPicture);
+		GameServer.LoadFbProfilePic(m_fbid, (error, pic) => { if (m_fbid == i_fbid) OnLoadFbPicture(error, pic); });
 		
 		m_Level.text = "Lv. " + i_level;
 		m_PlayerName.text = i_name;

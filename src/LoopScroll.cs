@@ -59,9 +59,9 @@ public class LoopScroll : MonoBehaviour {
 	{
 		float clipY = panel.clipOffset.y;
 		
-		// Crossing a full item size up moves the tail item above the head; below the current step
-		// moves the head item below the tail.
-		if(clipY > (m_NowStep+1)*m_itemSize)
+		// Each full item size crossed up moves the tail item above the head; each below the current
+		// step moves the head item below the tail.
+		while(clipY > (m_NowStep+1)*m_itemSize)
 		{
 			m_NowStep++;
 			m_ItemList[GetTailIndex()].localPosition = new Vector3(0,m_NowStep  * m_itemSize + (m_ItemList.Length-1)  * m_itemSize * 0.5f, 0);
@@ -76,7 +76,8 @@ public class LoopScroll : MonoBehaviour {
 			}else{
 				m_NowHeadIndex--;
 			}
-		}else if(clipY < (m_NowStep)*m_itemSize){
+		}
+		while(clipY < (m_NowStep)*m_itemSize){
 			m_NowStep--;
 			m_ItemList[m_NowHeadIndex].localPosition = new Vector3(0,m_NowStep  * m_itemSize - (m_ItemList.Length-1)  * m_itemSize * 0.5f, 0);
 			if(onRepositionItem != null)

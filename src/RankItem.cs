@@ -10,6 +10,7 @@ public class RankItem : MonoBehaviour
 	public UISprite m_TitleBack;
 	public UISprite m_Title;
 	public UILabel m_CompareValue;
+	string m_fbid;
 
 	public void Setup(int i_rank, string i_fbid, string i_playerName, string i_titleId, string i_compareValue)
 	{
@@ -20,8 +21,10 @@ public class RankItem : MonoBehaviour
 		m_TitleBack.spriteName = MjConfig.Instance.titleBack[i_titleId];
 		m_CompareValue.text = i_compareValue;
 		m_Head.mainTexture = null;
+		// A picture that arrives after the row shows another player is dropped.
+		m_fbid = i_fbid;
 		if (!string.IsNullOrEmpty(i_fbid))
-			GameServer.LoadFbProfilePic(i_fbid, OnLoadFbPicture);
+			GameServer.LoadFbProfilePic(i_fbid, (error, pic) => { if (m_fbid == i_fbid) OnLoadFbPicture(error, pic); });
 	}
 
 	void OnLoadFbPicture(string error, Texture2D pic)

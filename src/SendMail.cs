@@ -19,7 +19,7 @@ public class SendMail: MBehaviour{
 	void OnEnable(){
 		// Only a nine-digit preset ID, e.g. 123456789 shown as 123.456.789, is filled in; anything
 		// smaller clears the field.
-		if(sendID > 100000000){
+		if(sendID >= 100000000){
 			string str = sendID.ToString();
 			receiverID.value = str.Substring(0, 3) + '.' + str.Substring(3, 3) + '.' + str.Substring(6, 3);
 		}else{
@@ -135,6 +135,7 @@ public class SendMail: MBehaviour{
 			LoadScreen.Show(0);
 			GameServer.sendMail(receiver, subject.value, message.value, coinSent, OnMailSent);
 		}else{
+			LoadScreen.Show(0);
 			GameServer.sendMail(receiver, subject.value, message.value, coinSent, OnMailSent);
 		}
 	}

@@ -1009,6 +1009,10 @@ public class SlotGameControl : MonoBehaviour
 
 	private void OnCheckinFinish(string error, string message)
 	{
+		if (error != null)
+		{
+			return;
+		}
 		m_DailyMenu.OpenUI ();
 		UpdateDailyMenu ();
 		m_LobbyPlayer.m_Coin.SetNumber(GameServer.playerStats ["coin"].AsLong);

@@ -18,8 +18,8 @@ public class UI_ClassicBetMenu : UI_FloatMenu
     {
         for (int i = 0; i < this.m_SetButton.Length; i++)
         {
-            // Buttons beyond the bet array keep their earlier label and handler rather than being
-            // cleared.
+            // Buttons beyond the bet array are hidden.
+            this.m_SetButton[i].SetActive(i < i_bet.Length);
             if (i < i_bet.Length)
             {
                 int _value = i_bet[i];

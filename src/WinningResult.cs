@@ -534,7 +534,7 @@ public class WinningResult : MonoBehaviour {
         
 
         //Local Profile Update TopPoint
-        long topPoint = ZallaDexLogin.GameServer.playerStats["topPoint"].AsInt;
+        long topPoint = ZallaDexLogin.GameServer.playerStats["topPoint"].AsLong;
         // The best-win stat compares against this spin's total, bonuses included.
         if (topPoint < (m_MoneyResult))
         {

@@ -28,7 +28,7 @@ public class RuleTests
 		Assert.Equal(210f, scroll.m_ItemList[5].localPosition.y);
 		Assert.False(Shown(SGC + "/m_MailMenu/m_MailItem[5]"));
 		s.Run("scroll " + SGC + "/m_MailMenu/m_MailLoopScroll/m_Panel 130");
-		Assert.Equal(new[] { -1, 5 }, reported);
+		Assert.Equal(new[] { -1, 5, 6 }, reported);
 		Assert.Equal(-150f, scroll.m_ItemList[5].localPosition.y);
 	}
 

@@ -215,6 +215,9 @@ public class SlotJobTests
 			if (spins++ > 0)
 				coins += win;
 			Assert.Equal(coins, GameServer.playerStats["coin"].AsLong);
+			// A spin under way takes no bet change.
+			s.Run("click " + Machine + "/m_Main/m_BetButton");
+			Assert.False(Shown(Machine + "/m_BetMenu"));
 		}
 		Assert.True(coins > 52000 - 20 + 40);
 		Assert.True(int.Parse(s.Number(Machine + "/m_Main/m_FreeCount")) < 10);
