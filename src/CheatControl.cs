@@ -78,17 +78,17 @@ public class CheatControl : SubPanelControl
 	new void Awake()
 	{
 		Instance = this;
-		foreach (string Item in itemList[0])
+		foreach (string item in itemList[0])
 		{
-			ObjectPool.instance.RegisterObj<GFX>( Item ,"GFX/");
+			ObjectPool.instance.RegisterObj<GFX>( item ,"GFX/");
 		}
-		foreach (string Item in itemList[1])
+		foreach (string item in itemList[1])
 		{
-			ObjectPool.instance.RegisterObj<GFX>( Item ,"GFX/");
+			ObjectPool.instance.RegisterObj<GFX>( item ,"GFX/");
 		}
-		foreach (string Item in itemList[2])
+		foreach (string item in itemList[2])
 		{
-			ObjectPool.instance.RegisterObj<GFX>( Item ,"GFX/");
+			ObjectPool.instance.RegisterObj<GFX>( item ,"GFX/");
 		}
 
 	}

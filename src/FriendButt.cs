@@ -43,15 +43,12 @@ public class FriendButt : MonoBehaviour
 		this.m_HeroType = iData.hero.type;
 		// The nick may carry a title sprite name after '|'. "Name|X" shows "Name" with title X.
 		// Without it, the default title is used.
-		string[] array = iData.nick.Split(new char[]
-		{
-			'|'
-		});
-		this.m_nickName.text = array[0];
+		string[] nickParts = iData.nick.Split('|');
+		this.m_nickName.text = nickParts[0];
 		this.m_level.text = iData.level.ToString();
 		string spriteName = "TLE00000";
-		if (array.Length > 1)
-			spriteName = array[1];
+		if (nickParts.Length > 1)
+			spriteName = nickParts[1];
 		// titleBack must contain a key for every title, including the default.
 		this.titleBack.spriteName = MjConfig.Instance.titleBack[spriteName];
 		this.titleSprite.spriteName = spriteName;
@@ -63,18 +60,18 @@ public class FriendButt : MonoBehaviour
 			// 2.5 shows 2.
 			if (timeSpan.TotalDays > 1.0)
 			{
-				int num = Convert.ToInt32(timeSpan.TotalDays);
-				this.m_cooldown.text = Language.text("lastLogin") + num.ToString() + Language.text("daysAgo");
+				int days = Convert.ToInt32(timeSpan.TotalDays);
+				this.m_cooldown.text = Language.text("lastLogin") + days.ToString() + Language.text("daysAgo");
 			}
 			else if (timeSpan.TotalHours > 1.0)
 			{
-				int num2 = Convert.ToInt32(timeSpan.TotalHours);
-				this.m_cooldown.text = Language.text("lastLogin") + num2.ToString() + Language.text("hoursAgo");
+				int hours = Convert.ToInt32(timeSpan.TotalHours);
+				this.m_cooldown.text = Language.text("lastLogin") + hours.ToString() + Language.text("hoursAgo");
 			}
 			else if (timeSpan.Minutes >= 1)
 			{
-				int num3 = Convert.ToInt32(timeSpan.Minutes);
-				this.m_cooldown.text = Language.text("lastLogin") + num3.ToString() + Language.text("minutesAgo");
+				int minutes = timeSpan.Minutes;
+				this.m_cooldown.text = Language.text("lastLogin") + minutes.ToString() + Language.text("minutesAgo");
 			}
 			else
 			{
@@ -171,20 +168,20 @@ public class FriendButt : MonoBehaviour
 		if (confirm)
 		{
 			Loading.Show();
-			GameServer.friendQuery(FriendAction.delete, this.m_playerID.ToString(), new ZallaDexLogin.ZallaDexProfileCallback(this.OnModifyFinish));
+			GameServer.friendQuery(FriendAction.delete, this.m_playerID.ToString(), this.OnModifyFinish);
 		}
 	}
 
 	public void OnInviteButtonClick()
 	{
 		Loading.Show();
-		GameServer.friendQuery(FriendAction.add, this.m_playerID.ToString(), new ZallaDexLogin.ZallaDexProfileCallback(this.OnModifyFinish));
+		GameServer.friendQuery(FriendAction.add, this.m_playerID.ToString(), this.OnModifyFinish);
 	}
 
 	public void OnAcceptButtonClick()
 	{
 		Loading.Show();
-		GameServer.friendQuery(FriendAction.confirm, this.m_playerID.ToString(), new ZallaDexLogin.ZallaDexProfileCallback(this.OnModifyFinish));
+		GameServer.friendQuery(FriendAction.confirm, this.m_playerID.ToString(), this.OnModifyFinish);
 	}
 
 	/// <summary>
@@ -198,13 +195,12 @@ public class FriendButt : MonoBehaviour
 	public void OnCancelButtonClick()
 	{
 		Loading.Show();
-		GameServer.friendQuery(FriendAction.cxlAdd, this.m_playerID.ToString(), new ZallaDexLogin.ZallaDexProfileCallback(this.OnModifyFinish));
+		GameServer.friendQuery(FriendAction.cxlAdd, this.m_playerID.ToString(), this.OnModifyFinish);
 	}
 
 	public void OnPetIconClick()
 	{
-		string text = string.Empty;
-		text = ((Language.text(this.m_PetType) + " (Lv" + this.m_PetLevel.ToString() + ")\n") + Language.text(this.m_PetType + "des"));
+		string text = Language.text(this.m_PetType) + " (Lv" + this.m_PetLevel.ToString() + ")\n" + Language.text(this.m_PetType + "des");
 		UITooltip.Show(text);
 	}
 

@@ -44,8 +44,8 @@ public class InviteFriendPanel : MonoBehaviour
 
 	private void flipDown()
 	{
-		// The 6 must equal buttons.Length, or trailing invites become unreachable.
-		if (this.start + 6 >= GameServer.InviteList.Length)
+		// Stops once the last invite is already inside the window.
+		if (this.start + this.buttons.Length >= GameServer.InviteList.Length)
 		{
 			return;
 		}

@@ -34,8 +34,8 @@ public class SearchFriendPanel : MonoBehaviour {
 	}
 	
 	void flipDown() {
-		// Stops once the last result is in the last button, so start never exceeds Length - 6.
-		if (start + 6 >= GameServer.FriendSearched.Length) {
+		// Stops once the last result is in the last button, so start never exceeds Length - buttons.Length.
+		if (start + buttons.Length >= GameServer.FriendSearched.Length) {
 			return;
 		}
 		start++;
@@ -60,7 +60,6 @@ public class SearchFriendPanel : MonoBehaviour {
 		string searchNamePart = m_SearchInput.value;
 		Loading.Show ();
 		GameServer.friendQuery(FriendAction.search, searchNamePart, OnSearchFinish);
-		return;
 	}
 
 	void OnSearchFinish(string error, string message)

@@ -20,9 +20,9 @@ public class SubPanelButton : MonoBehaviour
 		MasterAudio.PlaySoundAndForget ("Click");
 		
 		NguiUtil.SetColor (myWidget, Color.white);
-		foreach (SubPanelButton switchh in control.switches) {
-			if (switchh != this) {
-				NguiUtil.SetColor (switchh.myWidget, Color.grey);
+		foreach (SubPanelButton other in control.switches) {
+			if (other != this) {
+				NguiUtil.SetColor (other.myWidget, Color.grey);
 			}
 		}
 		control.SelectPanel (idx);

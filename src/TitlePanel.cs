@@ -19,8 +19,8 @@ public class TitlePanel : MBehaviour {
 		}
 		
 		int idx = 0;
-		foreach (var trophy in titles) {
-			spriteList[idx].Setup(trophy);
+		foreach (var title in titles) {
+			spriteList[idx].Setup(title);
 			idx++;
 		}
 	}
@@ -35,7 +35,7 @@ public class TitlePanel : MBehaviour {
 		// The template is reused as cell 0, so at least one title must remain after the removal.
 		spriteList[0] = template;
 		for (int idx = 1; idx < count; idx++) {
-			spriteList[idx] = (TitleSprite)Instantiate(template);
+			spriteList[idx] = Instantiate(template);
 			spriteList[idx].transform.parent = template.transform.parent;
 			spriteList[idx].transform.localScale = template.transform.localScale;
 			// Four columns 192 apart and rows 70 apart; idx 5 goes to (-96, 130).

@@ -4,14 +4,14 @@ using ZallaDexLogin;
 public class TitleSprite : MBehaviour {
 	public UISprite back;
 	public UISprite sprite;
-	string trophy;
+	string title;
 
-	public void Setup(string _trophy) {
-		trophy = _trophy;
-		sprite.spriteName = trophy;
-		back.spriteName = MjConfig.Instance.titleBack[trophy];
+	public void Setup(string _title) {
+		title = _title;
+		sprite.spriteName = title;
+		back.spriteName = MjConfig.Instance.titleBack[title];
 		// Greys out a title not owned; an owned one, reused, gets its full colour back.
-		if (GameServer.ItemList[trophy] == null) {
+		if (GameServer.ItemList[title] == null) {
 			sprite.color = Color.gray;
 			back.color = Color.gray;
 		} else {
@@ -22,7 +22,7 @@ public class TitleSprite : MBehaviour {
 
 	void OnPress(bool pressed) {
 		if (pressed) {
-			UITooltip.Show(TextLocalization.Language.text(trophy));
+			UITooltip.Show(TextLocalization.Language.text(title));
 		}
 	}
 }
