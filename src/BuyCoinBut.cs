@@ -46,7 +46,7 @@ public class BuyCoinBut : MonoBehaviour
 		LoadScreen.Show (0);
 
 		// Gems are checked locally first so an unaffordable exchange never reaches the server.
-		if ((int)MjSave.instance.gem < gemCost) {
+		if (MjSave.instance.gem < gemCost) {
 			LoadScreen.instance.Hide (0);
 			UI_FloatMessage.OpenUI (TextLocalization.Language.text ("buyfail"));
 		} else {

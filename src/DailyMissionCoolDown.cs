@@ -48,20 +48,20 @@ public class DailyMissionCoolDown : MonoBehaviour {
 				checkTime = checkTime.AddHours(24);
 			}
 
-			string m_UpdateTime = checkTime.ToString();
+			string updateTime = checkTime.ToString();
 			
-			DateTime _NowT = Convert.ToDateTime(m_NowTimeText);
-			DateTime _UptT = Convert.ToDateTime(m_UpdateTime);
-			TimeSpan _CoolDown = _UptT.Subtract(_NowT);
+			DateTime now = Convert.ToDateTime(m_NowTimeText);
+			DateTime reset = Convert.ToDateTime(updateTime);
+			TimeSpan coolDown = reset.Subtract(now);
 			
 			if(SystemSettings.SettingData.instance.language == "en")
 			{
 				// English shows the TimeSpan as a whole, days included when over 24 hours.
-				m_TimeText.text = Language.text("questDailyCoolDown") + _CoolDown;
+				m_TimeText.text = Language.text("questDailyCoolDown") + coolDown;
 			}else{
 				// Other languages use only the hour, minute and second parts.
-				m_TimeText.text =  Language.text("questDailyCoolDown")+ _CoolDown.Hours.ToString("00") + Language.text("hour") + " " + _CoolDown.Minutes.ToString("00")
-					+ Language.text("minute")+" "+ _CoolDown.Seconds.ToString("00") + Language.text("sec") + Language.text("questDailyCoolDown02");
+				m_TimeText.text =  Language.text("questDailyCoolDown")+ coolDown.Hours.ToString("00") + Language.text("hour") + " " + coolDown.Minutes.ToString("00")
+					+ Language.text("minute")+" "+ coolDown.Seconds.ToString("00") + Language.text("sec") + Language.text("questDailyCoolDown02");
 			}
 			
 			// Refreshed once a second.

@@ -40,16 +40,16 @@ public class MainHall : MBehaviour
 
 		for (int i=0; i<3; i++)
 		{
-			int m_pointValue=MjConfig.PointValue(baseItem+i);
+			int pointValue=MjConfig.PointValue(baseItem+i);
             // Stage 0 ignores the win and coin requirement and only needs 3 coins.
             if (baseItem + i == 0)
             {
-                m_ItemList[i].Setup(m_pointValue, m_pointValue * 3, null, null, baseItem + i, null, MjSave.instance.coin >= 3);
+                m_ItemList[i].Setup(pointValue, pointValue * 3, null, null, baseItem + i, null, MjSave.instance.coin >= 3);
             }
-            else if (MjSave.instance.coin >= m_pointValue * 50 && MjSave.instance.win >= winRequired[baseItem + i])
-			    m_ItemList[i].Setup(m_pointValue, m_pointValue*3, null,null, baseItem+i, null, true);
+            else if (MjSave.instance.coin >= pointValue * 50 && MjSave.instance.win >= winRequired[baseItem + i])
+			    m_ItemList[i].Setup(pointValue, pointValue*3, null,null, baseItem+i, null, true);
 	        else
-				m_ItemList[i].Setup(m_pointValue,m_pointValue*3, MjSave.instance.win.ToString("N0") + '/' + winRequired[baseItem + i].ToString("N0"), StringFunction.MjCoinString(m_pointValue * 50), baseItem + i, null, false);
+				m_ItemList[i].Setup(pointValue,pointValue*3, MjSave.instance.win.ToString("N0") + '/' + winRequired[baseItem + i].ToString("N0"), StringFunction.MjCoinString(pointValue * 50), baseItem + i, null, false);
         }
         
 		coinUp.SetActive(MjSave.instance.coinUp != null);

@@ -72,15 +72,15 @@ public class MainHallButton : MBehaviour
 	}
 
     /// <summary>
-    /// Splits the number into tens and units, e.g. 14 gives w1 1 and w2 4.
+    /// Splits the number into tens and units, e.g. 14 gives tens 1 and units 4.
     /// </summary>
     private void SetStageWord(int i_num)
     {
-		int w1 = i_num / 10;
-		int w2 = i_num % 10;
+		int tens = i_num / 10;
+		int units = i_num % 10;
         if (SystemSettings.SettingData.instance.language == "en")
         {
-            SetStageWordEn(i_num, w1, w2);
+            SetStageWordEn(i_num, tens, units);
             return;
         }
         // Stage 20 uses its own four fixed sprites instead of digit sprites.
@@ -120,12 +120,12 @@ public class MainHallButton : MBehaviour
 			m_word[3].transform.localPosition=Vector3.right*68f;
             m_word[2].transform.localPosition = Vector3.zero;
         }
-		m_word[1].spriteName=numSprite[w1];
+		m_word[1].spriteName=numSprite[tens];
 		// A tens digit of 1 is replaced by the first number sprite, so 11 to 19 show that sprite
 		// instead of the one for 1.
-		if (w1 == 1)
+		if (tens == 1)
 			m_word[1].spriteName=numSprite[0];
-		m_word[2].spriteName=numSprite[w2];
+		m_word[2].spriteName=numSprite[units];
 
 		for (int i=0; i<m_word.Length; i++)
 			m_word[i].MakePixelPerfect();
@@ -135,7 +135,7 @@ public class MainHallButton : MBehaviour
     /// English layout puts a leading word before one or two digits; stage 20 shows a single sprite
     /// alone.
     /// </summary>
-    private void SetStageWordEn(int i_num, int _w1, int _w2)
+    private void SetStageWordEn(int i_num, int tens, int units)
     {
         if (i_num == 20)
         {
@@ -168,8 +168,8 @@ public class MainHallButton : MBehaviour
             m_word[2].transform.localPosition = new Vector3(94f, 0f, 0f);
         }
 
-        m_word[1].spriteName = numSprite[_w1];
-        m_word[2].spriteName = numSprite[_w2];
+        m_word[1].spriteName = numSprite[tens];
+        m_word[2].spriteName = numSprite[units];
         for (int j = 0; j < m_word.Length; j++)
         {
             m_word[j].MakePixelPerfect();

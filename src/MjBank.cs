@@ -85,7 +85,7 @@ public class MjBank : MonoBehaviour
 	/// <summary>
 	/// Returns the index of the coinProd entry for this rank, or -1 when none exists.
 	/// </summary>
-	private int GetBrIDX(int rank)
+	private int GetBuildReqIndex(int rank)
 	{
 		for (int i = 0; i < GameServer.BuildReq["array"].Count; i++)
 		{
@@ -98,7 +98,7 @@ public class MjBank : MonoBehaviour
 	
 	ItemCost Cost()
 	{
-		int idx=GetBrIDX(GameServer.BuildList[0].rank + 1);
+		int idx=GetBuildReqIndex(GameServer.BuildList[0].rank + 1);
 		return new ItemCost(GameServer.BuildReq["array"][idx]["currency"] == "gem" ? InGameCurrency.gem : InGameCurrency.coin,
 			GameServer.BuildReq["array"][idx]["price"].AsInt);
 	}
@@ -112,7 +112,7 @@ public class MjBank : MonoBehaviour
 		if (rank < 2)
 			return 20;
 		
-		int idx=GetBrIDX(rank);
+		int idx=GetBuildReqIndex(rank);
         return (GameServer.BuildReq["array"][idx]["price"].AsInt/10);
 	}
 
@@ -126,7 +126,7 @@ public class MjBank : MonoBehaviour
 		}
 
 		cost=Cost();
-		ConfirmationWindow.Create(TextLocalization.Language.text("21202"),cost,new GenericCallback<bool>(OnUpgradeConfirm));
+		ConfirmationWindow.Create(TextLocalization.Language.text("21202"),cost,OnUpgradeConfirm);
 	}
 
 	void OnUpgradeConfirm(bool confirm)

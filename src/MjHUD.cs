@@ -219,7 +219,7 @@ public class MjHUD : MBehaviour
             MainHall.godMode = 0;
 			int aimBaseItem = 0;
 			for (;aimBaseItem < 38; aimBaseItem ++)
-				if ((long)MjSave.instance.coin < MjConfig.PointValue (aimBaseItem+1)*50)
+				if (MjSave.instance.coin < MjConfig.PointValue (aimBaseItem+1)*50)
 					break;
 			MainHall.extraStage = aimBaseItem;
 			MainHall.eStageDiff = 19;
@@ -327,8 +327,8 @@ public class MjHUD : MBehaviour
 		}
 		else if (restartInit)
 		{
-			double seconds=(System.DateTime.Now-suspendTime).TotalMinutes;
-			if (seconds > 15)
+			double minutes=(System.DateTime.Now-suspendTime).TotalMinutes;
+			if (minutes > 15)
 				Restart();
 		}
 		

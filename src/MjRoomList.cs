@@ -46,7 +46,7 @@ public class MjRoomList : MBehaviour {
         {
             if (i >= roomList.Length)
             {
-                newList[i] = (MjRoomItem)Instantiate(template);
+                newList[i] = Instantiate(template);
                 newList[i].transform.parent = template.transform.parent;
                 newList[i].transform.localScale = template.transform.localScale;
                 // New rows stack 120 units below the template per index, e.g. row 3 sits 360

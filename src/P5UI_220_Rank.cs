@@ -42,7 +42,6 @@ public class P5UI_220_Rank : MonoBehaviour , IRadioSwitch {
 	void Start(){
         Loading.Show();
         ZallaDexLogin.GameServer.retreiveLeaderboard("coin", OnInit);
-        return;
 	}
     void OnInit(string error, string message)
     {
@@ -171,39 +170,39 @@ public class P5UI_220_Rank : MonoBehaviour , IRadioSwitch {
 	/// fetched. Index 2 selects Dump, which reads the plain leaderboard in ResetDataList.
 	/// </summary>
 	public void SetPanel( int idx ){
-		RankType1 tempType1 = m_NowRankType1 ;
-		RankType2 tempType2 = m_NowRankType2 ;
+		RankType1 chosenType1 = m_NowRankType1 ;
+		RankType2 chosenType2 = m_NowRankType2 ;
 		if( idx == 0 ){
-			tempType1 = RankType1.World ;
+			chosenType1 = RankType1.World ;
 		}else if( idx == 1 ){
-			tempType1 = RankType1.Friend ;
+			chosenType1 = RankType1.Friend ;
 		}else if( idx == 2 ){
-            tempType1 = RankType1.Dump;
+            chosenType1 = RankType1.Dump;
 		}else if( idx == 3){
-			tempType2 = RankType2.Gold ;
+			chosenType2 = RankType2.Gold ;
 		}else if( idx == 4){
-			tempType2 = RankType2.Level ;
+			chosenType2 = RankType2.Level ;
 		}else if( idx == 5){
-			tempType2 = RankType2.Weekly ;
+			chosenType2 = RankType2.Weekly ;
 		}else if( idx == 6){
-			tempType2 = RankType2.LastWeek ;
+			chosenType2 = RankType2.LastWeek ;
 		}else if( idx == 7){
-			tempType2 = RankType2.Point ;
+			chosenType2 = RankType2.Point ;
 		}else if( idx == 8){
-			tempType2 = RankType2.WWin ;
+			chosenType2 = RankType2.WWin ;
 		}else if( idx == 9){
-			tempType2 = RankType2.WGame ;
+			chosenType2 = RankType2.WGame ;
 		}else if (idx == -1) {
-			tempType1 = RankType1.MyRank;
+			chosenType1 = RankType1.MyRank;
         }
 		
 		// When the board changes, a new list type chosen in the same call is applied too, and both
 		// take effect once OnBoardLoaded runs; a failed fetch brings back the loaded ones.
-		if( tempType2 != m_NowRankType2 ){
+		if( chosenType2 != m_NowRankType2 ){
 			m_LoadedRankType1 = m_NowRankType1 ;
 			m_LoadedRankType2 = m_NowRankType2 ;
-			m_NowRankType1 = tempType1 ;
-			m_NowRankType2 = tempType2 ;
+			m_NowRankType1 = chosenType1 ;
+			m_NowRankType2 = chosenType2 ;
 			
 			// Point has no branch of its own; it falls through to this default.
 			string board = "cheatScore";
@@ -223,9 +222,9 @@ public class P5UI_220_Rank : MonoBehaviour , IRadioSwitch {
 			Loading.Show();
 			ZallaDexLogin.GameServer.retreiveLeaderboard(board, OnBoardLoaded);
 		}else{
-			if( tempType1 != m_NowRankType1 ){
-				m_NowRankType1 = tempType1 ;
-				m_NowRankType2 = tempType2 ;
+			if( chosenType1 != m_NowRankType1 ){
+				m_NowRankType1 = chosenType1 ;
+				m_NowRankType2 = chosenType2 ;
 				ResetDataList() ;
                 m_Start = 0;
                 ResetItemList();
@@ -236,7 +235,6 @@ public class P5UI_220_Rank : MonoBehaviour , IRadioSwitch {
                 SetPlayerRank();
             }
 		}
-		return ;
 	}
 	
     void OnBoardLoaded(string error, string message)

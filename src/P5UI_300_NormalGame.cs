@@ -15,7 +15,6 @@ public class P5UI_300_NormalGame : MBehaviour {
 		m_ItemList[0].Setup( 1111 , 2222 , "Condition A" , 3333 , 1 , "Normal Stage One" , true ) ;
 		m_ItemList[1].Setup( 4444 , 5555 , "Condition B" , 6666 , 2 , "Normal Stage Two" , true ) ;
 		m_ItemList[2].Setup( 7777 , 8888 , "Condition C" , 9999 , 3 , "Normal Stage Three" , false ) ;
-		return ;
 	}
 	
 	/// <summary>

@@ -27,27 +27,27 @@ public class P5UI_301_InTime : MonoBehaviour {
         if (stageInfo.Length < 5) stageInfo = new string[]{ "特別關卡", "19", string.Empty, string.Empty, string.Empty };
         stageInfo[0] = TextLocalization.Language.text("specialstg");
 
-        int st = 0;
-        for (; st < 18; st++)
-            if (MjSave.instance.coin >= MjConfig.PointValue(st + 1) * 50 &&
-                MjSave.instance.win >= winRequired[st])
+        int stage = 0;
+        for (; stage < 18; stage++)
+            if (MjSave.instance.coin >= MjConfig.PointValue(stage + 1) * 50 &&
+                MjSave.instance.win >= winRequired[stage])
                 continue;
             else break;
-        int cost = MjConfig.PointValue(st);
-        estage = st;
-        int set = 0;
-        for (; set < 38; set++)
-            if (MjSave.instance.coin >= MjConfig.PointValue(set + 1) * 50)
+        int cost = MjConfig.PointValue(stage);
+        estage = stage;
+        int coinStage = 0;
+        for (; coinStage < 38; coinStage++)
+            if (MjSave.instance.coin >= MjConfig.PointValue(coinStage + 1) * 50)
                 continue;
             else break;
 
         // The entry condition shows cost*50 coins. For example, a point value of 10 gives an entry
         // condition of 500.
-        m_ItemList[0].Setup( stageInfo[4] ,stageInfo[0], null ,  cost , cost*3 , TextLocalization.Language.text("entercondition") , (cost*50).MjCoinString() + TextLocalization.Language.text("coin"), "estage" , st );
-        cost = MjConfig.PointValue(set);
-        m_ItemList[1].Setup( string.Empty , TextLocalization.Language.text("godMode"), null ,  cost , cost*3 , string.Empty , TextLocalization.Language.text("adsFree"),"estage5" , set );
-        m_ItemList[2].Setup( string.Empty , TextLocalization.Language.text("singleMatch"), null ,  cost , cost*3 , string.Empty , string.Empty,"singleMatch" , set );
-        m_ItemList[3].Setup( string.Empty , TextLocalization.Language.text("fourMatch"), null ,  cost , cost*3 , string.Empty , string.Empty,"fourMatch" , set );
+        m_ItemList[0].Setup( stageInfo[4] ,stageInfo[0], null ,  cost , cost*3 , TextLocalization.Language.text("entercondition") , (cost*50).MjCoinString() + TextLocalization.Language.text("coin"), "estage" , stage );
+        cost = MjConfig.PointValue(coinStage);
+        m_ItemList[1].Setup( string.Empty , TextLocalization.Language.text("godMode"), null ,  cost , cost*3 , string.Empty , TextLocalization.Language.text("adsFree"),"estage5" , coinStage );
+        m_ItemList[2].Setup( string.Empty , TextLocalization.Language.text("singleMatch"), null ,  cost , cost*3 , string.Empty , string.Empty,"singleMatch" , coinStage );
+        m_ItemList[3].Setup( string.Empty , TextLocalization.Language.text("fourMatch"), null ,  cost , cost*3 , string.Empty , string.Empty,"fourMatch" , coinStage );
         coinUp.SetActive(stageInfo[3] != string.Empty);
         xpUP.SetActive(stageInfo[2] != string.Empty);
 	}
@@ -104,8 +104,6 @@ public class P5UI_301_InTime : MonoBehaviour {
             MjGameControl.GameMode = GameMode.SinglePlayer;
 			MainHall.godMode = 1 ;
             estage = item.stage;
-            int eStageDiff = 0;
-            int.TryParse(stageInfo[1], out eStageDiff);
             MainHall.extraStage = estage;
             MainHall.eStageDiff = 19;
             MainHall.xUp = stageInfo[2];

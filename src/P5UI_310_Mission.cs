@@ -34,8 +34,8 @@ public class P5UI_310_Mission : MonoBehaviour {
                 m.complete = m.count;
             System.Text.StringBuilder builder = new System.Text.StringBuilder();
             // Only the part of the name before '-' is used as the localization key.
-            string[] m_s = m.mName.Split('-');
-            builder.Append(TextLocalization.Language.text(m_s[0])).Append("\n(").Append(m.complete).Append('/').Append(m.count).Append(')');
+            string[] nameParts = m.mName.Split('-');
+            builder.Append(TextLocalization.Language.text(nameParts[0])).Append("\n(").Append(m.complete).Append('/').Append(m.count).Append(')');
             m_MissionInfo.text = builder.ToString();
             CoinValue.text = m.coin.MjCoinString();
             ExpValue.text = m.xp.ToString("N0");

@@ -10,7 +10,6 @@ public class P5UI_Act : MonoBehaviour {
 		Init() ;
         // Opens the banner on start with a fixed message and link; the click only logs the key.
         OpenWindow("Go To ZALLADEX", null, "http://www.studio.example/");
-        return;
 	}
 	
 	public void Init() {

@@ -31,28 +31,28 @@ public class P5UI_DeskTab : MonoBehaviour {
 	void OnEnable(){
 		if( !inited ) Init();
 		DeskItem firstItem = m_ItemList[0] ;
-		List<string> i_Keys = new List<string>(){ "PICITD01" } ;
+		List<string> keys = new List<string>(){ "PICITD01" } ;
         for (int i = 0; i < P5UI_210_Mall.wallpaper.Count; i++)
         {
             if (ZallaDexLogin.GameServer.ItemList[P5UI_210_Mall.wallpaper[i]] != null &&
                 ZallaDexLogin.GameServer.ItemList[P5UI_210_Mall.wallpaper[i]].AsInt > 0 )
-                i_Keys.Add(P5UI_210_Mall.wallpaper[i]);
+                keys.Add(P5UI_210_Mall.wallpaper[i]);
         }
-		int i_Number = i_Keys.Count ;
-		DeskItem[] i_ItemList = new DeskItem[ i_Number ] ;
+		int count = keys.Count ;
+		DeskItem[] itemList = new DeskItem[ count ] ;
 		// Item 0 is always the default, so the array is never empty.
-		i_ItemList[0] = firstItem ;
-		i_ItemList[0].Setup( "PICITD01" , false ) ;
+		itemList[0] = firstItem ;
+		itemList[0].Setup( "PICITD01" , false ) ;
 		
-		for( int i = 1 ; i < i_Number ; i++ ){
-			GameObject i_TheGo = (m_ItemList.Length > i)? m_ItemList[i].gameObject : Instantiate( firstItem.gameObject ) as GameObject;
-			i_TheGo.transform.parent = m_ScrollView.transform ;
-			i_TheGo.transform.localScale = Vector3.one ;
-			i_TheGo.transform.localPosition = new Vector3( 270 * i , 0 , 0 ) + m_ItemList[0].transform.localPosition ;
-			i_ItemList[i] = i_TheGo.GetComponent<DeskItem>() ;
-			i_ItemList[i].Setup( i_Keys[i] , false ) ;
+		for( int i = 1 ; i < count ; i++ ){
+			GameObject item = (m_ItemList.Length > i)? m_ItemList[i].gameObject : Instantiate( firstItem.gameObject ) ;
+			item.transform.parent = m_ScrollView.transform ;
+			item.transform.localScale = Vector3.one ;
+			item.transform.localPosition = new Vector3( 270 * i , 0 , 0 ) + m_ItemList[0].transform.localPosition ;
+			itemList[i] = item.GetComponent<DeskItem>() ;
+			itemList[i].Setup( keys[i] , false ) ;
 		}
-		m_ItemList = i_ItemList ;
+		m_ItemList = itemList ;
 		
 		for( int i = 0 ; i < m_ItemList.Length ; i++ ){
 			m_ItemList[i].Init() ;
@@ -62,7 +62,7 @@ public class P5UI_DeskTab : MonoBehaviour {
 		// m_NowSelectIndex carries over from the last visit, clamped to the rebuilt list. The
 		// delay lets the layout settle before centering.
 		m_NowSelectIndex = Mathf.Min( m_NowSelectIndex , m_ItemList.Length - 1 ) ;
-		StartCoroutine( SetItemCetner(0.3f , m_ItemList[m_NowSelectIndex].transform ) ) ;
+		StartCoroutine( SetItemCenter(0.3f , m_ItemList[m_NowSelectIndex].transform ) ) ;
 	}
 	
 	void OnItemCenter( GameObject i_Go ){
@@ -70,7 +70,6 @@ public class P5UI_DeskTab : MonoBehaviour {
 		m_ItemList[m_NowSelectIndex].SetSelect( false ) ;
 		m_NowSelectIndex = m_NowCenterIndex ;
 		m_ItemList[m_NowSelectIndex].SetSelect( true ) ;
-		return ;
 	}
 	
 	/// <summary>
@@ -98,10 +97,9 @@ public class P5UI_DeskTab : MonoBehaviour {
 	void OnApplyClick( GameObject i_Go ){
 		MjTextureController.instance.SetWallpaper( m_ItemList[m_NowSelectIndex].GetKeyText() ) ;
         MjSave.save();
-		return ;
 	}
 	
-	IEnumerator SetItemCetner( float i_Time , Transform i_Tran ){
+	IEnumerator SetItemCenter( float i_Time , Transform i_Tran ){
 		yield return new WaitForSeconds( i_Time ) ;
 		m_ScrollCenter.CenterOn( i_Tran ) ;
 	}

@@ -22,27 +22,27 @@ public class P5UI_FlowerTab : MonoBehaviour {
 	void OnEnable(){
 		if( !inited ) Init();
 		FlowerItem firstItem = m_ItemList[0] ;
-		List<string> i_Keys = new List<string>(){ "PICITP01" } ;
+		List<string> keys = new List<string>(){ "PICITP01" } ;
         for (int i = 0; i < P5UI_210_Mall.tileback.Count; i++)
         {
             if (ZallaDexLogin.GameServer.ItemList[P5UI_210_Mall.tileback[i]] != null &&
                 ZallaDexLogin.GameServer.ItemList[P5UI_210_Mall.tileback[i]].AsInt > 0)
-                i_Keys.Add(P5UI_210_Mall.tileback[i]);
+                keys.Add(P5UI_210_Mall.tileback[i]);
         }
-		int i_Number = i_Keys.Count ;
-		FlowerItem[] i_ItemList = new FlowerItem[ i_Number ] ;
-		i_ItemList[0] = firstItem ;
-		i_ItemList[0].Setup( "PICITP00" , "PICITP01" , false ) ;
+		int count = keys.Count ;
+		FlowerItem[] itemList = new FlowerItem[ count ] ;
+		itemList[0] = firstItem ;
+		itemList[0].Setup( "PICITP00" , "PICITP01" , false ) ;
 		
-		for( int i = 1 ; i < i_Number ; i++ ){
-		    GameObject i_TheGo = (m_ItemList.Length > i)? m_ItemList[i].gameObject : Instantiate( firstItem.gameObject ) as GameObject;
-			i_TheGo.transform.parent = m_ScrollView.transform ;
-			i_TheGo.transform.localScale = Vector3.one ;
-			i_TheGo.transform.localPosition = new Vector3( 270 * i , 0 , 0 ) + m_ItemList[0].transform.localPosition ;
-			i_ItemList[i] = i_TheGo.GetComponent<FlowerItem>() ;
-			i_ItemList[i].Setup( "PICITP00" , i_Keys[i] , false ) ;
+		for( int i = 1 ; i < count ; i++ ){
+		    GameObject item = (m_ItemList.Length > i)? m_ItemList[i].gameObject : Instantiate( firstItem.gameObject ) ;
+			item.transform.parent = m_ScrollView.transform ;
+			item.transform.localScale = Vector3.one ;
+			item.transform.localPosition = new Vector3( 270 * i , 0 , 0 ) + m_ItemList[0].transform.localPosition ;
+			itemList[i] = item.GetComponent<FlowerItem>() ;
+			itemList[i].Setup( "PICITP00" , keys[i] , false ) ;
 		}
-		m_ItemList = i_ItemList ;
+		m_ItemList = itemList ;
 		
 		for( int i = 0 ; i < m_ItemList.Length ; i++ ){
 			m_ItemList[i].Init() ;
@@ -52,7 +52,7 @@ public class P5UI_FlowerTab : MonoBehaviour {
 		// m_NowSelectIndex is kept from the last visit, clamped to the new list length. The delay
 		// lets the layout settle before centering.
 		m_NowSelectIndex = Mathf.Min( m_NowSelectIndex , m_ItemList.Length - 1 ) ;
-		StartCoroutine( SetItemCetner(0.3f , m_ItemList[m_NowSelectIndex].transform ) ) ;
+		StartCoroutine( SetItemCenter(0.3f , m_ItemList[m_NowSelectIndex].transform ) ) ;
 	}
 
 	public void Init(){
@@ -71,7 +71,6 @@ public class P5UI_FlowerTab : MonoBehaviour {
 		m_ItemList[m_NowSelectIndex].SetSelect( false ) ;
 		m_NowSelectIndex = m_NowCenterIndex ;
 		m_ItemList[m_NowSelectIndex].SetSelect( true ) ;
-		return ;
 	}
 	
 	/// <summary>
@@ -100,10 +99,9 @@ public class P5UI_FlowerTab : MonoBehaviour {
 	void OnApplyClick( GameObject i_Go ){
 		MjTextureController.instance.SetTile( m_ItemList[m_NowSelectIndex].GetKeyText());
         MjSave.save();
-		return ;
 	}
 	
-	IEnumerator SetItemCetner( float i_Time , Transform i_Tran ){
+	IEnumerator SetItemCenter( float i_Time , Transform i_Tran ){
 		yield return new WaitForSeconds( i_Time ) ;
 		m_ScrollCenter.CenterOn( i_Tran ) ;
 	}
