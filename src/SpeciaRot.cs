@@ -3,7 +3,7 @@ using UnityEngine;
 public class SpeciaRot : MonoBehaviour 
 {
 	float m_scale;
-	bool m_tr = true;
+	bool m_Growing = true;
 	// Use this for initialization
 	void Start () 	{		
 	}
@@ -15,20 +15,20 @@ public class SpeciaRot : MonoBehaviour
 		// each way.
 		gameObject.transform.localScale = new Vector3(1+m_scale,1+m_scale,1);
 		
-		if(m_tr == true)
+		if(m_Growing == true)
 		{
 			if(m_scale < 0.15f)
 				m_scale += 0.005f;
 			else if(m_scale >= 0.15f)
-				m_tr = false;
+				m_Growing = false;
 		}
 		
-		if(m_tr == false)
+		if(m_Growing == false)
 		{
 			if(m_scale > 0f)
 				m_scale -= 0.005f;
 			else if(m_scale <= 0f)
-				m_tr = true;
+				m_Growing = true;
 		}
 	}
 }

@@ -10,20 +10,20 @@ public class SpriteNumber : MonoBehaviour {
 	
 	public void SetNumber(long i_num)
 	{
-		string i_numText = i_num.ToString();
-		SetNumber(i_numText);
+		string numText = i_num.ToString();
+		SetNumber(numText);
 	}
 	
 	public void SetNumber(int i_num)
 	{
-		string i_numText = i_num.ToString();
-		SetNumber(i_numText);
+		string numText = i_num.ToString();
+		SetNumber(numText);
 	}
 	
 	public void SetNumber(ulong i_num)
 	{
-		string i_numText = i_num.ToString();
-		SetNumber(i_numText);
+		string numText = i_num.ToString();
+		SetNumber(numText);
 	}
 	
 	public void SetNumber(string i_numText)

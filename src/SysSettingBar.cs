@@ -47,8 +47,6 @@ public class SysSettingBar : MonoBehaviour {
         "zh-tw", "en", "jp"
     };
 
-    static System.Predicate<string> bas;
-
 	void Start () {
         // The bar starts closed, with the function group and backdrop hidden. They are visible
         // only while opening, open or closing.

@@ -166,12 +166,12 @@ namespace TelroTro
 			// A result equal to the key means no override. A value that fails to parse sets the
 			// rate to 0, not the default.
 			if (TextLocalization.Language.text ("cbrate") != "cbrate") {
-				float.TryParse (TextLocalization.Language.text ("cbrate").ToString (), out cbRate);
+				float.TryParse (TextLocalization.Language.text ("cbrate"), out cbRate);
 			}
 
 			float admobRate = 0.7f;
 			if (TextLocalization.Language.text ("admobRate") != "admobRate") {
-				float.TryParse (TextLocalization.Language.text ("admobRate").ToString (), out admobRate);
+				float.TryParse (TextLocalization.Language.text ("admobRate"), out admobRate);
 			}
 
 			// The thresholds are cumulative. With the defaults, 0.2 becomes 0.9: Chartboost gets
@@ -340,13 +340,13 @@ namespace TelroTro
 		}
 
 		/// <summary>
-		/// The level at the index of the first threshold above _qt wins, and anything at or past
+		/// The level at the index of the first threshold above quantity wins, and anything at or past
 		/// 12750 gets the last level. Examples: 0→1, 700→5, 12750→20.
 		/// </summary>
-		public static int GemBoughtMapRatio(int _qt)
+		public static int GemBoughtMapRatio(int quantity)
 		{
 			for (int i = 0; i < gemBoughtQTArray.Length; i++) {
-				if (_qt < gemBoughtQTArray [i]) {
+				if (quantity < gemBoughtQTArray [i]) {
 					return gemBoughtLevelArray [i];
 				}
 			}
@@ -382,8 +382,6 @@ namespace TelroTro
 		/// </summary>
 		public static string ScopeAdCoinReward()
 		{
-			string __val = String.Empty;
-
 			int admReward = admobReward * GemBoughtMapRatio ();
 			int cbReward = chartboostReward * GemBoughtMapRatio ();
 			int alReward = applovinReward * GemBoughtMapRatio ();
@@ -392,7 +390,7 @@ namespace TelroTro
 			ZallaDexLogin.GameServer.DebugLog ("applovinReward " + applovinReward + " * " + GemBoughtMapRatio () + " = " + alReward);
 
 
-			return __val;
+			return String.Empty;
 		}
 	}
 }

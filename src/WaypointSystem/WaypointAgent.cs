@@ -26,13 +26,13 @@ namespace WaypointSystem{
 			// Without an assigned start, the nearest node by squared distance is used; the null
 			// check lets the first node seed the minimum.
 			if( currentWaypoint == null ){
-				float dis = 0;
-				float tmp = 0;
+				float minSqrDis = 0;
+				float sqrDis = 0;
 				for(int i = 0 ; i < WaypointController.Nodes.Count ; i++) {
-					tmp = ( transform.position - WaypointController.Nodes[ i ].transform.position ).sqrMagnitude;
-					if( tmp < dis || currentWaypoint==null ) {
+					sqrDis = ( transform.position - WaypointController.Nodes[ i ].transform.position ).sqrMagnitude;
+					if( sqrDis < minSqrDis || currentWaypoint==null ) {
 						currentWaypoint = WaypointController.Nodes[ i ];
-						dis = tmp;
+						minSqrDis = sqrDis;
 					}
 				}
 			}
@@ -102,15 +102,14 @@ namespace WaypointSystem{
 				return null;
 			}
 			if(target == currentWaypoint) {	
-				Waypoint[] wp =  new Waypoint[1]{target};
-				return wp; 
+				return new Waypoint[1]{target};
 			}
 			float neighborDis = 0;
 			Waypoint from = currentWaypoint;
 			WaypointController.ResetAllNodes();
 			from.distance = 0;
 			from.cameFrom = null; 
-			List<Waypoint> nexFrom = new List<Waypoint>(); 
+			List<Waypoint> nextFrom = new List<Waypoint>(); 
 			List<Waypoint> openList = new List<Waypoint>();
 			while( true ){ 
 				for(int i = 0 ; i<from.neighbor.Count ; i++){ 
@@ -123,8 +122,8 @@ namespace WaypointSystem{
 							from.neighbor[i].distance = neighborDis;
 						}
 						// openList holds expanded nodes so each node is queued at most once.
-						if( !nexFrom.Contains( from.neighbor[i] ) && !openList.Contains( from.neighbor[i] ) ){
-							nexFrom.Add( from.neighbor[i] );
+						if( !nextFrom.Contains( from.neighbor[i] ) && !openList.Contains( from.neighbor[i] ) ){
+							nextFrom.Add( from.neighbor[i] );
 						}
 					}
 				}
@@ -132,27 +131,27 @@ namespace WaypointSystem{
 					break;
 				}else{
 					openList.Add(from);
-					nexFrom.Remove(from);
+					nextFrom.Remove(from);
 					from = null;
-					if( nexFrom.Count>0 ){
-						from = nexFrom[ 0 ];
+					if( nextFrom.Count>0 ){
+						from = nextFrom[ 0 ];
 					}else if( target.cameFrom==null ){
 						return null;
 					}
 				}
 			}
 			
-			List<Waypoint> re = new List<Waypoint>();
-			re.Add( target );
+			List<Waypoint> route = new List<Waypoint>();
+			route.Add( target );
 			// The start node may have been given a cameFrom by a neighbour; clearing it ends the
 			// backward walk at the start.
 			this.currentWaypoint.cameFrom = null;
 			while(target.cameFrom!=null){
-				re.Add( target.cameFrom );
+				route.Add( target.cameFrom );
 				target = target.cameFrom; 
 			}
-			re.Reverse();
-			return re.ToArray();
+			route.Reverse();
+			return route.ToArray();
 		}
 	
 	}
