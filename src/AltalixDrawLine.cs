@@ -22,10 +22,10 @@ public class AltalixDrawLine : MonoBehaviour {
         // left over carries into the next segment.
         if (m_NowTime > m_MaxTime)
         {
-            Vector3[] oldV = m_mesh.vertices;
-            oldV[m_NowLineIndex * 4 + 2] = m_NowRect[2];
-            oldV[m_NowLineIndex * 4 + 3] = m_NowRect[3];
-            m_mesh.vertices = oldV;
+            Vector3[] vertices = m_mesh.vertices;
+            vertices[m_NowLineIndex * 4 + 2] = m_NowRect[2];
+            vertices[m_NowLineIndex * 4 + 3] = m_NowRect[3];
+            m_mesh.vertices = vertices;
             m_NowTime -= m_MaxTime;
             ++m_NowLineIndex;
 
@@ -51,10 +51,10 @@ public class AltalixDrawLine : MonoBehaviour {
         {
             // Moves the far edge from the start edge (rect 0,1) toward the end edge (rect 2,3).
             float t = m_NowTime / m_MaxTime;
-            Vector3[] OldV = m_mesh.vertices;
-            OldV[m_NowLineIndex * 4 + 2] = Vector3.Lerp(m_NowRect[0], m_NowRect[2], t);
-            OldV[m_NowLineIndex * 4 + 3] = Vector3.Lerp(m_NowRect[1], m_NowRect[3], t);
-            m_mesh.vertices = OldV;
+            Vector3[] vertices = m_mesh.vertices;
+            vertices[m_NowLineIndex * 4 + 2] = Vector3.Lerp(m_NowRect[0], m_NowRect[2], t);
+            vertices[m_NowLineIndex * 4 + 3] = Vector3.Lerp(m_NowRect[1], m_NowRect[3], t);
+            m_mesh.vertices = vertices;
         }
 
         

@@ -37,7 +37,7 @@ public class ClassicControl : MonoBehaviour
     private int m_Machine;
     private int m_Playlevel;
 
-    private int[,] m_res = new int[5, 3];
+    private int[,] m_StopFruit = new int[5, 3];
     private bool m_Manual;
     private bool m_FreeMode;
     private int[] m_SpinCount = new int[10];
@@ -137,11 +137,11 @@ public class ClassicControl : MonoBehaviour
     {
         for (int i = 0; i < m_SpinFruit.Length; i++)
         {
-            SpinFruit tSpinFruit = m_SpinFruit[i];
-            tSpinFruit.Init();
-            for (int j = 0; j < tSpinFruit.m_FruitItem.Length; j++)
+            SpinFruit spinFruit = m_SpinFruit[i];
+            spinFruit.Init();
+            for (int j = 0; j < spinFruit.m_FruitItem.Length; j++)
             {
-                tSpinFruit.m_FruitItem[j].GetComponent<UISprite>().spriteName = m_FruitList[Random.Range(0, m_FruitList.Length)];
+                spinFruit.m_FruitItem[j].GetComponent<UISprite>().spriteName = m_FruitList[Random.Range(0, m_FruitList.Length)];
             }
         }
 
@@ -252,15 +252,15 @@ public class ClassicControl : MonoBehaviour
 
     private void StopSpinAllFruit()
     {
-        int[,] i_return = WinningResult.instance.GetStopFruit();
+        int[,] stopFruit = WinningResult.instance.GetStopFruit();
 
         for (int r = 0; r < 5; r++)
         {
-            m_SpinFruit[r].StopSpin(m_FruitList[i_return[r, 0]], m_FruitList[i_return[r, 1]], m_FruitList[i_return[r, 2]]);
+            m_SpinFruit[r].StopSpin(m_FruitList[stopFruit[r, 0]], m_FruitList[stopFruit[r, 1]], m_FruitList[stopFruit[r, 2]]);
 
-            m_res[r, 0] = i_return[r, 0];
-            m_res[r, 1] = i_return[r, 1];
-            m_res[r, 2] = i_return[r, 2];
+            m_StopFruit[r, 0] = stopFruit[r, 0];
+            m_StopFruit[r, 1] = stopFruit[r, 1];
+            m_StopFruit[r, 2] = stopFruit[r, 2];
 
         }
     }
@@ -282,7 +282,7 @@ public class ClassicControl : MonoBehaviour
 
     private IEnumerator NotWinDelay()
     {
-        List<HitLine> tHitList = WinningResult.instance.GetLineResult();
+        List<HitLine> hitList = WinningResult.instance.GetLineResult();
 		m_SpecialModeAnimation.OpenUI(m_Machine);
 		int _count = 0;
 		for(int i = 0;i<5;i++)
@@ -291,32 +291,32 @@ public class ClassicControl : MonoBehaviour
 			{
 				if(m_FreeMode == true && m_Machine ==0)
 				{
-					if(m_res[i,j] == 10)
+					if(m_StopFruit[i,j] == 10)
 					{
 						m_SpecialModeAnimation.ShowTextureMode(i*3+j);
 					}
 				}
 				else if(m_FreeMode == true && m_Machine ==1)
 				{
-					if(m_res[i,j] == 0)
+					if(m_StopFruit[i,j] == 0)
 					{
 						m_SpecialModeAnimation.ShowTextureChMode(i*3+j,0);
 					}
-					else if(m_res[i,j] == 1)
+					else if(m_StopFruit[i,j] == 1)
 					{
 						m_SpecialModeAnimation.ShowTextureChMode(i*3+j,1);
 					}
 				}
 				else if(m_FreeMode == true && m_Machine ==2)
 				{
-					if(m_res[i,j] == 9)
+					if(m_StopFruit[i,j] == 9)
 					{
 						m_SpecialModeAnimation.ShowTextureMode(i*3+j);
 					}
 				}
 				else if(m_FreeMode == true && m_Machine ==3)
 				{
-					if(m_res[i,j] == 9)
+					if(m_StopFruit[i,j] == 9)
 					{
 						_count++;
 						m_SpecialModeAnimation.ShowTextureMode(i*3+j);
@@ -324,7 +324,7 @@ public class ClassicControl : MonoBehaviour
 				}
 				else if(m_FreeMode == true && m_Machine ==5)
 				{
-					if(m_res[i,j] == 9)
+					if(m_StopFruit[i,j] == 9)
 					{
 						m_SpecialModeAnimation.ShowTextureMode(i*3+j);
 					}
@@ -347,13 +347,13 @@ public class ClassicControl : MonoBehaviour
         float _timeCount = 0f;
 
         long setEarnMoney = WinningResult.instance.GetEarnMoney();
-        if (tHitList.Count > 0)
+        if (hitList.Count > 0)
         {
             m_GameState = SlotGameState.DrawLine;
 
-            for (int r = 0; r < tHitList.Count; r++)
+            for (int r = 0; r < hitList.Count; r++)
             {
-                m_PayLineBall[tHitList[r].LineIdx].SetLight(true);
+                m_PayLineBall[hitList[r].LineIdx].SetLight(true);
             }
 
             m_WinCount[m_Machine]++;
@@ -361,7 +361,7 @@ public class ClassicControl : MonoBehaviour
             GameServer.statsQuery(new StatsQuery(StatsAction.earn, "coin", setEarnMoney), OnCoinModify);
             m_Main.m_EarnMoney.SetNumber(setEarnMoney);
         }
-        else if (setEarnMoney > 0 && tHitList.Count <= 0)
+        else if (setEarnMoney > 0 && hitList.Count <= 0)
         {
             m_GameState = SlotGameState.DrawLine;
 
@@ -428,9 +428,9 @@ public class ClassicControl : MonoBehaviour
                 SetFreeCount(m_FreeCount);
                 yield return new WaitForSeconds(1f);
             }
-            int tempFreeCount = WinningResult.instance.GetFreeCount();
+            int freeCount = WinningResult.instance.GetFreeCount();
 
-            if (tempFreeCount > 0)
+            if (freeCount > 0)
             {
                 if (m_FreeMode)
                 {
@@ -447,8 +447,8 @@ public class ClassicControl : MonoBehaviour
                 }
                 else
                 {
-                    SetFreeCount(tempFreeCount);
-                    m_SpModeMessage.OpenUI(m_Machine, tempFreeCount);
+                    SetFreeCount(freeCount);
+                    m_SpModeMessage.OpenUI(m_Machine, freeCount);
                     m_SpecialModeAnimation.OpenUI(m_Machine);
 					yield return new WaitForSeconds(2f);
                 }
@@ -501,7 +501,7 @@ public class ClassicControl : MonoBehaviour
             if (m_GameState != SlotGameState.Spin) m_GameState = SlotGameState.ShowLine;
 
         }
-        else if (setEarnMoney <= 0 && tHitList.Count <= 0)
+        else if (setEarnMoney <= 0 && hitList.Count <= 0)
         {
             m_BSMWin[0, m_Machine] = 0;
             m_BSMWin[1, m_Machine] = 0;
@@ -646,9 +646,9 @@ public class ClassicControl : MonoBehaviour
             yield return new WaitForSeconds(1f);
         }
 
-        int temFreeCount = WinningResult.instance.GetFreeCount();
+        int freeCount = WinningResult.instance.GetFreeCount();
 
-        if (temFreeCount > 0)
+        if (freeCount > 0)
         {
             if (m_FreeMode)
             {
@@ -665,8 +665,8 @@ public class ClassicControl : MonoBehaviour
             }
             else
             {
-                SetFreeCount(temFreeCount);
-                m_SpModeMessage.OpenUI(m_Machine, temFreeCount);
+                SetFreeCount(freeCount);
+                m_SpModeMessage.OpenUI(m_Machine, freeCount);
                 m_SpecialModeAnimation.OpenUI(m_Machine);
 				yield return new WaitForSeconds(2f);
             }

@@ -15,7 +15,7 @@ public class GetMoney : MonoBehaviour
 
 
 	private int m_winPoint;
-	private float m_flottolong;
+	private float m_Elapsed;
 	private int m_count;
 
 	public void Init()
@@ -24,9 +24,9 @@ public class GetMoney : MonoBehaviour
 	}
 	void Update()
 	{
-		m_flottolong += Time.deltaTime * 10f;
+		m_Elapsed += Time.deltaTime * 10f;
 		// The step grows with elapsed time; it is at least 1 a tick, so a win below 2 still ends.
-		m_count += (int)m_flottolong * Mathf.Max(1, m_winPoint/2);
+		m_count += (int)m_Elapsed * Mathf.Max(1, m_winPoint/2);
 
 		if (m_count > m_winPoint)
 		{
@@ -47,7 +47,7 @@ public class GetMoney : MonoBehaviour
 	public void Open(long i_point)
 	{
 		instance.m_count = 0;
-		instance.m_flottolong = 0;
+		instance.m_Elapsed = 0;
 		instance.m_MoneyText.SetNumber(m_count);
 		instance.m_MoveMoney.PlayInFixedTime("MoveMoney");
 

@@ -54,27 +54,27 @@ public class SlotConfig
 	/// </summary>
 	public RoomData GetRoomData(int i_machine,int i_room)
 	{
-		RoomData t;
-		t = new RoomData();
-		t.jacktext = (string)m_RoomCfg["SlotRoom"][i_machine][i_room]["jacktext"];
-		t.min = (string)m_RoomCfg["SlotRoom"][i_machine][i_room]["min"];
-		t.max = (string)m_RoomCfg["SlotRoom"][i_machine][i_room]["max"];
-		t.jackpot = m_RoomCfg["SlotRoom"][i_machine][i_room]["jackpot"].AsLong;
-		t.line = new int[m_RoomCfg["SlotRoom"][i_machine][i_room]["line"].Count];
-		for(int i = 0 ; i < t.line.Length;i++)
+		RoomData room;
+		room = new RoomData();
+		room.jacktext = (string)m_RoomCfg["SlotRoom"][i_machine][i_room]["jacktext"];
+		room.min = (string)m_RoomCfg["SlotRoom"][i_machine][i_room]["min"];
+		room.max = (string)m_RoomCfg["SlotRoom"][i_machine][i_room]["max"];
+		room.jackpot = m_RoomCfg["SlotRoom"][i_machine][i_room]["jackpot"].AsLong;
+		room.line = new int[m_RoomCfg["SlotRoom"][i_machine][i_room]["line"].Count];
+		for(int i = 0 ; i < room.line.Length;i++)
 		{
-			t.line[i] = m_RoomCfg["SlotRoom"][i_machine][i_room]["line"][i].AsInt;
+			room.line[i] = m_RoomCfg["SlotRoom"][i_machine][i_room]["line"][i].AsInt;
 		}
-		t.bet = new int[m_RoomCfg["SlotRoom"][i_machine][i_room]["bet"].Count];
-		for(int i = 0 ; i < t.bet.Length;i++)
+		room.bet = new int[m_RoomCfg["SlotRoom"][i_machine][i_room]["bet"].Count];
+		for(int i = 0 ; i < room.bet.Length;i++)
 		{
-			t.bet[i] = m_RoomCfg["SlotRoom"][i_machine][i_room]["bet"][i].AsInt;
+			room.bet[i] = m_RoomCfg["SlotRoom"][i_machine][i_room]["bet"][i].AsInt;
 		}
-		t.auto = new int[m_RoomCfg["SlotRoom"][i_machine][i_room]["auto"].Count];
-		for(int i = 0 ; i < t.auto.Length;i++)
+		room.auto = new int[m_RoomCfg["SlotRoom"][i_machine][i_room]["auto"].Count];
+		for(int i = 0 ; i < room.auto.Length;i++)
 		{
-			t.auto[i] = m_RoomCfg["SlotRoom"][i_machine][i_room]["auto"][i].AsInt;
+			room.auto[i] = m_RoomCfg["SlotRoom"][i_machine][i_room]["auto"][i].AsInt;
 		}
-		return t;
+		return room;
 	}
 }

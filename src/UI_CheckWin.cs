@@ -21,7 +21,7 @@ public class UI_CheckWin : UI_FloatMenu
 	public AudioContorl m_AudioContorl;
 	private int m_winPoint;
 	private int m_count;
-	private float m_flottolong;
+	private float m_Elapsed;
 	private int m_winlevel;  // 0:bing  1: super  2: mage
 	private bool m_playsound;
 
@@ -33,10 +33,10 @@ public class UI_CheckWin : UI_FloatMenu
 		// The counter runs up until it reaches the total, then plays the sound once.
 		if(m_count < m_winPoint && m_playsound == false)
 		{
-			m_flottolong += Time.deltaTime * 10;
+			m_Elapsed += Time.deltaTime * 10;
 			// Speed grows each frame and the step scales with the total, so about 157 steps cover
 			// any win.
-			m_count += (int)m_flottolong * Mathf.Max(1, m_winPoint/157); // 破萬不好看
+			m_count += (int)m_Elapsed * Mathf.Max(1, m_winPoint/157); // 破萬不好看
 		}else if(m_count >= m_winPoint && m_playsound == false){
 			
 			m_playsound = true;
@@ -98,7 +98,7 @@ public class UI_CheckWin : UI_FloatMenu
 		}
 		
 		m_count			= 0;
-		m_flottolong	= 0;
+		m_Elapsed	= 0;
 		// Cast to int; points above the int range wrap.
 		m_winPoint 	= (int)i_point;
 		m_winlevel 	= i_winLevel;

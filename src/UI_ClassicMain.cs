@@ -65,10 +65,10 @@ public class UI_ClassicMain : MonoBehaviour
         {
             this.m_AutoCount.gameObject.SetActive(true);
             this.m_AutoCount.SetNumber(i_value.ToString());
-            UISprite tmp = m_AutoButton.GetComponent<UISprite>();
-            if (tmp != null)
+            UISprite sprite = m_AutoButton.GetComponent<UISprite>();
+            if (sprite != null)
             {
-                tmp.spriteName = "AutoSpinBtn_On";
+                sprite.spriteName = "AutoSpinBtn_On";
             }
             if (SystemSettings.SettingData.instance.language == "en")
             {
@@ -89,10 +89,10 @@ public class UI_ClassicMain : MonoBehaviour
         else
         {
             this.m_AutoCount.gameObject.SetActive(false);
-            UISprite tmp = m_AutoButton.GetComponent<UISprite>();
-            if (tmp != null)
+            UISprite sprite = m_AutoButton.GetComponent<UISprite>();
+            if (sprite != null)
             {
-                tmp.spriteName = "AutoSpinBtn_Off";
+                sprite.spriteName = "AutoSpinBtn_Off";
             }
             if (SystemSettings.SettingData.instance.language == "en")
             {
@@ -123,10 +123,10 @@ public class UI_ClassicMain : MonoBehaviour
         {
             this.m_FreeCount.gameObject.SetActive(true);
             this.m_FreeCount.SetNumber(i_value.ToString());
-            UISprite tmp = m_SpinButton.GetComponent<UISprite>();
-            if (tmp != null)
+            UISprite sprite = m_SpinButton.GetComponent<UISprite>();
+            if (sprite != null)
             {
-                tmp.spriteName = "SpinBtn_Free";
+                sprite.spriteName = "SpinBtn_Free";
             }
             if (SystemSettings.SettingData.instance.language == "en")
             {
@@ -156,10 +156,10 @@ public class UI_ClassicMain : MonoBehaviour
     {
         if (i_isOn)
         {
-            UISprite tmp = m_SpinButton.GetComponent<UISprite>();
-            if (tmp != null)
+            UISprite sprite = m_SpinButton.GetComponent<UISprite>();
+            if (sprite != null)
             {
-                tmp.spriteName = "SpinBtn_On";
+                sprite.spriteName = "SpinBtn_On";
             }
             if (SystemSettings.SettingData.instance.language == "en")
             {
@@ -180,10 +180,10 @@ public class UI_ClassicMain : MonoBehaviour
         }
         else
         {
-            UISprite tmp = m_SpinButton.GetComponent<UISprite>();
-            if (tmp != null)
+            UISprite sprite = m_SpinButton.GetComponent<UISprite>();
+            if (sprite != null)
             {
-                tmp.spriteName = "SpinBtn_Off";
+                sprite.spriteName = "SpinBtn_Off";
             }
 
             if (SystemSettings.SettingData.instance.language == "en")

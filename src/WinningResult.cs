@@ -40,7 +40,7 @@ public class WinningResult : MonoBehaviour {
     /// In free mode on machine 0, a Wild recorded here stays in place on the next spin. A normal
     /// spin sets every cell to 0, which is not Wild, and so clears them.
     /// </summary>
-    public int[,] m_SpFruitResul = new int[5,3];//為了讓Wild不會特別出現+Wild其實在老虎機是特殊轉輪,在此將特殊輪用 0~8 來代表,方便進遊戲判斷結果WinningResult的呈現方式不同
+    public int[,] m_SpFruitResult = new int[5,3];//為了讓Wild不會特別出現+Wild其實在老虎機是特殊轉輪,在此將特殊輪用 0~8 來代表,方便進遊戲判斷結果WinningResult的呈現方式不同
     int m_FreeCount;
     bool m_FreeMode;
     public int[,] GetStopFruit() { return m_FruitResult; }
@@ -49,15 +49,15 @@ public class WinningResult : MonoBehaviour {
     //============
     public int GetMJWin()
     {
-        return m_MaJiaWin;
+        return m_MjWin;
     }
     /// <summary>
     /// 5 means no five-of-a-kind bonus; 0 to 2 name the symbol that earned it on machine 8.
     /// </summary>
-    int m_MaJiaWin = 5;
+    int m_MjWin = 5;
     public int[,] GetSpFruit()
     {
-        return m_SpFruitResul;
+        return m_SpFruitResult;
     }
     public long GetEarnMoney() { return m_MoneyResult; }
     public bool GetJackPot() { return m_JackPotWin; }
@@ -123,7 +123,7 @@ public class WinningResult : MonoBehaviour {
                     if (m_machine == 0)
                     {
                         //Wild是保留在特殊轉輪中,如果上一場老虎機的輪盤上有wild,這一場會變成普通輪盤裡的水果 這就是m_SpFruitResul的用意
-                        if (m_SpFruitResul[i, j] == m_Wild)
+                        if (m_SpFruitResult[i, j] == m_Wild)
                         {
                             // A sticky Wild from the previous free spin keeps its cell and skips
                             // both the reroll and the record step.
@@ -157,13 +157,13 @@ public class WinningResult : MonoBehaviour {
                             }
                         }
                         //Sp輪紀錄,每一台機器都有特別輪 WinningResult方便顯示
-                        m_SpFruitResul[i, j] = m_FruitResult[i, j];
+                        m_SpFruitResult[i, j] = m_FruitResult[i, j];
                     }
 
                     else if (m_machine == 4)
                     {
                         // Reels 1 and 3 are all Wild during this machine's free spins. Those cells
-                        // are not written to m_SpFruitResul, which keeps its earlier values there.
+                        // are not written to m_SpFruitResult, which keeps its earlier values there.
                         if (i == 1 || i == 3)
                         {
                             m_FruitResult[i, j] = m_Wild;
@@ -204,12 +204,12 @@ public class WinningResult : MonoBehaviour {
                                 }
                             }
                             //Sp輪紀錄
-                            m_SpFruitResul[i, j] = m_FruitResult[i, j];
+                            m_SpFruitResult[i, j] = m_FruitResult[i, j];
                         }
                     }
                     else if (m_machine == 7)
                     {
-                        // Reel 2 is all Wild; its cells are not recorded in m_SpFruitResul.
+                        // Reel 2 is all Wild; its cells are not recorded in m_SpFruitResult.
                         if (i == 2)
                         {
                             m_FruitResult[i, j] = m_Wild;
@@ -248,13 +248,13 @@ public class WinningResult : MonoBehaviour {
                                 }
                             }
                             //Sp輪紀錄
-                            m_SpFruitResul[i, j] = m_FruitResult[i, j];
+                            m_SpFruitResult[i, j] = m_FruitResult[i, j];
                         }
                     }
                     else if (m_machine == 9)
                     {
                         // Reels 0, 2 and 4 are all Wild; their cells are not recorded in
-                        // m_SpFruitResul.
+                        // m_SpFruitResult.
                         if (i == 0 || i == 2 || i == 4)
                         {
                             m_FruitResult[i, j] = m_Wild;
@@ -293,7 +293,7 @@ public class WinningResult : MonoBehaviour {
                                 }
                             }
                             //Sp輪紀錄
-                            m_SpFruitResul[i, j] = m_FruitResult[i, j];
+                            m_SpFruitResult[i, j] = m_FruitResult[i, j];
                         }
                     }
                     else if (m_machine == 1 || m_machine == 2 || m_machine == 3 || m_machine == 5 || m_machine == 6 || m_machine == 8)
@@ -333,7 +333,7 @@ public class WinningResult : MonoBehaviour {
                             }
                         }
                         //Sp輪紀錄
-                        m_SpFruitResul[i, j] = m_FruitResult[i, j];
+                        m_SpFruitResult[i, j] = m_FruitResult[i, j];
                     }
 
                     
@@ -342,7 +342,7 @@ public class WinningResult : MonoBehaviour {
                 {
                     //依照既有機率隨機挑出 水果
                     m_FruitResult[i, j] = m_FruitBag[i][UnityEngine.Random.Range(0, m_FruitBag[i].Length)];
-                    m_SpFruitResul[i, j] = 0;
+                    m_SpFruitResult[i, j] = 0;
                     //InGame固定結果 不要一開始就三個Scatter 不然免費遊戲時畫面會與免費back畫面衝突
                     if (j == 1 && !m_FreeMode)
                     {
@@ -393,29 +393,29 @@ public class WinningResult : MonoBehaviour {
 
         for (int l = 0; l < i_line; l++)
         {
-            int[] currnetLine = new int[5];
+            int[] currentLine = new int[5];
 
             //為該線條取得盤面結果
             for (int i = 0; i < 5; i++)
             {
                 // m_PayLineConfig[l, i] gives the row this line uses on reel i. i_line must not
                 // exceed the 20 loaded lines.
-                currnetLine[i] = m_FruitResult[i, m_PayLineConfig[l, i]];
+                currentLine[i] = m_FruitResult[i, m_PayLineConfig[l, i]];
             }
 
             //試著取得該線獎金
-            HitLine tempLine = GetHitLine(l, currnetLine);
+            HitLine hitLine = GetHitLine(l, currentLine);
             // For example, odds of 2.5 at a bet of 10 add 25; the cast drops any fraction.
-            float odds = GetOdds(tempLine.Fruit, tempLine.HitCount);
+            float odds = GetOdds(hitLine.Fruit, hitLine.HitCount);
 
             if (odds > 0)
             {
                 m_MoneyResult += (long)(odds * i_bet);
-                m_LineResult.Add(tempLine);
+                m_LineResult.Add(hitLine);
             }
 
             //---大疊哥擊鼓贏鼓結果轉換---
-            if (tempLine.Fruit == m_Wild && !m_JackPotWin)
+            if (hitLine.Fruit == m_Wild && !m_JackPotWin)
             {
                 // Fruit is Wild only when all five cells are Wild. The first such line adds the
                 // jackpot and replaces the listed lines with itself. Money already won by earlier
@@ -423,7 +423,7 @@ public class WinningResult : MonoBehaviour {
                 m_MoneyResult += m_JackPot;
                 m_JackPotWin = true;
                 m_LineResult.Clear();
-                m_LineResult.Add(tempLine);
+                m_LineResult.Add(hitLine);
             }
         }
 
@@ -496,32 +496,32 @@ public class WinningResult : MonoBehaviour {
             else if (m_machine == 8)
             {
                 // Every line with five of symbol 0, 1 or 2, wilds counting, adds 50 times the
-                // total bet. m_MaJiaWin keeps the last such symbol and is not reset when none
+                // total bet. m_MjWin keeps the last such symbol and is not reset when none
                 // hits. The check 5 - HitCount <= 0 holds only at five hits.
                 for (int l = 0; l < i_line; l++)
                 {
-                    int[] currnetLine = new int[5];
+                    int[] currentLine = new int[5];
 
                     //為該線條取得盤面結果
                     for (int i = 0; i < 5; i++)
                     {
-                        currnetLine[i] = m_FruitResult[i, m_PayLineConfig[l, i]];
+                        currentLine[i] = m_FruitResult[i, m_PayLineConfig[l, i]];
                     }
-                    HitLine tempLine = GetHitLine(l, currnetLine);
+                    HitLine hitLine = GetHitLine(l, currentLine);
                     
-                    if(tempLine.Fruit == 0 && 5 - tempLine.HitCount <= 0)
+                    if(hitLine.Fruit == 0 && 5 - hitLine.HitCount <= 0)
                     {
-                        m_MaJiaWin = 0;
+                        m_MjWin = 0;
                         m_MoneyResult += i_bet * i_line * 50;
                     }
-                    else if(tempLine.Fruit == 1 && 5 - tempLine.HitCount <= 0)
+                    else if(hitLine.Fruit == 1 && 5 - hitLine.HitCount <= 0)
                     {
-                        m_MaJiaWin = 1;
+                        m_MjWin = 1;
                         m_MoneyResult += i_bet * i_line * 50;
                     }
-                    else if(tempLine.Fruit == 2 && 5 - tempLine.HitCount <= 0)
+                    else if(hitLine.Fruit == 2 && 5 - hitLine.HitCount <= 0)
                     {
-                        m_MaJiaWin = 2;
+                        m_MjWin = 2;
                         m_MoneyResult += i_bet * i_line * 50;
                     }
                 }
@@ -529,7 +529,7 @@ public class WinningResult : MonoBehaviour {
         }
         else
         {
-            m_MaJiaWin = 5;
+            m_MjWin = 5;
         }
         
 
@@ -538,7 +538,7 @@ public class WinningResult : MonoBehaviour {
         // The best-win stat compares against this spin's total, bonuses included.
         if (topPoint < (m_MoneyResult))
         {
-            ZallaDexLogin.GameServer.statsQuery(new ZallaDexLogin.StatsQuery(ZallaDexLogin.StatsAction.set, "topPoint", (long)m_MoneyResult), UpdateTopPoint);
+            ZallaDexLogin.GameServer.statsQuery(new ZallaDexLogin.StatsQuery(ZallaDexLogin.StatsAction.set, "topPoint", m_MoneyResult), UpdateTopPoint);
         }
 
     }
@@ -551,8 +551,8 @@ public class WinningResult : MonoBehaviour {
     void LoadConfig()
     {
         // Every machine shares the Classic section of the slot resource.
-        string tempString = (Resources.Load("slot") as TextAsset).text;
-        JSONClass jsonClass = JSONNode.Parse(tempString) as JSONClass;
+        string slotText = (Resources.Load("slot") as TextAsset).text;
+        JSONClass jsonClass = JSONNode.Parse(slotText) as JSONClass;
 
         //讀取Payline,只有20條Payline
         m_PayLineConfig = new int[20, 5];
@@ -581,7 +581,7 @@ public class WinningResult : MonoBehaviour {
         m_FruitBag = new int[5][];
         for (int i = 0; i < 5; i++)
         {
-            List<int> tempList = new List<int>();
+            List<int> bag = new List<int>();
 
             for (int j = 0; j < m_FruitName.Length; j++)
             {
@@ -591,10 +591,10 @@ public class WinningResult : MonoBehaviour {
                 int count = jsonClass["slots"]["Classic"]["reels"][i][m_FruitName[j]].AsInt;
                 for (int k = 0; k < count; k++)
                 {
-                    tempList.Add(j);
+                    bag.Add(j);
                 }
 
-                m_FruitBag[i] = tempList.ToArray();
+                m_FruitBag[i] = bag.ToArray();
             }
         }
 
@@ -614,31 +614,31 @@ public class WinningResult : MonoBehaviour {
     /// <param name="i_lineIdx">Line index.</param>
     /// <param name="i_fruitList">Fruit list.</param>
     public HitLine GetHitLine(int i_lineIdx, int[] i_fruitList){
-        HitLine tempLine = new HitLine();
-        tempLine.LineIdx = i_lineIdx;
+        HitLine hitLine = new HitLine();
+        hitLine.LineIdx = i_lineIdx;
         // The line's symbol is its first non-Wild cell. An all-Wild line keeps Wild and counts
         // five hits.
-        tempLine.Fruit = i_fruitList[0];
-        tempLine.HitCount = 0;
+        hitLine.Fruit = i_fruitList[0];
+        hitLine.HitCount = 0;
         //初始化該排為第一個水果
         for (int i = 0; i < i_fruitList.Length; i++)
         {
             if (i_fruitList[i] != m_Wild)
             {
-                tempLine.Fruit = i_fruitList[i];
+                hitLine.Fruit = i_fruitList[i];
                 break;
             }
         }
         //讀取相同水果連線
-        if (tempLine.Fruit <= m_MaxComm)
+        if (hitLine.Fruit <= m_MaxComm)
         {
             // HitCount is the run from reel 0 of that symbol or Wild. For example, Wild, 3, 3, 5,
             // 3 gives symbol 3 with three hits. A Scatter as the line symbol gives zero hits.
             for (int i = 0; i < i_fruitList.Length; i++)
             {
-                if (i_fruitList[i] == tempLine.Fruit || i_fruitList[i] == m_Wild)
+                if (i_fruitList[i] == hitLine.Fruit || i_fruitList[i] == m_Wild)
                 {
-                    tempLine.HitCount = i + 1;
+                    hitLine.HitCount = i + 1;
                 }
                 else
                 {
@@ -646,12 +646,12 @@ public class WinningResult : MonoBehaviour {
                 }
             }
         }
-        else if (tempLine.Fruit == m_Wild)
+        else if (hitLine.Fruit == m_Wild)
         {
-            tempLine.HitCount = i_fruitList.Length;
+            hitLine.HitCount = i_fruitList.Length;
         }
 
-        return tempLine;
+        return hitLine;
     }
 
     float GetOdds(int i_fruit, int i_hitCount)

@@ -97,11 +97,11 @@ public class ScoringTests
 		Assert.All(new[] { 1, 3 }, reel => Assert.All(new[] { 0, 1, 2 }, row => Assert.Equal(Wild, result.GetStopFruit()[reel, row])));
 		result.PlaySlot(20, 1, 0, true, 9, null);
 		Assert.All(new[] { 0, 2, 4 }, reel => Assert.Equal(Wild, result.GetStopFruit()[reel, 1]));
-		result.m_SpFruitResul = new int[5, 3];
-		result.m_SpFruitResul[2, 1] = Wild;
+		result.m_SpFruitResult = new int[5, 3];
+		result.m_SpFruitResult[2, 1] = Wild;
 		result.PlaySlot(20, 1, 0, true, 0, null);
 		Assert.Equal(Wild, result.GetStopFruit()[2, 1]);
-		Assert.Equal(Wild, result.m_SpFruitResul[2, 1]);
+		Assert.Equal(Wild, result.m_SpFruitResult[2, 1]);
 	}
 
 	[Fact]
