@@ -14,7 +14,6 @@ public class DailyPanel : MBehaviour
 	private int start;
 	public static bool alerted;
 	public static DailyMission[] Trophy;
-	private static Func<DailyMission, bool> bau;
 
 	/// <summary>
 	/// Rebuilds the rows each time the panel opens.

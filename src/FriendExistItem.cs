@@ -78,22 +78,22 @@ public class FriendExistItem : MonoBehaviour
     {
         // Shifts the current local time back 12 hours before comparing with i_time; 1440 minutes
         // is a day, so 3000 minutes shows as 2 days.
-        double tmpResult = (DateTime.Now.AddHours(-12) - i_time).TotalMinutes;
-        if (tmpResult >= 1440)
+        double elapsed = (DateTime.Now.AddHours(-12) - i_time).TotalMinutes;
+        if (elapsed >= 1440)
         {
-            tmpResult = tmpResult / 1440;
-            this.m_LastTime.text = TextLocalization.Language.text("less") + tmpResult.ToString("0") + TextLocalization.Language.text("daysAgo");
+            elapsed = elapsed / 1440;
+            this.m_LastTime.text = TextLocalization.Language.text("less") + elapsed.ToString("0") + TextLocalization.Language.text("daysAgo");
 
         }
-        else if (tmpResult >= 60 && tmpResult < 1440)
+        else if (elapsed >= 60 && elapsed < 1440)
         {
-            tmpResult = tmpResult / 60;
+            elapsed = elapsed / 60;
 
-            this.m_LastTime.text = TextLocalization.Language.text("less") + tmpResult.ToString("0") + TextLocalization.Language.text("hoursAgo"); ;
+            this.m_LastTime.text = TextLocalization.Language.text("less") + elapsed.ToString("0") + TextLocalization.Language.text("hoursAgo"); ;
         }
-        else if (tmpResult < 60)
+        else if (elapsed < 60)
         {
-            this.m_LastTime.text = TextLocalization.Language.text("less") + tmpResult.ToString("0") + TextLocalization.Language.text("minutesAgo"); 
+            this.m_LastTime.text = TextLocalization.Language.text("less") + elapsed.ToString("0") + TextLocalization.Language.text("minutesAgo"); 
         }
     }
     // 關閉此朋友好友可之訊息

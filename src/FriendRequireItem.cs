@@ -73,22 +73,22 @@ public class FriendRequireItem : MonoBehaviour
 		// The server time is taken as 12 hours ahead of local time, so 12 hours are removed before
 		// diffing. Example: a request sent 90 minutes ago gives 90, shown as "1" plus the hours
 		// suffix, since "0" format rounds 1.5 to 2 only past .5.
-		double TimeDiff = (DateTime.Now.AddHours(-12) - i_time).TotalMinutes;
+		double elapsed = (DateTime.Now.AddHours(-12) - i_time).TotalMinutes;
 		// Buckets are days at 1440 minutes and up, hours from 60 to 1439, minutes below 60; a
 		// negative difference falls into the minutes bucket.
-		if(TimeDiff >= 24*60)
+		if(elapsed >= 24*60)
 		{
-			TimeDiff /= 24*60;
-			m_LastTime.text = TextLocalization.Language.text("less") + TimeDiff.ToString("0") + TextLocalization.Language.text("daysAgo");
+			elapsed /= 24*60;
+			m_LastTime.text = TextLocalization.Language.text("less") + elapsed.ToString("0") + TextLocalization.Language.text("daysAgo");
 		}
-		else if(TimeDiff >= 60 && TimeDiff < 24*60)
+		else if(elapsed >= 60 && elapsed < 24*60)
 		{
-			TimeDiff /= 60;
-			m_LastTime.text = TextLocalization.Language.text("less") + TimeDiff.ToString("0") + TextLocalization.Language.text("hoursAgo");
+			elapsed /= 60;
+			m_LastTime.text = TextLocalization.Language.text("less") + elapsed.ToString("0") + TextLocalization.Language.text("hoursAgo");
 		}
-		else if(TimeDiff < 60)
+		else if(elapsed < 60)
 		{
-			m_LastTime.text = TextLocalization.Language.text("less") + TimeDiff.ToString("0") + TextLocalization.Language.text("minutesAgo");
+			m_LastTime.text = TextLocalization.Language.text("less") + elapsed.ToString("0") + TextLocalization.Language.text("minutesAgo");
 		}
 	}
 	

@@ -87,23 +87,23 @@ public class FriendSearchItem : MonoBehaviour
 	private void OnTimeCalculation(DateTime i_time)
 	{
 		// Subtracts 12 hours from local time before diffing, the same offset as the request row.
-		double TimeDiff = (DateTime.Now.AddHours(-12) - i_time).TotalMinutes;
+		double elapsed = (DateTime.Now.AddHours(-12) - i_time).TotalMinutes;
 		// Days at 1440 minutes and up, hours from 60 to 1439, otherwise minutes, including
 		// negative differences.
-		if(TimeDiff >= 24*60)
+		if(elapsed >= 24*60)
 		{
 			// Example: 3000 minutes becomes 2.08 days and shows as "2".
-			TimeDiff /= 24*60;
-			m_LastTime.text = TextLocalization.Language.text("less") + TimeDiff.ToString("0") + TextLocalization.Language.text("daysAgo");
+			elapsed /= 24*60;
+			m_LastTime.text = TextLocalization.Language.text("less") + elapsed.ToString("0") + TextLocalization.Language.text("daysAgo");
 		}
-		else if(TimeDiff >= 60 && TimeDiff < 24*60)
+		else if(elapsed >= 60 && elapsed < 24*60)
 		{
-			TimeDiff /= 60;
-			m_LastTime.text = TextLocalization.Language.text("less") + TimeDiff.ToString("0") + TextLocalization.Language.text("hoursAgo");
+			elapsed /= 60;
+			m_LastTime.text = TextLocalization.Language.text("less") + elapsed.ToString("0") + TextLocalization.Language.text("hoursAgo");
 		}
-		else if(TimeDiff < 60)
+		else if(elapsed < 60)
 		{
-			m_LastTime.text = TextLocalization.Language.text("less") + TimeDiff.ToString("0") + TextLocalization.Language.text("minutesAgo");
+			m_LastTime.text = TextLocalization.Language.text("less") + elapsed.ToString("0") + TextLocalization.Language.text("minutesAgo");
 		}
 	}
 	

@@ -38,8 +38,8 @@ public class LeaderBoardBoardButton : MonoBehaviour {
 	/// </summary>
 	public void select(){
 		mySprite.color = brown;
-		foreach(LeaderBoardBoardButton LBBB in neigbor){
-			LBBB.deselect();
+		foreach(LeaderBoardBoardButton neighbour in neigbor){
+			neighbour.deselect();
 		}
 		boardController.showBoard(type);
 	}

@@ -734,12 +734,12 @@ public class SlotGameControl : MonoBehaviour
 			m_MailMenu.m_MailItem [i].SetItemBG (false);
 		}
 
-		bool flag = false;
+		bool found = false;
 		for (int i = 0; i < GameServer.Mail.Length; i++) 
 		{
 			if (i_key == GameServer.Mail [i].mid) 
 			{
-				flag = true;
+				found = true;
 				Mail mailItem = GameServer.Mail[i];
 
 				if (!mailItem.isRead)
@@ -794,7 +794,7 @@ public class SlotGameControl : MonoBehaviour
 				m_MailMenu.SetMailDetail (builder.ToString (), mailType, mailItem.url, i_key);
 			}
 		}
-		if (!flag) {
+		if (!found) {
 			m_MailMenu.ClearMailDetail ();
 		}
 	}
@@ -1759,7 +1759,7 @@ public class SlotGameControl : MonoBehaviour
 		Debug.Log("OnCoinClearClick");
 	}
 
-	public void OnBattleReport(string aaa, string bbb)
+	public void OnBattleReport(string error, string message)
 	{
 	}
 

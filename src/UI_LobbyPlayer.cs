@@ -53,11 +53,11 @@ public class UI_LobbyPlayer : MonoBehaviour
 	/// </summary>
 	public void SetHead(string i_fbid)
 	{
-		Texture t = null;
+		Texture pic = null;
 		if(ZallaDexLogin.GameServer.ProfilePic!=null&&i_fbid!=string.Empty&&i_fbid!=null)
 		{
-			t = ZallaDexLogin.GameServer.ProfilePic;
-			m_HeadTexture.mainTexture = t;
+			pic = ZallaDexLogin.GameServer.ProfilePic;
+			m_HeadTexture.mainTexture = pic;
 		}
 		else
 		{
