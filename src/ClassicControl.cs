@@ -870,7 +870,6 @@ public class ClassicControl : MonoBehaviour
         result["coin"] = WinningResult.instance.GetEarnMoney().ToString();
 
         JSONClass form = new JSONClass();
-        form = new JSONClass();
         form["updateSetting"].AsBool = true;
         form["dataValue"].AsInt = m_SpinCount[0];
         form["dataType"] = "number";

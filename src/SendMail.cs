@@ -159,7 +159,7 @@ public class SendMail: MBehaviour{
 			if(coinSent > 0){
 				MjSave.pay(new ItemCost(InGameCurrency.coin, coinCost));
 			}
-			string price = message.Split(new char[]{'|'})[0];
+			string price = message.Split('|')[0];
 			UI_FloatMessage.OpenUI(TextLocalization.Language.text("mailSent")+price);
 			SetActive(false);
 			m_LobbyPlayer.m_Coin.SetNumber(ZallaDexLogin.GameServer.playerStats["coin"].AsLong);

@@ -71,10 +71,6 @@ public class SlotGameControl : MonoBehaviour
 	private ClientReward reward;
 	private JSONClass result;
 
-	public SlotGameControl()
-	{
-	}
-
 	#region Setting Class
 
 	static string g_GameID = "YOUR_GAME_ID";
@@ -123,13 +119,11 @@ public class SlotGameControl : MonoBehaviour
 		GameServer.setGame(g_GameID, g_Version);
 		GameServer.SetLang(SystemSettings.SettingData.instance.language);
 		GameServer.getLanguage(m_SystemMenu.OnLanguageLoaded);
-		string appKey = g_AndroidAppKey;
-
 		GameServer.updatePKey(this.OnUpdatePKeyFinish);
 		m_LoginBG.SetVer(g_Version);
 		StartCoroutine(StartGameC());
 		/////AdS/////
-		AdsController.init(appKey);
+		AdsController.init(g_AndroidAppKey);
 	}
 
 	private void SetDefaultLanguage()
@@ -577,7 +571,7 @@ public class SlotGameControl : MonoBehaviour
 	#region Buy Things
 	private void OnMachineUnlockDoubleCheck(int i_Machine, int i_Stone)
 	{
-		if((int)MjSave.instance.gem < i_Stone)
+		if(MjSave.instance.gem < i_Stone)
 		{
 			m_AudioContor.instance.PlaySound(6);
 			UI_FloatMessage.OpenUI(TextLocalization.Language.text("unlockfail"));
@@ -596,7 +590,7 @@ public class SlotGameControl : MonoBehaviour
 	}
 	private void OnRoomUnlockDoubleCheck(int i_machine, int i_room, int i_Stone)
 	{
-		if((int)MjSave.instance.gem < i_Stone)
+		if(MjSave.instance.gem < i_Stone)
 		{
 			m_AudioContor.instance.PlaySound(6);
 			UI_FloatMessage.OpenUI(TextLocalization.Language.text("unlockfail"));
@@ -623,7 +617,7 @@ public class SlotGameControl : MonoBehaviour
 		m_CheckBuyCoin1000.CloseUI ();
 		m_CheckBuyCoin3000.CloseUI ();
 		m_CheckBuyCoin7000.CloseUI ();
-		if ((int)MjSave.instance.gem < i_cost)
+		if (MjSave.instance.gem < i_cost)
 		{
 			UI_FloatMessage.OpenUI (TextLocalization.Language.text ("buyfail"));
 			return;
@@ -695,7 +689,7 @@ public class SlotGameControl : MonoBehaviour
 	{
 		if(error == null)
 		{
-			string[] product = message.Split(new char[]{'.'});
+			string[] product = message.Split('.');
 			if(product.Length > 2)
 				message = product[2];
 			if(message == "10")
@@ -950,7 +944,7 @@ public class SlotGameControl : MonoBehaviour
 		if (PlayerPrefs.HasKey("log")) 
 		{
 			m_LoginBG.SetID (MjSave.instance.playerID == null || MjSave.instance.playerID == string.Empty
-				? string.Empty : MjSave.instance.playerID.ToString ());
+				? string.Empty : MjSave.instance.playerID);
 			m_StartMenu.OpenUI ();
 			m_LoginMenu.CloseUI ();
 		} 
@@ -1118,8 +1112,7 @@ public class SlotGameControl : MonoBehaviour
 	{
 		LoadScreen.Show (0);
 		m_AudioContor.instance.PlaySound(5);
-		string name = string.Empty;
-		GameServer.friendQuery (FriendAction.search, name, OnFriendSearchFinish);
+		GameServer.friendQuery (FriendAction.search, string.Empty, OnFriendSearchFinish);
 	}
 
 	private void OnFbInviteClick(GameObject i_go)
@@ -1810,7 +1803,6 @@ public class SlotGameControl : MonoBehaviour
 		result ["xp"].AsFloat = 0;
 		result ["coin"] = 0.ToString();
 		JSONClass keyData = new JSONClass();
-		keyData = new JSONClass();
 		keyData["updateSetting"].AsBool = true;
 		keyData["dataValue"].AsInt = addFriend;
 		keyData["dataType"] = "number";

@@ -104,8 +104,8 @@ public class SlotHUD : MBehaviour {
 	
 	
 	public void updateHUD(){
-		m_SlotGameControl.m_LobbyPlayer.m_Coin.SetNumber((long)MjSave.instance.coin);
-		m_SlotGameControl.m_LobbyPlayer.m_Stone.SetNumber((int)MjSave.instance.gem);
+		m_SlotGameControl.m_LobbyPlayer.m_Coin.SetNumber(MjSave.instance.coin);
+		m_SlotGameControl.m_LobbyPlayer.m_Stone.SetNumber(MjSave.instance.gem);
 		m_SlotGameControl.m_LobbyPlayer.SetLevel((string)GameServer.playerStats["playerLvl"]);
 
 		m_SlotGameControl.m_AccInfo.m_PlayerLevel.SetNumber(GameServer.playerStats["playerLvl"].AsInt);

@@ -122,7 +122,7 @@ public class WinningResult : MonoBehaviour {
                     // first common symbol.
                     if (m_machine == 0)
                     {
-                        //Wild是保留在特殊轉輪中,如果上一場老虎機的輪盤上有wild,這一場會變成普通輪盤裡的水果 這就是m_SpFruitResul的用意
+                        //Wild是保留在特殊轉輪中,如果上一場老虎機的輪盤上有wild,這一場會變成普通輪盤裡的水果 這就是m_SpFruitResult的用意
                         if (m_SpFruitResult[i, j] == m_Wild)
                         {
                             // A sticky Wild from the previous free spin keeps its cell and skips
