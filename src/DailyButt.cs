@@ -56,14 +56,14 @@ public class DailyButt : MBehaviour
 		this.desLabel.text = TextLocalization.Language.text(DailyPanel.Trophy[trophyIdx].TrophyName);
 		// Characters 1–2 of the mission name pick the title sprite. For example, a name starting
 		// "D03" gives 3, which must lie within 0–10.
-		int num = int.Parse(DailyPanel.Trophy[trophyIdx].TrophyName.Substring(1, 2));
+		int titleIdx = int.Parse(DailyPanel.Trophy[trophyIdx].TrophyName.Substring(1, 2));
 		if (SystemSettings.SettingData.instance.language == "en")
 		{
-			this.Title.spriteName = this.TitleSpritesEn[num];
+			this.Title.spriteName = this.TitleSpritesEn[titleIdx];
 		}
 		else
 		{
-			this.Title.spriteName = this.TitleSprites[num];
+			this.Title.spriteName = this.TitleSprites[titleIdx];
 		}
 		// Same quantity rules as the check-in calendar, but without the 'x' prefix. Coins also use
 		// N0 here.

@@ -40,7 +40,7 @@ public class DailyPanel : MBehaviour
 		{
 			if (this.buttons[i] == null)
 			{
-				this.buttons[i] = (Instantiate(this.button) as DailyButt);
+				this.buttons[i] = Instantiate(this.button);
 				this.buttons[i].transform.parent = this.button.transform.parent;
 				this.buttons[i].transform.localScale = this.button.transform.localScale;
 				// Clones are stacked downward one rowHeight apart. With 60, row 3 sits 180 below

@@ -89,7 +89,7 @@ public class FriendExistItem : MonoBehaviour
         {
             elapsed = elapsed / 60;
 
-            this.m_LastTime.text = TextLocalization.Language.text("less") + elapsed.ToString("0") + TextLocalization.Language.text("hoursAgo"); ;
+            this.m_LastTime.text = TextLocalization.Language.text("less") + elapsed.ToString("0") + TextLocalization.Language.text("hoursAgo");
         }
         else if (elapsed < 60)
         {

@@ -69,18 +69,18 @@ public class SendMail: MBehaviour{
 	/// Unparseable or zero input leaves the field unchanged; negatives are made positive.
 	/// </summary>
 	public void FixCoin(){
-		long room = 0;
+		long amount = 0;
 		if(coin.value.Length < 1){
 			return;
 		}
-		long.TryParse(coin.value, out room);
-		if( room == 0){
+		long.TryParse(coin.value, out amount);
+		if( amount == 0){
 			return;
 		}
-		if(room < 0){
-			room = -room;
+		if(amount < 0){
+			amount = -amount;
 		}
-		coin.value = room.ToString();
+		coin.value = amount.ToString();
 	}
 
 	float timer;

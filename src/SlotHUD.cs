@@ -154,7 +154,7 @@ public class SlotHUD : MBehaviour {
 			int extraStage = 0;
 			// Picks the highest extra stage, capped at 38, whose next point value times 50 the
 			// player's coins still cover.
-			while(extraStage < 38 &&(long)MjSave.instance.coin >= MjConfig.PointValue(extraStage+1) * 50){
+			while(extraStage < 38 &&MjSave.instance.coin >= MjConfig.PointValue(extraStage+1) * 50){
 				++extraStage;
 			}
 			MainHall.extraStage = extraStage;
@@ -220,17 +220,17 @@ public class SlotHUD : MBehaviour {
 		try{
 			// Seconds left until six hours have passed since the first build's cooldown time, used
 			// as the reminder delay.
-			double elapsed = 6 * 60 * 60 - (GameServer.ServerTime - GameServer.BuildList[0].cooldown).TotalSeconds;
+			double remaining = 6 * 60 * 60 - (GameServer.ServerTime - GameServer.BuildList[0].cooldown).TotalSeconds;
 
 			// Clamped to at most six hours; a cooldown already past six hours schedules the
 			// reminder 30 minutes out instead.
-			if(elapsed > 21600f){
-				elapsed = 21600f;
+			if(remaining > 21600f){
+				remaining = 21600f;
 			}
-			else if(elapsed <= 0){
-				elapsed = 30 * 60;
+			else if(remaining <= 0){
+				remaining = 30 * 60;
 			}
-			SA_Singleton<UM_NotificationController>.instance.ScheduleLocalNotification(Language.text("gameName"), Language.text("comeBack"), (int)elapsed);
+			SA_Singleton<UM_NotificationController>.instance.ScheduleLocalNotification(Language.text("gameName"), Language.text("comeBack"), (int)remaining);
 		}catch{
 			
 		}

@@ -42,7 +42,7 @@ public class TrophyPanel : MBehaviour {
 		buttons[0].Setup(0);
 		
 		for (int idx = 1; idx < buttons.Length; idx++) {
-			buttons[idx] = (TrophyButt)Instantiate(button);
+			buttons[idx] = Instantiate(button);
 			buttons[idx].transform.parent = button.transform.parent;
 			buttons[idx].transform.localScale = button.transform.localScale;
 			buttons[idx].transform.localPosition = button.transform.localPosition + Vector3.up*rowHeight*(-idx);

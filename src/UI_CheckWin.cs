@@ -118,6 +118,6 @@ public class UI_CheckWin : UI_FloatMenu
 		// Hides before sharing; the share receives the win level, not the amount.
 		gameObject.SetActive(false);
 		if(d_OnShareClick != null)
-			d_OnShareClick((long)m_winlevel);
+			d_OnShareClick(m_winlevel);
 	}
 }
