@@ -20,7 +20,7 @@ public enum SlotGameState
 public static class ReelnEffect
 {
 	public const int ReelSpin = 3;
-	public const int ReelStope = 4;
+	public const int ReelStop = 4;
 }
 
 /// <summary>One winning pay line: its index, its symbol and how many reels it runs from the left.</summary>

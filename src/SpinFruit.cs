@@ -97,7 +97,7 @@ public class SpinFruit : MonoBehaviour
 						m_FruitItem[i].localPosition = m_StartPos + (new Vector3(0, -m_Size*i, 0));
 						
 						// Plays the stop sound once per item.
-						m_AudioContor.instance.PlaySound(ReelnEffect.ReelStope);
+						m_AudioContor.instance.PlaySound(ReelnEffect.ReelStop);
 					}
 					
 					

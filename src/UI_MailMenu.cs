@@ -35,7 +35,7 @@ public class UI_MailMenu : UI_FloatMenu
 		d_OnWebPageClick = i_onWebPage;
 		UIEventListener.Get(m_DelButton).onClick = new UIEventListener.VoidDelegate(OnDelClick);
 		UIEventListener.Get(m_FunButton).onClick = new UIEventListener.VoidDelegate(OnFunClick);
-		UIEventListener.Get (m_WriteButton).onClick = new UIEventListener.VoidDelegate (OnWriteClik);
+		UIEventListener.Get (m_WriteButton).onClick = new UIEventListener.VoidDelegate (OnWriteClick);
 	}
 
 	/// <summary>
@@ -124,7 +124,7 @@ public class UI_MailMenu : UI_FloatMenu
 	/// <summary>
 	/// Plays sound 5 and then opens the compose window without filling in a recipient.
 	/// </summary>
-	public void OnWriteClik(GameObject i_go)
+	public void OnWriteClick(GameObject i_go)
 	{
 		m_AudioContor.instance.PlaySound (5);
 		m_WriteMail.OpenUI ();

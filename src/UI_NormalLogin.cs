@@ -11,20 +11,20 @@ public class UI_NormalLogin : UI_FloatMenu
 	public UIInput m_UID;
 	public UIInput m_Mcode;	
 
-	private Action<string, string> i_OnAccountClick;
+	private Action<string, string> d_OnAccountClick;
 
 	public void Init(Action<string,string> i_callback)
 	{
 		base.Init();	
 		UIEventListener.Get(m_AccountButton).onClick = new UIEventListener.VoidDelegate(OnAccountClick);
-		i_OnAccountClick = i_callback;
+		d_OnAccountClick = i_callback;
 	}
 
 	private void OnAccountClick(GameObject i_go)
 	{
-		if(i_OnAccountClick!=null)
+		if(d_OnAccountClick!=null)
 		{
-			i_OnAccountClick(m_UID.value,m_Mcode.value);
+			d_OnAccountClick(m_UID.value,m_Mcode.value);
 		}
 	}
 }
