@@ -8,7 +8,7 @@ using Xunit;
 using ZallaDexLogin;
 using static Session;
 
-/// <summary>The rules, branches and error paths the jobs rest on, part by part.</summary>
+/// <summary>The rules, branches and error paths the game rests on, part by part.</summary>
 public class RuleTests
 {
 	// ---- the slot game ----

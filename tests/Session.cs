@@ -32,6 +32,7 @@ public sealed class Session
 		MjSave.instance = new MjSave();
 		SystemSettings.SettingData.instance = new SystemSettings.SettingData();
 		MainHall.activeStage = 0;
+		MjGameControl.startCheat = null;
 		var texts = (Dictionary<string, string>)typeof(TextLocalization.Language).GetField("textTable", BindingFlags.Static | BindingFlags.NonPublic).GetValue(null);
 		texts.Clear();
 		UITooltip.Hide();

@@ -6,8 +6,8 @@ using Xunit;
 using ZallaDexLogin;
 using static Session;
 
-/// <summary>Jobs S15-S33: the slot game's menus, driven through the player.</summary>
-public class MenuJobTests
+/// <summary>The slot game's menus, driven through the player.</summary>
+public class SlotMenuTests
 {
 	const string Acc = SGC + "/m_AccInfo";
 	const string Friends = SGC + "/m_FriendMenu";

@@ -5,8 +5,8 @@ using Xunit;
 using ZallaDexLogin;
 using static Session;
 
-/// <summary>Jobs S1-S14: the slot game from boot to spins, driven through the player.</summary>
-public class SlotJobTests
+/// <summary>The slot game from boot to spins, driven through the player.</summary>
+public class SlotGameTests
 {
 	const string Machine = SGC + "/m_SlotGameControl[0]";
 

@@ -5,8 +5,8 @@ using Xunit;
 using ZallaDexLogin;
 using static Session;
 
-/// <summary>Jobs M19-M26: widgets, scene tools, waypoints, mahjong helpers and the ads controller.</summary>
-public class WidgetJobTests
+/// <summary>Widgets, scene tools, waypoints, mahjong helpers and the ads controller.</summary>
+public class WidgetTests
 {
 	[Fact]
 	public void ShopButtonsExchangeGemsAndSendPurchasesToBilling()

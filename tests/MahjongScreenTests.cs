@@ -5,8 +5,8 @@ using Xunit;
 using ZallaDexLogin;
 using static Session;
 
-/// <summary>Jobs M1-M18: the shared mahjong screens, placed with the player's open option.</summary>
-public class ScreenJobTests
+/// <summary>The shared mahjong screens, placed with the player's open option.</summary>
+public class MahjongScreenTests
 {
 	static MjGameControl Game
 	{
