@@ -34,7 +34,8 @@ public class SearchFriendPanel : MonoBehaviour {
 	}
 	
 	void flipDown() {
-		// Stops once the last result is in the last button, so start never exceeds Length - buttons.Length.
+		// Stops once the last result is in the last button, so start never exceeds Length minus
+		// buttons.Length.
 		if (start + buttons.Length >= GameServer.FriendSearched.Length) {
 			return;
 		}
